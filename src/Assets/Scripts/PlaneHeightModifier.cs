@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class PlaneHeightModifier : MonoBehaviour {
+	
+[SerializeField] public float normalHeight = 2f;
+[SerializeField] public float modified = 1f;
+[SerializeField] public float normalTiltAmount = 20f;
+[SerializeField] public float modifiedTiltAmount = 10f;
+	private float newHeight;
+	private float newTiltAmountExp;
+	private TiltControls tiltControls;
+	public float lerpSpeed =1f;
+
+	void Start () {
+		tiltControls = (TiltControls) FindObjectOfType(typeof(TiltControls));
+	}
+
+	void OnEnable()
+	{
+		newHeight = normalHeight;
+	}
+    private void OnTriggerEnter (Collider other ) {
+		if (other.tag == "HeightCheckpoint") {
+			newHeight = modified;
+			newTiltAmountExp = modifiedTiltAmount;
+		}
+	}
+	private void OnTriggerExit (Collider other ) {
+		if (other.tag == "HeightCheckpoint") {
+			newHeight = normalHeight;
+			newTiltAmountExp = normalTiltAmount;
+		}
+	}
+
+	void Update()
+	{
+		GetComponent<PlaneController>().movementHeight = Mathf.Lerp(GetComponent<PlaneController>().movementHeight, newHeight, lerpSpeed);
+		tiltControls.setAmountYExp(newTiltAmountExp);
+		
+	}
+
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using Fabric.Answers;
+using UnityEngine;
+
+public class GameAnalytics : MonoBehaviour
+{
+	private int highestMarkerReached;
+
+	private int distance;
+
+	private void Start()
+	{
+		Messenger.AddListener<int>("GameMessage.MARKER_REACHED", new Callback<int>(this.MarkerReached));
+		Messenger.AddListener<bool>("PlayerMessage.KAMI_GEM_USED", new Callback<bool>(this.KamiGemUsed));
+		Messenger.AddListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", new Callback<string>(this.handleUpsell));
+		Messenger.AddListener<int>("PlayerMessage.PLAYER_REVIVED", new Callback<int>(this.handlePlayerRevived));
+		Messenger.AddListener("PlayerMessage.MAGNET_COIN_USED", new Callback(this.handleMagnetCoinUsed));
+		Messenger.AddListener("PlayerMessage.SPEED_BOOST_USED", new Callback(this.handleSpeedCoinUsed));
+		Messenger.AddListener<PlaneInfo>("GameMessage.PLANE_SELECTED", new Callback<PlaneInfo>(this.PlaneSelected));
+	}
+
+	private void OnDestroy()
+	{
+		Messenger.RemoveListener<int>("GameMessage.MARKER_REACHED", new Callback<int>(this.MarkerReached));
+		Messenger.RemoveListener<bool>("PlayerMessage.KAMI_GEM_USED", new Callback<bool>(this.KamiGemUsed));
+		Messenger.RemoveListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", new Callback<string>(this.handleUpsell));
+		Messenger.RemoveListener<int>("PlayerMessage.PLAYER_REVIVED", new Callback<int>(this.handlePlayerRevived));
+		Messenger.RemoveListener("PlayerMessage.MAGNET_COIN_USED", new Callback(this.handleMagnetCoinUsed));
+		Messenger.RemoveListener("PlayerMessage.SPEED_BOOST_USED", new Callback(this.handleSpeedCoinUsed));
+		Messenger.RemoveListener<PlaneInfo>("GameMessage.PLANE_SELECTED", new Callback<PlaneInfo>(this.PlaneSelected));
+	}
+
+	private void Update()
+	{
+	}
+
+	private void MarkerReached(int marker)
+	{
+		this.highestMarkerReached++;
+		Answers.LogLevelStart(marker.ToString(), null);
+		Answers.LogLevelEnd((marker - 1).ToString(), default(double?), default(bool?), null);
+	}
+
+	public void KamiGemUsed(bool revived)
+	{
+		Answers.LogCustom("Kami Gem Used", new Dictionary<string, object>
+		{
+			{
+				"Marker",
+				this.highestMarkerReached.ToString()
+			}
+		});
+	}
+
+	private void handleUpsell(string type)
+	{
+		Answers.LogCustom("Out Of Item Upsell", new Dictionary<string, object>
+		{
+			{
+				"Item Type",
+				type
+			}
+		});
+	}
+
+	private void handlePlayerRevived(int numTokens)
+	{
+		Answers.LogCustom("Player Revived", new Dictionary<string, object>
+		{
+			{
+				"Tokens Remaining",
+				numTokens
+			}
+		});
+	}
+
+	private void handleMagnetCoinUsed()
+	{
+		Answers.LogCustom("Magnet Coin Used", null);
+	}
+
+	private void handleSpeedCoinUsed()
+	{
+		Answers.LogCustom("Speed Coin Used", null);
+	}
+
+	private void PlaneSelected(PlaneInfo planeInfo)
+	{
+		string name = planeInfo.ToString();
+		Answers.LogCustom("Plane Selected", new Dictionary<string, object>
+		{
+			{
+				"Tokens Remaining",
+				name
+			}
+		});
+	}
+}

@@ -1,0 +1,58 @@
+using System.IO;
+using UnityEngine;
+
+public class userImage :MonoBehaviour
+{
+	// Use this for initialization
+	void Awake ()
+	{
+		Messenger.AddListener<string>(GameMessage.IMAGE_FETCHED,ImageFetched);
+	}
+	
+	void OnEnable ()
+	{
+		string filePath = Application.persistentDataPath+"/user.png";
+		
+		string soloFile = Application.streamingAssetsPath+"/avatar.png";
+		
+		Texture2D texture = new Texture2D(1, 1);
+		if  (File.Exists(filePath))
+		{
+			byte[] bytes = File.ReadAllBytes(filePath);
+			texture.LoadImage(bytes);
+			base.gameObject.GetComponent<UITexture>().mainTexture = texture;
+		}
+		else if(File.Exists(soloFile))
+		{
+			byte[] bytes = File.ReadAllBytes(soloFile);
+			texture.LoadImage(bytes);
+			base.gameObject.GetComponent<UITexture>().mainTexture = texture;
+		}
+	}
+	
+	public void ImageFetched(string state)
+	{
+		switch(state)
+		{
+		case GameMessage.IMAGE_FETCHED:
+			
+			string filePath = Application.persistentDataPath+"/user.png";
+		
+			Texture2D texture = new Texture2D(1, 1);
+			if  (File.Exists(filePath))
+			{
+				byte[] bytes = File.ReadAllBytes(filePath);
+				texture.LoadImage(bytes);
+				base.gameObject.GetComponent<UITexture>().mainTexture = texture;
+				
+			}
+			break;
+		}
+	}
+	
+	void OnDestroy ()
+	{
+		Messenger.RemoveListener<string>(GameMessage.IMAGE_FETCHED,ImageFetched);
+
+	}
+}
