@@ -72,7 +72,7 @@ public class BaseController : ExtendedMonoBehaviour
 	
     public virtual void SetState(Vector3 position, float currentVelocity)
     {
-		if (Player.direction == Player.MOVE_DIRECTION.BACKWARDS)
+		if (Player.direction == Player.MOVE_DIRECTION.FORWARD)
 		{
 			_pathPos.z = position.z;
 		}
@@ -182,7 +182,7 @@ public class BaseController : ExtendedMonoBehaviour
         }
 
         CalcVelocityWithModifier();
-		if (Player.direction == Player.MOVE_DIRECTION.BACKWARDS)
+		if (Player.direction == Player.MOVE_DIRECTION.FORWARD)
 			_pathPos.z += _currentVelocityWithModifier * delta;
 		else if (Player.direction == Player.MOVE_DIRECTION.LEFT)
 			_pathPos.x -= _currentVelocityWithModifier * delta;

@@ -36,6 +36,7 @@ public class ClosePass : MonoBehaviour
 			if(!_collisionOccured && !_player._CollisionDetected)
 			{
 	            _collisionOccured = true;
+	            _player.SetItemPickedUp(_type, transform.position);
 			}
 		}
 	}

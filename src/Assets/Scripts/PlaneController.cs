@@ -331,6 +331,7 @@ public class PlaneController : BaseController {
 		}
 		else if(collider.tag == "sonicboom") {
 			_SonicBoom.SetActive(true);
+			Messenger.Broadcast<string>("SONIC_BOOM_ACTIVATED", "SONIC_BOOM_ACTIVATED");
 			StartCoroutine(endSonicBoom());
 		}
 	}

@@ -722,6 +722,7 @@ public class Player : MonoBehaviour
 
         _numBoostCoinCollected--;
         _panelLogicHud.SetBoostCount(_numBoostCoinCollected);
+        Messenger.Broadcast("PlayerMessage.SPEED_BOOST_USED");
     }
 
     // called by TapGesture after SwipeLeft

@@ -115,6 +115,7 @@ public class UiManager : MonoBehaviour
                 panel.transform.localScale = scale;
                 panel._loadingPanel = _loadingPanel.gameObject;
                 panel._loadingPercentage = per;
+                panel._storePanel = _storePanel;
                 panel.gameObject.transform.localPosition = new Vector3(0, 0, 0);
                 panel.gameObject.SetActive(true);
                 break;
