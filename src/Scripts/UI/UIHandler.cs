@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using Facebook.Unity;
+using UnityEngine;
+
+// The object "FB": the scores panel of the main menu, filled from the leaderboard
+// service, and the friends' markers the game shows a pop-up for when passed.
+public class UIHandler : MonoBehaviour
+{
+    public class FriendMarker
+    {
+        public string fbid;
+        public int marker;
+    }
+
+    // the friends, fewest markers first
+    public static List<FriendMarker> friends_marker = new List<FriendMarker>();
+
+    // the panel's rows, top first, each with FBImage (UITexture), NameLabel, RankLabel and ScoreLabel;
+    // testscroll moves them and shows the other entries of ImageList in them
+    public GameObject[] _rows;
+
+    public List<leaderboardUserInfo> ImageList = new List<leaderboardUserInfo>();
+
+    public int limit
+    {
+        get { return _rows.Length; }
+    }
+
+    void Start()
+    {
+        FB.GetFriendsScores(FriendsReceived);
+    }
+
+    void FriendsReceived(ScoresResult result)
+    {
+        friends_marker.Clear();
+        foreach (ScoreEntry friend in result.Scores)
+        {
+            friends_marker.Add(new FriendMarker { fbid = friend.fbid, marker = friend.marker });
+        }
+        friends_marker.Sort((a, b) => a.marker.CompareTo(b.marker));
+    }
+
+    // the player's own submitted scores
+    public void MeSelected()
+    {
+        FB.GetMyScores(result => Fill(result.Scores));
+    }
+
+    // the player's best score among the friends' scores
+    public void LeaderBoardSelected()
+    {
+        FB.GetMyScores(mine => FB.GetFriendsScores(friends =>
+        {
+            List<ScoreEntry> entries = new List<ScoreEntry>(friends.Scores);
+            if (mine.Scores.Count > 0)
+            {
+                mine.Scores.Sort((a, b) => b.score.CompareTo(a.score));
+                entries.Add(mine.Scores[0]);
+            }
+            Fill(entries);
+        }));
+    }
+
+    // the friends' scores
+    public void LeaderBoardSelectedFB()
+    {
+        FB.GetFriendsScores(result => Fill(result.Scores));
+    }
+
+    public void back()
+    {
+        Clear();
+    }
+
+    void Fill(List<ScoreEntry> entries)
+    {
+        Clear();
+        entries.Sort((a, b) => b.score.CompareTo(a.score));
+
+        for (int i = 0; i < entries.Count; i++)
+        {
+            GameObject image = new GameObject("Entry" + i);
+            image.transform.parent = transform;
+            image.SetActive(false);
+            UITexture texture = image.AddComponent<UITexture>();
+            FB.GetPicture(entries[i].fbid, picture => texture.mainTexture = picture.Texture);
+
+            leaderboardUserInfo info = image.AddComponent<leaderboardUserInfo>();
+            info.Image = image;
+            info.name = entries[i].name;
+            info.score = entries[i].score.ToString();
+            info.rank = (i + 1).ToString();
+            ImageList.Add(info);
+        }
+
+        for (int i = 0; i < _rows.Length; i++)
+        {
+            _rows[i].SetActive(i < ImageList.Count);
+            if (i < ImageList.Count)
+            {
+                Transform row = _rows[i].transform;
+                row.FindChild("FBImage").GetComponent<UITexture>().mainTexture = ImageList[i].Image.GetComponent<UITexture>().mainTexture;
+                row.FindChild("NameLabel").GetComponent<UILabel>().text = ImageList[i].name;
+                row.FindChild("RankLabel").GetComponent<UILabel>().text = ImageList[i].rank;
+                row.FindChild("ScoreLabel").GetComponent<UILabel>().text = ImageList[i].score;
+            }
+        }
+    }
+
+    void Clear()
+    {
+        foreach (leaderboardUserInfo info in ImageList)
+        {
+            Destroy(info.Image);
+        }
+        ImageList.Clear();
+    }
+}

@@ -1,0 +1,7 @@
+public enum ChaseModeGoals
+{
+	Tokens,
+	Stunts,
+	Obstacles,
+	Free
+}

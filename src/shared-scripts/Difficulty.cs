@@ -1,0 +1,6 @@
+public enum Difficulty
+{
+	BEGINNER,
+	EXPERT,
+	HARAKIRI
+}
