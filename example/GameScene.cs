@@ -20,13 +20,14 @@ public static class GameScene
 	public static void BuildNormal(string sceneName)
 	{
 		Refs r = Common(GameMode.NormalMode);
-		GameObject track = Obj("Track");
+		// "Track" holds groups (BuildRuntimeTrack reads the grandparent of every object it hands out)
 		GameObject traffic = Obj("Traffic");
-		Course(r, track, traffic);
+		Course(r, Obj("Track/Course"), traffic);
 		// scenery on both sides up to the end of the level, so every sector holds something
+		GameObject scenery = Obj("Track/Scenery");
 		for (int z = 0; z <= 1100; z += 50)
 			for (int side = -1; side <= 1; side += 2)
-				Visual("Building_" + z + (side < 0 ? "_L" : "_R"), track, new Vector3(16f * side, 5f, z));
+				Visual("Building_" + z + (side < 0 ? "_L" : "_R"), scenery, new Vector3(16f * side, 5f, z));
 		Add<_SpecialUI>("SpecialUI");
 	}
 
@@ -99,12 +100,9 @@ public static class GameScene
 
 		// The player: plane and ball under the Player object (CollidableObject and ItemKamiGem take
 		// the Player from the parent of what hit them), which FlightTrigger moves as the offset root.
-		GameObject playerRoot = Obj("Player");
-		playerRoot.transform.position = new Vector3(0, LaneY, 0);
-		r.playerRoot = playerRoot;
-
-		GameObject planeGo = Obj("PlaneController", playerRoot);
-		planeGo.transform.localPosition = new Vector3(0, -LaneY, 0); // path origin; flies at the lane height
+		// Plane and ball are made before the Player object (then put under it), so their Awake,
+		// which takes the path origin from where they stand, runs before Player's Reset moves them.
+		GameObject planeGo = Obj("PlaneController");
 		planeGo.tag = "Player";
 		planeGo.AddComponent<Rigidbody>();
 		Box(planeGo, new Vector3(1f, 0.4f, 1.5f), false);
@@ -122,12 +120,13 @@ public static class GameScene
 		wardash.pathName = "wardashpath";
 		wardash.nodes = new List<Vector3> { new Vector3(0, LaneY, 0), new Vector3(0, LaneY + 3, 30), new Vector3(2, LaneY + 1, 60), new Vector3(0, LaneY, 90) };
 		PlaneHeightModifier height = planeGo.AddComponent<PlaneHeightModifier>();
-		height.normalHeight = 4f;   // the movement height the plane starts with
-		height.modified = 2f;       // inside a height checkpoint
+		// flown at full down the plane is at y -0.5: a ball made there is low enough for sinkeffect
+		plane._movementHeight = 2.6f;
+		height.normalHeight = 2.6f; // the movement height outside checkpoints
+		height.modified = 1.3f;     // inside a height checkpoint
 		r.plane = plane;
 
-		GameObject ballGo = Obj("Ball", playerRoot);
-		ballGo.transform.localPosition = new Vector3(0, -LaneY, 0);
+		GameObject ballGo = Obj("Ball");
 		ballGo.tag = "Player";
 		ballGo.AddComponent<Rigidbody>();
 		ballGo.AddComponent<SphereCollider>().radius = 0.5f;
@@ -136,10 +135,18 @@ public static class GameScene
 		BallController ball = ballGo.AddComponent<BallController>();
 		ball._tiltControls = tilt;
 		ball._baseVelocity = PlaneSpeed;
+		ball._movementHeight = 2.6f;
 		ball._initialPathPos = ballGo.transform.position; // its private Awake hides BaseController's, which would set this
 		ball._sfxBallRoll = Clip("sfx_ball_roll");
 		ball.waterEffects = new[] { splash };
 		r.ball = ball;
+
+		// the Player object at the lane height; plane and ball keep the path origin (0, 0, 0) under it
+		GameObject playerRoot = new GameObject("Player");
+		playerRoot.transform.position = new Vector3(0, LaneY, 0);
+		planeGo.transform.parent = playerRoot.transform;
+		ballGo.transform.parent = playerRoot.transform;
+		r.playerRoot = playerRoot;
 
 		GameObject effects = Obj("PlayerEffects");
 		GameObject sonicBoom = Obj("SonicBoom");

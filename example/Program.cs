@@ -9,9 +9,11 @@ public static class Scenes
 {
 	public static readonly List<string> Names = new List<string>();
 
+	// Once per run: the engine keeps its registry across Engine.Reset, so a second call changes nothing.
 	public static void Register()
 	{
-		Names.Clear();
+		if (Names.Count > 0)
+			return;
 		Add("0_NewUI", MenuScene.Build);
 		Add("1.1_Normal_NewYork", () => GameScene.BuildNormal("1.1_Normal_NewYork"));
 		Add("1.2_Normal_Subway", () => GameScene.BuildNormal("1.2_Normal_Subway"));
@@ -213,9 +215,13 @@ public static class Host
 		text.Append(FullPath(go)).Append(": ");
 		text.Append(go.activeInHierarchy ? "active" : go.activeSelf ? "inactive (a parent is off)" : "inactive");
 		text.Append(", at ").Append(V(go.transform.position));
+		if (go.transform.parent != null && go.transform.localPosition != go.transform.position)
+			text.Append(" (local ").Append(V(go.transform.localPosition)).Append(')');
 		Vector3 euler = go.transform.eulerAngles;
 		if (euler != Vector3.zero)
 			text.Append(", turned ").Append(V(euler));
+		if (go.transform.localScale != Vector3.one)
+			text.Append(", scale ").Append(V(go.transform.localScale));
 		foreach (Component component in go.GetComponents<Component>())
 		{
 			if (component == null || component is Transform)
@@ -236,6 +242,17 @@ public static class Host
 
 	static string Tree(string path)
 	{
+		if (path.Length == 0 || path == "/")
+		{
+			StringBuilder roots = new StringBuilder("scene roots:");
+			foreach (GameObject r in Engine.AllObjects())
+				if (r.transform.parent == null)
+				{
+					roots.Append("\n  ").Append(r.name).Append(r.activeSelf ? "" : " (off)");
+					AppendChildren(roots, r.transform, 2);
+				}
+			return roots.ToString();
+		}
 		GameObject go = FindPath(path);
 		if (go == null)
 			return "no object at " + path;

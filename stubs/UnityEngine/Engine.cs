@@ -56,12 +56,10 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in objects)
-			{
-				g.destroyed = true;
-				foreach (Component c in g.comps)
-					c.destroyed = true;
-			}
+			busy++;
+			foreach (GameObject g in objects.ToArray())
+				if (!g.destroyed && g.transform.p == null)
+					DestroyNow(g);
 			objects.Clear();
 			behaviours.RemoveAll(m => m.destroyed);
 			doomed.Clear();
@@ -272,6 +270,9 @@ namespace UnityEngine
 			{
 				x.asset = true;
 				objects.Remove(x);
+				foreach (Component c in x.comps)
+					if (c is MonoBehaviour m)
+						m.isOn = false;
 			}
 		}
 
@@ -324,10 +325,10 @@ namespace UnityEngine
 			else if (!on && m.isOn)
 			{
 				m.isOn = false;
-				if (!active)
-					m.StopAllCoroutines();
 				Call(m, "OnDisable");
 			}
+			if (!active)
+				m.StopAllCoroutines();   // an inactive object runs no coroutines (a disabled script keeps its own)
 		}
 
 		internal static void DestroyNow(Object o)

@@ -24,7 +24,7 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			foreach (Engine.Timer t in Engine.timers)
-				if (t.owner == this && (methodName == null || t.name == methodName))
+				if (ReferenceEquals(t.owner, this) && (methodName == null || t.name == methodName))
 					t.dead = true;
 		}
 
@@ -59,7 +59,7 @@ namespace UnityEngine
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Engine.routines)
-				if (c.owner == this)
+				if (ReferenceEquals(c.owner, this))
 					c.done = true;
 		}
 	}
