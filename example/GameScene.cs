@@ -87,12 +87,11 @@ public static class GameScene
 		public GameObject playerRoot;
 		public Camera playerCamera;
 		public Marker marker;
-		public GameMode mode;
 	}
 
 	static Refs Common(GameMode mode)
 	{
-		Refs r = new Refs { mode = mode };
+		Refs r = new Refs();
 
 		GameObject soundManager = Obj("SoundManager");
 		soundManager.AddComponent<SoundManager>()._backgroundMusic = Clip("music_game");
@@ -167,7 +166,7 @@ public static class GameScene
 		GameObject ballMesh = Visual("BallMesh", ballGo, Vector3.zero);
 		ballMesh.AddComponent<sinkeffect>()._playerCamera = playerCamera.gameObject;
 
-		SwipeController swipe = playerRoot.AddComponent<SwipeController>();
+		playerRoot.AddComponent<SwipeController>();
 		Player player = playerRoot.AddComponent<Player>();
 		r.player = player;
 		player._planeController = plane;
@@ -347,8 +346,15 @@ public static class GameScene
 		UILabel lblExpert = Label("Expert/LblExpert", "Expert", difficulty);
 		Button("Harakiri", difficulty, "DifficultyHarakiri", difficulty);
 		UILabel lblHarakiri = Label("Harakiri/LblHarakiri", "Harakiri", difficulty);
+		// unlocked look, as UnLockExpert/UnLockHarakiri leave it; PanelDifficulty's Awake locks what is locked
+		lblExpert.color = new Color(0.9843137f, 0f, 0.003921569f);
+		lblExpert.effectStyle = UILabel.Effect.Outline;
+		lblHarakiri.color = Color.black;
+		lblHarakiri.effectStyle = UILabel.Effect.Outline;
 		GameObject lockExpert = Add<UISprite>("Expert/Lock", difficulty).gameObject;
 		GameObject lockHarakiri = Add<UISprite>("Harakiri/Lock", difficulty).gameObject;
+		lockExpert.SetActive(false);
+		lockHarakiri.SetActive(false);
 		GameObject buyPanel = Obj("BuyPanel", difficulty);
 		UILabel lblMessage = Label("LblMessage", "", buyPanel);
 		Button("Buy", difficulty, "BuyPressed", buyPanel);

@@ -100,8 +100,9 @@ public static class MenuScene
 		clickHandler.label = Label(dialog + "/Label", "");
 		clickHandler.result = Label(dialog + "/Result", "");
 		clickHandler.input = Add<UIInput>(dialog + "/Input");
-		Btn(dialog + "/BtnClose", Obj(dialog), "Hide", "Close");
-		Btn("UI Root/Camera/AnchorSocial/BtnDialog", Obj(dialog), "Display", "Invite");
+		// wired through UIButton.onClick, which calls ClickHandler directly (the dialog is off when opened)
+		ClickButton(dialog + "/BtnClose", clickHandler, "Hide", "Close");
+		ClickButton("UI Root/Camera/AnchorSocial/BtnDialog", clickHandler, "Display", "Invite");
 		Obj(dialog).SetActive(false);
 
 		BuildPlaneSelection(ui);
@@ -341,6 +342,14 @@ public static class MenuScene
 		go.GetComponent<BoxCollider>().size = new Vector3(160f, 60f, 1f);
 		Label(path + "/Label", caption);
 		return go;
+	}
+
+	// A button whose UIButton.onClick calls METHOD on TARGET, and its caption.
+	static void ClickButton(string path, MonoBehaviour target, string method, string caption)
+	{
+		Add<BoxCollider>(path).size = new Vector3(160f, 60f, 1f);
+		Add<UIButton>(path).onClick.Add(new EventDelegate(target, method));
+		Label(path + "/Label", caption);
 	}
 
 	static AudioClip Clip(string name)

@@ -95,7 +95,7 @@ public class GameLogic : MonoBehaviour {
 			chaseModeGoals = ChaseModeGoals.Stunts;
 
 		else if(goals == "Obstacles")
-			chaseModeGoals = ChaseModeGoals.Free;
+			chaseModeGoals = ChaseModeGoals.Obstacles;
 	}
 	
 	void BuildRuntimeTrack()

@@ -18,6 +18,7 @@ public class PlaneHeightModifier : MonoBehaviour {
 	void OnEnable()
 	{
 		newHeight = normalHeight;
+		newTiltAmountExp = normalTiltAmount;
 	}
     private void OnTriggerEnter (Collider other ) {
 		if (other.tag == "HeightCheckpoint") {
