@@ -501,6 +501,8 @@ public static class GameScene
 	static GameObject TrackPath(string name, GameObject parent, float length, bool firstPath, bool tutorial)
 	{
 		GameObject path = Obj(name, parent);
+		if (!firstPath) // parked behind the start until placed: Marker counts the tokens ahead, on paths off too
+			path.transform.localPosition = new Vector3(0, 0, -1000);
 		ModularBox(path, length);
 		TrackPath logic = path.AddComponent<TrackPath>();
 		logic._firstPath = firstPath;

@@ -1,0 +1,183 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// A game test that also hears what the game and the service stand-ins print while the commands run.
+public abstract class HeardGameTest : GameTest
+{
+	protected const string Level = "1.1_Normal_NewYork";
+	protected static readonly string[] Start = { "click Beginner", "tap", "wait 2.1" }; // running from here
+
+	// A game saved by an earlier run (no first launch), plus EXTRA key/value pairs; read as a restart reads it.
+	protected void SavedGame(params string[] extra)
+	{
+		string text = "KEY_FOR_LAUNCH_FIRST_TIME\tint\t0\nKEY_FOR_INDEX_OF_SELECTED_PLANE\tint\t5\n";
+		for (int i = 0; i < extra.Length; i += 2)
+			text += extra[i] + "\tint\t" + extra[i + 1] + "\n";
+		File.WriteAllText(Path.Combine(DataPath, "prefs.txt"), text);
+		Engine.Reset();
+	}
+
+	protected string Heard(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter heard = new StringWriter();
+		Console.SetOut(heard);
+		try { Run(commands); }
+		finally { Console.SetOut(console); }
+		return heard.ToString();
+	}
+
+	// the debug landing: L is read in FixedUpdate, which some frames have none of, so a second press a frame later
+	protected void Land()
+	{
+		Run("key L");
+		if (!Run("show Player/PlaneController").Contains("BoxCollider enabled=false"))
+			Run("frames 1", "key L");
+	}
+
+	// m/s along the track over the next 0.1 s, from the positions `show` prints
+	protected float Speed(string path)
+	{
+		float z = Z(path);
+		Run("frames 6");
+		return (Z(path) - z) * 10f;
+	}
+
+	float Z(string path)
+	{
+		Match at = Regex.Match(Run("show " + path), @" at \([^,]+, [^,]+, ([^)]+)\)");
+		return float.Parse(at.Groups[1].Value, CultureInfo.InvariantCulture);
+	}
+}
+
+// Issue 4: the rules the game's own classes carry, through the scenes as they join them.
+public class GameClassTests : HeardGameTest
+{
+	// DB.SetDB: defaults on the first run only
+	[Fact]
+	public void FirstRunSavesDefaultsAndARestartKeepsWhatTheGameSaved()
+	{
+		Load("3.2_EndlessMode");
+		string first = Run("prefs KEY_FOR_LAUNCH_FIRST_TIME", "prefs KEY_FOR_INDEX_OF_SELECTED_PLANE", "prefs KEY_FOR__PLANE_LOCKED_BEAST_PLANE");
+		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 1", first);
+		Assert.Contains("KEY_FOR_INDEX_OF_SELECTED_PLANE = 5", first);
+		Assert.Contains("KEY_FOR__PLANE_LOCKED_BEAST_PLANE = 1", first);
+		Run(Start);
+		Run("wait 5"); // the tutorial comes up and clears the first-launch flag
+		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 0", Run("prefs KEY_FOR_LAUNCH_FIRST_TIME"));
+
+		Engine.Reset(); // the program starts again on the same saved data
+		Load("3.2_EndlessMode");
+		string second = Run("prefs KEY_FOR_LAUNCH_FIRST_TIME", "prefs KEY_FOR_INDEX_OF_SELECTED_PLANE");
+		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 0", second);
+		Assert.Contains("KEY_FOR_INDEX_OF_SELECTED_PLANE = 5", second);
+	}
+
+	// Messenger: "GameMessage.PLANE_SELECTED" reaches the plane display and the analytics; once the
+	// plane list is hidden (PlaneDisplay.OnDisable -> RemoveListener) only the analytics still hear it.
+	[Fact]
+	public void ABroadcastReachesItsListenersAndNotOneThatRemovedItself()
+	{
+		SavedGame("KEY_FOR_NO_OF_TOKEN_COINS", "5000", "KEY_FOR_NO_OF_MARKER", "300", "KEY_FOR__PLANE_LOCKED_BEAST_PLANE", "1");
+		Load("0_NewUI");
+		string shown = Heard("click MainScreenPanel/storyUiElements/BtnPlanes", "click Grid/Beast");
+		Assert.Contains("Information : Plane_Beast", shown);
+		Assert.Contains("[Answers stand-in] LogCustom Plane Selected", shown);
+		Run("click PlaneSelection/Buttons/Buy", "click PlaneSelection/BtnBack");
+		string hidden = Heard("click ConfirmationPopUp/BtnYes"); // buys the Beast: broadcasts it again
+		Assert.Contains("[Answers stand-in] LogCustom Plane Selected", hidden);
+		Assert.DoesNotContain("Information :", hidden);
+	}
+
+	// SpeedModifier through Player: a boost takes the plane (16 m/s) to 3x, holds it 1 s times the
+	// plane's power multiplier (Original 1, Beast 3), then brings it back to 1x in 2 s.
+	[Theory]
+	[InlineData(5, 1.1)]
+	[InlineData(2, 3.1)]
+	public void ABoostRunsTheSpeedEnvelope(int plane, double held)
+	{
+		const string Plane = "Player/PlaneController";
+		SavedGame("KEY_FOR_INDEX_OF_SELECTED_PLANE", plane.ToString(), "KEY_FOR_NO_OF_BOOST_COINS", "1");
+		Load(Level);
+		Run(Start);
+		Run("axis 1 0", "wait 1"); // flies right of the obstacles
+		Assert.InRange(Speed(Plane), 15.8f, 16.2f);
+		Run("key B");
+		Assert.InRange(Speed(Plane), 24f, 44f); // rising for 0.1 s
+		Run("wait 0.1");
+		Assert.InRange(Speed(Plane), 47.8f, 48.2f);
+		Run("wait " + (held - 0.6).ToString(CultureInfo.InvariantCulture));
+		Assert.InRange(Speed(Plane), 47.8f, 48.2f);
+		Run("wait 1"); // halfway down
+		Assert.InRange(Speed(Plane), 28f, 36f);
+		Run("wait 1.2");
+		Assert.InRange(Speed(Plane), 15.8f, 16.2f);
+	}
+
+	// ... and a crash as a ball takes it to a quarter in 0.1 s, then back to 1x over 3 s.
+	[Fact]
+	public void ACrashAsABallSlowsItToAQuarterThenItRecovers()
+	{
+		const string Ball = "Player/Ball";
+		SavedGame();
+		Load(Level);
+		Run(Start);
+		Run("wait 8.5", "key Space"); // a ball 12 m before the first obstacle
+		Assert.InRange(Speed(Ball), 7.8f, 8.2f);
+		Run("wait 1.4"); // it hits
+		Assert.InRange(Speed(Ball), 1.9f, 3f);
+		Run("wait 1.3");
+		Assert.InRange(Speed(Ball), 4.5f, 6.5f);
+		Run("wait 2");
+		Assert.InRange(Speed(Ball), 7.8f, 8.2f);
+	}
+
+	// GenericPanelHandler: the intro panel takes a tap only while shown.
+	[Fact]
+	public void AHiddenPanelTakesNoInput()
+	{
+		Load(Level);
+		Assert.Contains(": inactive", Run("show PanelIntro"));
+		Assert.DoesNotContain("Starting game", Heard("tap", "wait 3")); // the difficulty panel is up
+		Run("click Beginner");
+		Assert.Contains(": active", Run("show PanelIntro"));
+		Assert.Contains("Starting game", Heard("tap", "wait 2.1"));
+		Assert.Contains(": inactive", Run("show PanelIntro"));
+		Assert.DoesNotContain("Starting game", Heard("tap", "wait 3"));
+	}
+
+	// TrackSector: a 100 m sector shows from 100 m before it, hides 20 m past it, and goes on after a pause.
+	[Fact]
+	public void SectorsShowAndHideAsThePlayerPassesAlsoAfterAPause()
+	{
+		SavedGame(); // not a first launch: the pause button works
+		Load(Level);
+		Run(Start);
+		Run("wait 3.5"); // at about 57 m
+		Assert.Contains(": active", Run("show Sector0/Building_0_L"));
+		Assert.Contains(": inactive", Run("show Sector2/Building_200_L"));
+		Run("click PanelHUD/TopRight/PauseButton", "wait 1", "click PanelPause/Resume", "wait 5"); // at about 137 m
+		Assert.Contains(": inactive", Run("show Sector0/Building_0_L"));
+		Assert.Contains(": active", Run("show Sector1/Building_100_L"));
+		Assert.Contains(": active", Run("show Sector2/Building_200_L"));
+		Assert.Contains(": inactive", Run("show Sector3/Building_300_L"));
+	}
+
+	// GameOverHandler: the marker timer (22 s) running out ends the run "Out of time".
+	[Fact]
+	public void TheMarkerTimersEndReachesGameOver()
+	{
+		SavedGame();
+		Load(Level);
+		Run(Start);
+		Land(); // the marker 100 m ahead is never reached
+		Assert.DoesNotContain("GAME_OVER", Heard("wait 20"));
+		Assert.Contains("GameMessage.GAME_OVER", Heard("wait 4"));
+		Assert.Contains("text=\"Out of time\"", Run("show DeathMessage/Label"));
+		Assert.Contains(": active", Run("show PanelGameOverSorry(Clone)"));
+	}
+}
