@@ -1,77 +1,33 @@
-using System;
 using System.Globalization;
-using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// A game test that also hears what the game and the service stand-ins print while the commands run.
-public abstract class HeardGameTest : GameTest
-{
-	protected const string Level = "1.1_Normal_NewYork";
-	protected static readonly string[] Start = { "click Beginner", "tap", "wait 2.1" }; // running from here
-
-	// A game saved by an earlier run (no first launch), plus EXTRA key/value pairs; read as a restart reads it.
-	protected void SavedGame(params string[] extra)
-	{
-		string text = "KEY_FOR_LAUNCH_FIRST_TIME\tint\t0\nKEY_FOR_INDEX_OF_SELECTED_PLANE\tint\t5\n";
-		for (int i = 0; i < extra.Length; i += 2)
-			text += extra[i] + "\tint\t" + extra[i + 1] + "\n";
-		File.WriteAllText(Path.Combine(DataPath, "prefs.txt"), text);
-		Engine.Reset();
-	}
-
-	protected string Heard(params string[] commands)
-	{
-		TextWriter console = Console.Out;
-		StringWriter heard = new StringWriter();
-		Console.SetOut(heard);
-		try { Run(commands); }
-		finally { Console.SetOut(console); }
-		return heard.ToString();
-	}
-
-	// the debug landing: L is read in FixedUpdate, which some frames have none of, so a second press a frame later
-	protected void Land()
-	{
-		Run("key L");
-		if (!Run("show Player/PlaneController").Contains("BoxCollider enabled=false"))
-			Run("frames 1", "key L");
-	}
-
-	// m/s along the track over the next 0.1 s, from the positions `show` prints
-	protected float Speed(string path)
-	{
-		float z = Z(path);
-		Run("frames 6");
-		return (Z(path) - z) * 10f;
-	}
-
-	float Z(string path)
-	{
-		Match at = Regex.Match(Run("show " + path), @" at \([^,]+, [^,]+, ([^)]+)\)");
-		return float.Parse(at.Groups[1].Value, CultureInfo.InvariantCulture);
-	}
-}
-
 // Issue 4: the rules the game's own classes carry, through the scenes as they join them.
-public class GameClassTests : HeardGameTest
+public class GameClassTests : GameTest
 {
+	// m/s along the track over the next 0.1 s, from the positions `show` prints
+	float Speed(string path)
+	{
+		float z = PositionOf(path).z;
+		Run("frames 6");
+		return (PositionOf(path).z - z) * 10f;
+	}
+
 	// DB.SetDB: defaults on the first run only
 	[Fact]
 	public void FirstRunSavesDefaultsAndARestartKeepsWhatTheGameSaved()
 	{
-		Load("3.2_EndlessMode");
+		Load(ChaseLevel);
 		string first = Run("prefs KEY_FOR_LAUNCH_FIRST_TIME", "prefs KEY_FOR_INDEX_OF_SELECTED_PLANE", "prefs KEY_FOR__PLANE_LOCKED_BEAST_PLANE");
 		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 1", first);
 		Assert.Contains("KEY_FOR_INDEX_OF_SELECTED_PLANE = 5", first);
 		Assert.Contains("KEY_FOR__PLANE_LOCKED_BEAST_PLANE = 1", first);
-		Run(Start);
+		Run(StartBeginnerRun);
 		Run("wait 5"); // the tutorial comes up and clears the first-launch flag
 		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 0", Run("prefs KEY_FOR_LAUNCH_FIRST_TIME"));
 
 		Engine.Reset(); // the program starts again on the same saved data
-		Load("3.2_EndlessMode");
+		Load(ChaseLevel);
 		string second = Run("prefs KEY_FOR_LAUNCH_FIRST_TIME", "prefs KEY_FOR_INDEX_OF_SELECTED_PLANE");
 		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 0", second);
 		Assert.Contains("KEY_FOR_INDEX_OF_SELECTED_PLANE = 5", second);
@@ -82,13 +38,13 @@ public class GameClassTests : HeardGameTest
 	[Fact]
 	public void ABroadcastReachesItsListenersAndNotOneThatRemovedItself()
 	{
-		SavedGame("KEY_FOR_NO_OF_TOKEN_COINS", "5000", "KEY_FOR_NO_OF_MARKER", "300", "KEY_FOR__PLANE_LOCKED_BEAST_PLANE", "1");
+		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 5000, "KEY_FOR_NO_OF_MARKER", 300, "KEY_FOR__PLANE_LOCKED_BEAST_PLANE", 1);
 		Load("0_NewUI");
-		string shown = Heard("click MainScreenPanel/storyUiElements/BtnPlanes", "click Grid/Beast");
+		string shown = Run("click MainScreenPanel/storyUiElements/BtnPlanes", "click Grid/Beast");
 		Assert.Contains("Information : Plane_Beast", shown);
 		Assert.Contains("[Answers stand-in] LogCustom Plane Selected", shown);
 		Run("click PlaneSelection/Buttons/Buy", "click PlaneSelection/BtnBack");
-		string hidden = Heard("click ConfirmationPopUp/BtnYes"); // buys the Beast: broadcasts it again
+		string hidden = Run("click ConfirmationPopUp/BtnYes"); // buys the Beast: broadcasts it again
 		Assert.Contains("[Answers stand-in] LogCustom Plane Selected", hidden);
 		Assert.DoesNotContain("Information :", hidden);
 	}
@@ -101,9 +57,9 @@ public class GameClassTests : HeardGameTest
 	public void ABoostRunsTheSpeedEnvelope(int plane, double held)
 	{
 		const string Plane = "Player/PlaneController";
-		SavedGame("KEY_FOR_INDEX_OF_SELECTED_PLANE", plane.ToString(), "KEY_FOR_NO_OF_BOOST_COINS", "1");
-		Load(Level);
-		Run(Start);
+		SavedAfterFirstGame("KEY_FOR_INDEX_OF_SELECTED_PLANE", plane, "KEY_FOR_NO_OF_BOOST_COINS", 1);
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Run("axis 1 0", "wait 1"); // flies right of the obstacles
 		Assert.InRange(Speed(Plane), 15.8f, 16.2f);
 		Run("key B");
@@ -123,9 +79,9 @@ public class GameClassTests : HeardGameTest
 	public void ACrashAsABallSlowsItToAQuarterThenItRecovers()
 	{
 		const string Ball = "Player/Ball";
-		SavedGame();
-		Load(Level);
-		Run(Start);
+		SavedAfterFirstGame();
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Run("wait 8.5", "key Space"); // a ball 12 m before the first obstacle
 		Assert.InRange(Speed(Ball), 7.8f, 8.2f);
 		Run("wait 1.4"); // it hits
@@ -140,23 +96,23 @@ public class GameClassTests : HeardGameTest
 	[Fact]
 	public void AHiddenPanelTakesNoInput()
 	{
-		Load(Level);
+		Load(NormalLevel);
 		Assert.Contains(": inactive", Run("show PanelIntro"));
-		Assert.DoesNotContain("Starting game", Heard("tap", "wait 3")); // the difficulty panel is up
+		Assert.DoesNotContain("Starting game", Run("tap", "wait 3")); // the difficulty panel is up
 		Run("click Beginner");
 		Assert.Contains(": active", Run("show PanelIntro"));
-		Assert.Contains("Starting game", Heard("tap", "wait 2.1"));
+		Assert.Contains("Starting game", Run("tap", "wait 2.1"));
 		Assert.Contains(": inactive", Run("show PanelIntro"));
-		Assert.DoesNotContain("Starting game", Heard("tap", "wait 3"));
+		Assert.DoesNotContain("Starting game", Run("tap", "wait 3"));
 	}
 
 	// TrackSector: a 100 m sector shows from 100 m before it, hides 20 m past it, and goes on after a pause.
 	[Fact]
 	public void SectorsShowAndHideAsThePlayerPassesAlsoAfterAPause()
 	{
-		SavedGame(); // not a first launch: the pause button works
-		Load(Level);
-		Run(Start);
+		SavedAfterFirstGame(); // not a first launch: the pause button works
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Run("wait 3.5"); // at about 57 m
 		Assert.Contains(": active", Run("show Sector0/Building_0_L"));
 		Assert.Contains(": inactive", Run("show Sector2/Building_200_L"));
@@ -171,12 +127,12 @@ public class GameClassTests : HeardGameTest
 	[Fact]
 	public void TheMarkerTimersEndReachesGameOver()
 	{
-		SavedGame();
-		Load(Level);
-		Run(Start);
+		SavedAfterFirstGame();
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Land(); // the marker 100 m ahead is never reached
-		Assert.DoesNotContain("GAME_OVER", Heard("wait 20"));
-		Assert.Contains("GameMessage.GAME_OVER", Heard("wait 4"));
+		Assert.DoesNotContain("GAME_OVER", Run("wait 20"));
+		Assert.Contains("GameMessage.GAME_OVER", Run("wait 4"));
 		Assert.Contains("text=\"Out of time\"", Run("show DeathMessage/Label"));
 		Assert.Contains(": active", Run("show PanelGameOverSorry(Clone)"));
 	}

@@ -1,6 +1,3 @@
-using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -9,33 +6,9 @@ using Xunit;
 // Jobs G10-G17 of the game scenes, run through the host's commands, and the rules they rest on.
 public class GameWorldTests : GameTest
 {
-	// Runs the commands; returns everything printed, the game's log and the service stand-ins' lines too.
-	string Play(params string[] commands)
-	{
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		try { Run(commands); }
-		finally { Console.SetOut(console); }
-		return printed.ToString();
-	}
-
-	// Saved as after a first game: the tutorial is done.
-	static void LaterLaunch()
-	{
-		DB.setIntForKey(5, "KEY_FOR_INDEX_OF_SELECTED_PLANE");
-		DB.setIntForKey(0, "KEY_FOR_LAUNCH_FIRST_TIME");
-	}
-
-	// Picks Beginner, taps and waits out the zoom-in: the run has begun.
-	string Begin()
-	{
-		return Play("click Beginner", "tap", "wait 2.1");
-	}
-
 	string StartRun(string scene)
 	{
-		return Play("load " + scene, "frames 2") + Begin();
+		return Load(scene) + Run(StartBeginnerRun);
 	}
 
 	// Places the player's active controller at Z (the physics moves it on from there).
@@ -43,24 +16,6 @@ public class GameWorldTests : GameTest
 	{
 		Transform t = GameObject.Find("Player").GetComponent<Player>().activeController.transform;
 		t.position = new Vector3(t.position.x, t.position.y, z);
-	}
-
-	// Each test as a new start of the program: the statics the scripts keep for its whole life at their first values
-	// (ads not set up, no CB made, the kami gems taken re-read from the saved count).
-	public GameWorldTests()
-	{
-		GameLogic.doOnce = true;
-		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-		typeof(CB).GetField("IsFirstTime", flags).SetValue(null, true);
-		typeof(ItemKamiGem).GetField("loadedFromDB", flags).SetValue(null, false);
-	}
-
-	// The world position "show PATH" prints.
-	Vector3 At(string path)
-	{
-		Match m = Regex.Match(Run("show " + path), @"at \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
-		Func<int, float> f = i => float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture);
-		return new Vector3(f(1), f(2), f(3));
 	}
 
 	bool Active(string path)
@@ -88,7 +43,7 @@ public class GameWorldTests : GameTest
 		{
 			StartRun("1.2_Normal_Subway");
 			MoveTo(1100f);
-			Assert.Contains("GAME_ENDED", Play("wait 1"));
+			Assert.Contains("GAME_ENDED", Run("wait 1"));
 			Assert.Contains("inactive", Run("show PanelHUD"));
 			Assert.Contains(": active", Run("show PanelLevelComplete"));
 			Assert.Contains("text=\"80\"", Run("show PanelLevelComplete/LblCoins"));
@@ -106,23 +61,23 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void G11_TutorialPickupsPauseTheFirstGameAndShowTheirPart()
 	{
-		Assert.Contains("TrackPath_Tutorial\n", Play("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager"));
-		string output = Begin() + Play("wait 3");
+		Assert.Contains("TrackPath_Tutorial\n", Run("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager"));
+		string output = Run(StartBeginnerRun) + Run("wait 3");
 		Assert.Contains("text=\"22\"", Run("show Center/LblMarkerTime")); // the marker timer holds
 		string[][] parts = { new[] { "GoldTutorial", "BottomLeft" }, new[] { "MagnetTutorial", "BottomRightMag" },
 			new[] { "BoostTutorial", "BottomRightBoost" }, new[] { "KamigemTutorial", "BottomRightGem" } };
 		foreach (string[] part in parts)
 		{
 			Assert.Contains(part[0] + "\nMESSAGE RECEIVEDGameMessage.GAME_TUTORIAL", output);
-			float z = At("Player/PlaneController").z;
+			float z = PositionOf("Player/PlaneController").z;
 			Run("wait 1");
-			Assert.Equal(z, At("Player/PlaneController").z); // paused
+			Assert.Equal(z, PositionOf("Player/PlaneController").z); // paused
 			string panel = Run("tree TutorialPanel");
 			Assert.Contains("\n  " + part[1] + "\n", panel);
 			Assert.Equal(5, Regex.Matches(panel, @"^  \w+ \(off\)$", RegexOptions.Multiline).Count);
-			Assert.Contains("GAME_RESUMED", Play(part[0] == "KamigemTutorial" ? "click TutorialPanel/Skip" : "click TutorialPanel/" + part[1] + "/Press"));
+			Assert.Contains("GAME_RESUMED", Run(part[0] == "KamigemTutorial" ? "click TutorialPanel/Skip" : "click TutorialPanel/" + part[1] + "/Press"));
 			Assert.Contains("inactive", Run("show TutorialPanel"));
-			output = Play("wait 3");
+			output = Run("wait 3");
 		}
 		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 0", Run("prefs KEY_FOR_LAUNCH_FIRST_TIME"));
 		Assert.DoesNotContain("Tutorial", Run("show GameLogic"));
@@ -131,67 +86,66 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void G12_TracksAreCutIntoSectorsOrPlacedAsPathsAndBlocksAhead()
 	{
-		LaterLaunch();
-		Assert.Contains("Building run-time track with 12 sectors", StartRun("1.1_Normal_NewYork"));
+		SavedAfterFirstGame();
+		Assert.Contains("Building run-time track with 12 sectors", StartRun(NormalLevel));
 		Assert.Equal(12, Regex.Matches(Run("tree RuntimeTrack"), @"^  Sector\d+$", RegexOptions.Multiline).Count);
 		Assert.DoesNotContain("Building_", Run("tree Track"));
 		Assert.True(Active("Sector0/Building_0_L"));
 		Assert.False(Active("Sector5/Building_500_L"));
 
-		StartRun("3.2_EndlessMode");
+		StartRun(ChaseLevel);
 		Assert.True(Active("TrackPath_First"));
 		Assert.False(Active("TrackPath_Tutorial"));
-		Assert.Equal(0f, At("TrackPath_First").z);
+		Assert.Equal(0f, PositionOf("TrackPath_First").z);
 		Run("wait 1");
 		// the camera passed the start: one of the blocks behind moved ahead of the first block
-		string ahead = At("ChaseBlock1").z == 600f ? "ChaseBlock1" : "ChaseBlock2";
+		string ahead = PositionOf("ChaseBlock1").z == 600f ? "ChaseBlock1" : "ChaseBlock2";
 		string other = ahead == "ChaseBlock1" ? "ChaseBlock2" : "ChaseBlock1";
-		Assert.Equal(-600f, At(other).z);
+		Assert.Equal(-600f, PositionOf(other).z);
 		MoveTo(830f);
 		Run("wait 1");
 		string[] random = { "TrackPath_A", "TrackPath_B", "TrackPath_C" };
-		Assert.Equal(new[] { 600f, 800f }, random.Where(Active).Select(p => At(p).z).OrderBy(z => z));
+		Assert.Equal(new[] { 600f, 800f }, random.Where(Active).Select(p => PositionOf(p).z).OrderBy(z => z));
 		Assert.False(Active("TrackPath_First"));
-		Assert.Equal(1200f, At(other).z);
+		Assert.Equal(1200f, PositionOf(other).z);
 		Run("wait 1");
-		Assert.True(At(ahead + "/Content/Car").x > -14f); // its car started
+		Assert.True(PositionOf(ahead + "/Content/Car").x > -14f); // its car started
 		MoveTo(1250f);
 		Run("frames 3");
-		Assert.Equal(1800f, At(ahead).z);
-		Assert.Equal(new Vector3(-14f, 0f, 2100f), At(ahead + "/Content/Car"));
+		Assert.Equal(1800f, PositionOf(ahead).z);
+		Assert.Equal(new Vector3(-14f, 0f, 2100f), PositionOf(ahead + "/Content/Car"));
 	}
 
 	[Fact]
 	public void G13_CarsDriveNearThePlayerASonicBoomHidesTheNearOnesAndTheBatFlies()
 	{
-		LaterLaunch();
-		Play("load 1.1_Normal_NewYork", "frames 2", "wait 1");
-		Assert.Equal(new Vector3(-8f, 6f, 260f), At("Bat")); // still until the game runs
-		Begin();
+		SavedAfterFirstGame();
+		Run("load 1.1_Normal_NewYork", "frames 2", "wait 1");
+		Assert.Equal(new Vector3(-8f, 6f, 260f), PositionOf("Bat")); // still until the game runs
+		Run(StartBeginnerRun);
 		Run("wait 1");
-		Assert.NotEqual(new Vector3(-8f, 6f, 260f), At("Bat"));
+		Assert.NotEqual(new Vector3(-8f, 6f, 260f), PositionOf("Bat"));
 		MoveTo(425f);
 		Run("frames 1");
 		Assert.True(Active("Car2"));
 		Run("wait 1");
 		Assert.True(Active("SonicBoom"));
-		Assert.InRange(At("SonicBoom").z, 437f, 440f); // placed at the plane as it entered the trigger at 440
+		Assert.InRange(PositionOf("SonicBoom").z, 437f, 440f); // placed at the plane as it entered the trigger at 440
 		Assert.False(Active("Car2")); // 40 m ahead: hidden
 		Assert.True(Active("Car3"));  // 120 m ahead: left
-		Assert.Equal(-14f, At("Car3").x); // and still until the player is within 50 m
+		Assert.Equal(-14f, PositionOf("Car3").x); // and still until the player is within 50 m
 		MoveTo(500f);
 		Run("wait 1.5");
 		Assert.True(Active("Car3"));
-		Assert.True(At("Car3").x > -14f);
+		Assert.True(PositionOf("Car3").x > -14f);
 	}
 
 	[Fact]
 	public void G14_ChaseWithTheTokensGoalDrainsTokensSpeedsUpAndCountsTime()
 	{
-		LaterLaunch();
+		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 100);
 		PlayerPrefs.SetString("ChaseModeGoals", "Tokens");
-		DB.setIntForKey(100, "KEY_FOR_NO_OF_TOKEN_COINS");
-		StartRun("3.2_EndlessMode");
+		StartRun(ChaseLevel);
 		int tokens = Label("Bottomleft/LblScore");
 		Run("wait 1");
 		Assert.InRange(tokens - Label("Bottomleft/LblScore"), 8, 10); // one every 0.1 s (a frame past it)
@@ -206,7 +160,7 @@ public class GameWorldTests : GameTest
 		Assert.Equal(8f, BaseSpeed());
 		Run("wait 0.4");
 		Assert.Equal(10f, BaseSpeed()); // 25 % up 10 s after the start
-		string end = Play("wait 3");
+		string end = Run("wait 3");
 		Assert.Contains("Ending game...\nMESSAGE RECEIVEDGameMessage.GAME_ENDED", end);
 		Assert.Equal(0, Label("PanelLevelComplete/LblCoins"));
 		Assert.Equal(GameState.OUTOFTOKENS, GameObject.Find("GameLogic").GetComponent<GameLogic>().gameState);
@@ -215,20 +169,19 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void G15_CamerasFollowAndZoomAndTheEffectsPlay()
 	{
-		LaterLaunch();
-		DB.setIntForKey(1, "KEY_NO_OF_KAMIGEM");
-		Play("load 1.1_Normal_NewYork", "frames 2", "click Beginner");
+		SavedAfterFirstGame("KEY_NO_OF_KAMIGEM", 1);
+		Run("load 1.1_Normal_NewYork", "frames 2", "click Beginner");
 		Assert.True(Active("IntroCamera"));
 		Assert.Contains("PlayerCamera enabled=false", Run("show PlayerCamera"));
 		Run("tap", "axis 0 -1"); // flown low, a ball made later lies low enough to sink
 		Assert.False(Active("IntroCamera"));
-		Assert.True(At("ZoomHelper").y > 15f); // zoom in from high above
+		Assert.True(PositionOf("ZoomHelper").y > 15f); // zoom in from high above
 		Run("wait 2.1");
 		Assert.False(Active("ZoomHelper"));
-		Vector3 plane = At("Player/PlaneController"), camera = At("PlayerCamera");
+		Vector3 plane = PositionOf("Player/PlaneController"), camera = PositionOf("PlayerCamera");
 		Assert.InRange(plane.z - camera.z, 6f, 10f); // behind
 		Assert.True(camera.y > plane.y + 1f);         // and above
-		Assert.True((At("PlaneShadow") - new Vector3(plane.x, plane.y - 0.8f, plane.z)).magnitude < 0.01f);
+		Assert.True((PositionOf("PlaneShadow") - new Vector3(plane.x, plane.y - 0.8f, plane.z)).magnitude < 0.01f);
 		string gem = Run("show KamiGem");
 		Run("frames 10");
 		Assert.NotEqual(gem, Run("show KamiGem")); // the rotator turns it
@@ -245,7 +198,7 @@ public class GameWorldTests : GameTest
 		Assert.Contains("scale (3, 3, 1)", red);
 		Assert.Contains("color=RGBA(255.000, 255.000, 255.000, 255.000)", red);
 		Run("wait 5.5");
-		Assert.True(At("Player/Ball/BallMesh").y < At("Player/Ball").y); // sinking
+		Assert.True(PositionOf("Player/Ball/BallMesh").y < PositionOf("Player/Ball").y); // sinking
 		Run("wait 11"); // the marker time runs out
 		Assert.Contains("text=\"Out of time\"", Run("show DeathMessage/Label"));
 	}
@@ -253,31 +206,27 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void G16_AnalyticsAdsAndTheOneCbFollowTheGame()
 	{
-		LaterLaunch();
-		DB.setIntForKey(80, "KEY_FOR_NO_OF_TOKEN_COINS");
-		DB.setIntForKey(1, "KEY_FOR_NO_OF_BOOST_COINS");
-		DB.setIntForKey(1, "KEY_FOR_NO_OF_MAGNET_COINS");
-		DB.setIntForKey(1, "KEY_NO_OF_KAMIGEM");
-		Assert.Contains("LogCustom Plane Selected", Play("load 0_NewUI", "frames 2", "click BtnPlanes"));
-		string first = Play("load 1.1_Normal_NewYork", "frames 2");
+		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 80, "KEY_FOR_NO_OF_BOOST_COINS", 1, "KEY_FOR_NO_OF_MAGNET_COINS", 1, "KEY_NO_OF_KAMIGEM", 1);
+		Assert.Contains("LogCustom Plane Selected", Run("load 0_NewUI", "frames 2", "click BtnPlanes"));
+		string first = Run("load 1.1_Normal_NewYork", "frames 2");
 		Assert.Contains("[MoPub stand-in] loadPluginsForAdUnits YOUR_MOPUB_AD_UNIT_ID\n[MoPub stand-in] requestInterstitialAd YOUR_MOPUB_AD_UNIT_ID", first);
-		string played = Begin() + Play("wait 6", "key B", "click BottomRight/MagnetButton", "key Space", "click BottomRight/KamiButton",
+		string played = Run(StartBeginnerRun) + Run("wait 6", "key B", "click BottomRight/MagnetButton", "key Space", "click BottomRight/KamiButton",
 			"key Space", "click Bottomleft/ReviveButton", "key B", "key B", "key B"); // 3 coins: saved, picked at 55 m, marker reward
 		foreach (string line in new[] { "LogLevelStart 1", "LogLevelEnd 0", "LogCustom Speed Coin Used", "LogCustom Magnet Coin Used",
 			"LogCustom Kami Gem Used {Marker=1}", "LogCustom Player Revived {Tokens Remaining=8}", "LogCustom Out Of Item Upsell {Item Type=speed}" })
 			Assert.Contains(line, played);
-		Assert.Contains("[MoPub stand-in] showInterstitialAd", Play("click PanelPause/Resume"));
+		Assert.Contains("[MoPub stand-in] showInterstitialAd", Run("click PanelPause/Resume"));
 
-		Assert.DoesNotContain("MoPub", StartRun("1.1_Normal_NewYork")); // set up once
+		Assert.DoesNotContain("MoPub", StartRun(NormalLevel)); // set up once
 		Assert.Single(Regex.Matches(Run("tree /"), @"^  CB$", RegexOptions.Multiline));
-		Assert.Contains("[Chartboost stand-in] showInterstitial GameOver", Play("key L", "wait 23"));
+		Assert.Contains("[Chartboost stand-in] showInterstitial GameOver", Run("key L", "wait 23"));
 	}
 
 	[Fact]
 	public void G17_DebugBarsAndCountsShowWhenSwitchedOnAndTheSpecialButtonsChangeLevel()
 	{
-		LaterLaunch();
-		StartRun("1.1_Normal_NewYork");
+		SavedAfterFirstGame();
+		StartRun(NormalLevel);
 		// switched on in the inspector of the scene's objects
 		GameObject player = GameObject.Find("Player");
 		player.GetComponentsInChildren<PlaneController>(true)[0]._showInfo = true;
@@ -307,8 +256,8 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void SectorsShowFromAHundredMetresAheadToTwentyBehindAndGoOnAfterAPause()
 	{
-		LaterLaunch();
-		StartRun("1.1_Normal_NewYork");
+		SavedAfterFirstGame();
+		StartRun(NormalLevel);
 		Run("wait 1"); // the pause button works 3 s after the tap
 		MoveTo(95f);
 		Run("frames 1");
@@ -334,8 +283,8 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void EndlessPathsNeverRepeatEitherOfTheLastTwo()
 	{
-		LaterLaunch();
-		StartRun("3.2_EndlessMode");
+		SavedAfterFirstGame();
+		StartRun(ChaseLevel);
 		string[] paths = { "TrackPath_First", "TrackPath_A", "TrackPath_B", "TrackPath_C" };
 		var placed = new System.Collections.Generic.SortedDictionary<float, string>();
 		for (int step = 0; step < 40; step++)
@@ -343,7 +292,7 @@ public class GameWorldTests : GameTest
 			MoveTo(GameObject.Find("Player").GetComponent<Player>().position.z + 100f);
 			Run("frames 2");
 			foreach (string path in paths.Where(Active))
-				placed[At(path).z] = path;
+				placed[PositionOf(path).z] = path;
 		}
 		string[] order = placed.Values.ToArray();
 		Assert.True(order.Length >= 10, string.Join(" ", order));
@@ -355,14 +304,14 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void CarsWaitSpeedUpDriveTheirDistanceStopAndStayOnceThePlayerIsPast()
 	{
-		LaterLaunch();
-		StartRun("1.1_Normal_NewYork"); // Car1 starts at once: the player is within its 200 m
+		SavedAfterFirstGame();
+		StartRun(NormalLevel); // Car1 starts at once: the player is within its 200 m
 		float[] x = new float[7];
 		string[] waits = { "frames 1", "wait 1", "wait 1", "wait 2", "wait 2", "wait 7", "wait 2" };
 		for (int i = 0; i < x.Length; i++)
 		{
 			Run(waits[i]);
-			x[i] = At("Car1").x;
+			x[i] = PositionOf("Car1").x;
 		}
 		Assert.True(x[1] - x[0] < x[2] - x[1]);               // speeding up (3 m/s a second)
 		Assert.Equal(12f, x[4] - x[3], 1);                     // then 6 m/s
@@ -371,22 +320,22 @@ public class GameWorldTests : GameTest
 
 		MoveTo(450f);
 		Run("wait 1");
-		Assert.Equal(-14f, At("Car3").x);                      // 110 m ahead: waits for 50 m
+		Assert.Equal(-14f, PositionOf("Car3").x);              // 110 m ahead: waits for 50 m
 		MoveTo(512f);
 		Run("wait 1");
-		Assert.True(At("Car3").x > -14f);                      // within 50 m: it starts
+		Assert.True(PositionOf("Car3").x > -14f);              // within 50 m: it starts
 		MoveTo(570f);
 		Run("wait 1");
-		float passed = At("Car3").x;
+		float passed = PositionOf("Car3").x;
 		Run("wait 2");
-		Assert.Equal(passed, At("Car3").x);                    // the player is past it
+		Assert.Equal(passed, PositionOf("Car3").x);            // the player is past it
 	}
 
 	[Fact]
 	public void ChaseSpeedUpsCompoundByAQuarterTenTimesAtMost()
 	{
 		// first launch: the marker time holds until the first marker, which the player is kept short of
-		StartRun("3.2_EndlessMode");
+		StartRun(ChaseLevel);
 		float speed = 8f;
 		for (int tenSeconds = 1; tenSeconds <= 12; tenSeconds++)
 		{
@@ -404,21 +353,21 @@ public class GameWorldTests : GameTest
 	[Fact]
 	public void FirstLaunchPlaysTheTutorialTrackAndHoldsTheMarkerTimeLaterLaunchesDoNot()
 	{
-		string tree = Play("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager");
+		string tree = Run("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager");
 		Assert.Contains("TrackPath_First (off)", tree);
 		Assert.Contains("\n  TrackPath_Tutorial\n", tree);
 		Assert.Contains("Tutorial", Run("show GameLogic"));
 		Assert.Contains("KEY_FOR_LAUNCH_FIRST_TIME = 1", Run("prefs KEY_FOR_LAUNCH_FIRST_TIME"));
-		Begin();
+		Run(StartBeginnerRun);
 		Run("wait 2");
 		Assert.Contains("text=\"22\"", Run("show Center/LblMarkerTime"));
 
-		LaterLaunch();
-		tree = Play("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager");
+		SavedAfterFirstGame();
+		tree = Run("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager");
 		Assert.Contains("TrackPath_Tutorial (off)", tree);
 		Assert.Contains("\n  TrackPath_First\n", tree);
 		Assert.DoesNotContain("Tutorial", Run("show GameLogic"));
-		Begin();
+		Run(StartBeginnerRun);
 		Run("wait 2");
 		Assert.Contains("text=\"20\"", Run("show Center/LblMarkerTime"));
 	}

@@ -90,7 +90,7 @@ public class MenuTests : GameTest
 		Run("click Buttons/Select");
 		Assert.Contains("Buttons/Selected: active", Show("Buttons/Selected"));
 		Saved("KEY_FOR_INDEX_OF_SELECTED_PLANE", 2);
-		Load("1.1_Normal_NewYork");
+		Load(NormalLevel);
 		Assert.Contains("plane\n    Beast\n", Run("tree Player/PlaneController"));
 	}
 
@@ -164,7 +164,7 @@ public class MenuTests : GameTest
 		Menu();
 		Run("click storyUiElements/BtnStore");
 		Assert.Contains("Anchor/StorePanel: active", Show("Anchor/StorePanel"));
-		Load("1.1_Normal_NewYork");
+		Load(NormalLevel);
 		Run("click PanelDifficulty/Beginner", "tap", "wait 3", "click BottomRight/BoostButton");
 		Assert.Contains("Anchor/StorePanel: active", Show("Anchor/StorePanel"));
 		Assert.Equal(GameState.PAUSED, Object.FindObjectOfType<GameLogic>().gameState);

@@ -2,16 +2,16 @@ using UnityEngine;
 using Xunit;
 
 // Issue 6: the three mends, each through the job that needs it.
-public class WiringTests : HeardGameTest
+public class WiringTests : GameTest
 {
 	// Player.ActivateSpeedBoost broadcasts "PlayerMessage.SPEED_BOOST_USED" (G16)
 	[Fact]
 	public void UsingABoostReachesTheAnalytics()
 	{
-		SavedGame("KEY_FOR_NO_OF_BOOST_COINS", "1");
-		Load(Level);
-		Run(Start);
-		Assert.Contains("[Answers stand-in] LogCustom Speed Coin Used", Heard("key B"));
+		SavedAfterFirstGame("KEY_FOR_NO_OF_BOOST_COINS", 1);
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
+		Assert.Contains("[Answers stand-in] LogCustom Speed Coin Used", Run("key B"));
 		Assert.Contains("text=\"0\"", Run("show BottomRight/Boost/BoostCountLabel"));
 	}
 
@@ -20,9 +20,9 @@ public class WiringTests : HeardGameTest
 	public void TheGameOverStoreButtonOpensTheStoreAndClosesThePanel()
 	{
 		const string Panel = "PanelGameOverSorry(Clone)";
-		SavedGame();
-		Load(Level);
-		Run(Start);
+		SavedAfterFirstGame();
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Land();
 		Run("wait 25"); // out of time
 		Assert.Contains(": active", Run("show " + Panel));
@@ -36,8 +36,8 @@ public class WiringTests : HeardGameTest
 	[Fact]
 	public void AClosePassWithoutACrashScoresTen()
 	{
-		Load(Level);
-		Run(Start);
+		Load(NormalLevel);
+		Run(StartBeginnerRun);
 		Run("wait 6.9"); // about 112 m: past the marker, before the close-pass zone at 120 m
 		Player player = GameObject.Find("Player").GetComponent<Player>();
 		int before = player.score;

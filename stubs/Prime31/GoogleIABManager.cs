@@ -38,11 +38,6 @@ namespace Prime31
 			Queue(() => { foreach (var h in Live(queryInventorySucceededEvent)) h(purchases, skus); });
 		}
 
-		internal static void PurchaseSucceeded(GooglePurchase purchase)
-		{
-			Queue(() => { foreach (var h in Live(purchaseSucceededEvent)) h(purchase); });
-		}
-
 		internal static void PurchaseFailed(string error, int response)
 		{
 			Queue(() => { foreach (var h in Live(purchaseFailedEvent)) h(error, response); });

@@ -31,13 +31,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoadAsync(name); }
 
-		// Sends OnApplicationQuit to the running scripts; the host ends the program.
-		public static void Quit()
-		{
-			foreach (MonoBehaviour m in Engine.behaviours.ToArray())
-				if (m.isOn)
-					Engine.Call(m, "OnApplicationQuit");
-		}
 	}
 }
 

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Text(message)); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Text(message)); }
-		public static void LogException(Exception exception) { Console.Out.WriteLine("Error: " + exception); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 	}

@@ -30,12 +30,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] materials
-		{
-			get { return mats; }
-			set { mats = value ?? new Material[0]; }
-		}
-
 		public override string Describe()
 		{
 			Material m = sharedMaterial;
@@ -83,7 +77,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float farClipPlane = 1000f;
 		public float depth;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main
@@ -109,7 +102,6 @@ namespace UnityEngine
 		int plays;
 
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 
 		public void Play() { playing = true; plays++; }
 		public void Stop() { playing = false; }
@@ -121,13 +113,6 @@ namespace UnityEngine
 	{
 		public float length;
 
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-		{
-			AudioClip clip = new AudioClip();
-			clip.name = name;
-			clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
-			return clip;
-		}
 	}
 
 	// A clip plays for its length in real time (a clip of length 0 until Stop); nothing is heard.
@@ -135,15 +120,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
 		public bool playOnAwake = true;
 
 		bool playing;
 		float startTime;
-		AudioClip lastOneShot;
-		float oneShotStart;
 
 		public bool isPlaying
 		{
@@ -151,32 +133,20 @@ namespace UnityEngine
 			{
 				if (playing && !loop && clip != null && clip.length > 0f && Now() >= startTime + clip.length)
 					playing = false;
-				return playing || OneShotPlaying();
+				return playing;
 			}
 		}
 
 		public void Play() { PlayDelayed(0f); }
 		public void PlayDelayed(float delay) { playing = true; startTime = Now() + delay; }
-		public void Stop() { playing = false; lastOneShot = null; }
-		public void Pause() { playing = false; }
-
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-		{
-			lastOneShot = oneShot;
-			oneShotStart = Now();
-		}
-
-		bool OneShotPlaying()
-		{
-			return lastOneShot != null && Now() < oneShotStart + lastOneShot.length;
-		}
+		public void Stop() { playing = false; }
 
 		static float Now() { return Time.unscaledTime; }
 
 		public override string Describe()
 		{
 			string what = isPlaying
-				? "playing " + (playing ? (clip == null ? "nothing" : clip.name) : lastOneShot.name) + (loop ? " (loop)" : "")
+				? "playing " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : "")
 				: "stopped" + (clip == null ? "" : " " + clip.name);
 			return what + " volume " + Holder.Str(volume) + (mute ? " muted" : "");
 		}

@@ -20,16 +20,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> downNow = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> upNow = new HashSet<KeyCode>();
 		static readonly List<KeyValuePair<KeyCode, int>> queued = new List<KeyValuePair<KeyCode, int>>(); // 1 down, 0 up, 2 press
 		static readonly List<KeyCode> releaseNext = new List<KeyCode>();
@@ -62,9 +59,7 @@ namespace UnityEngine
 				if (q.Value == 2) releaseNext.Add(q.Key);
 			}
 			queued.Clear();
-			downNow.Clear();
 			upNow.Clear();
-			foreach (KeyCode k in held) if (!before.Contains(k)) downNow.Add(k);
 			foreach (KeyCode k in before) if (!held.Contains(k)) upNow.Add(k);
 
 			tapNow = tapQueued;
@@ -77,7 +72,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			held.Clear(); downNow.Clear(); upNow.Clear(); queued.Clear(); releaseNext.Clear(); axes.Clear();
+			held.Clear(); upNow.Clear(); queued.Clear(); releaseNext.Clear(); axes.Clear();
 			tapQueued = tapNow = false;
 			clickQueued = null;
 			GuiClick = null;
@@ -88,19 +83,14 @@ namespace UnityEngine
 
 		// ---- what the scripts read ----
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return downNow.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return upNow.Contains(key); }
 
-		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static float GetAxisRaw(string axisName)
 		{
 			float v;
 			return axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
-		// A tap is a press and release of the left button within the frame.
-		public static bool GetMouseButton(int button) { return button == 0 && tapNow; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && tapNow; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && tapNow; }
 
 		public static int touchCount { get { return tapNow ? 1 : 0; } }
@@ -110,7 +100,6 @@ namespace UnityEngine
 			if (index < 0 || index >= touchCount)
 				throw new ArgumentException("Index out of bounds.");
 			Touch t = new Touch();
-			t.fingerId = 0;
 			t.phase = TouchPhase.Began;
 			t.position = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 			return t;

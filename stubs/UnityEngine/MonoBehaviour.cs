@@ -19,15 +19,6 @@ namespace UnityEngine
 			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, at = Time.now + time, rate = repeatRate });
 		}
 
-		public void CancelInvoke() { CancelInvoke(null); }
-
-		public void CancelInvoke(string methodName)
-		{
-			foreach (Engine.Timer t in Engine.timers)
-				if (ReferenceEquals(t.owner, this) && (methodName == null || t.name == methodName))
-					t.dead = true;
-		}
-
 		// ---- coroutines: run to the first yield now, then resumed after Update each frame
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -41,19 +32,6 @@ namespace UnityEngine
 			Engine.routines.Add(co);
 			co.Step();
 			return co;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.routines)
-				if (c.routine == routine)
-					c.done = true;
 		}
 
 		public void StopAllCoroutines()

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;   // kept, not applied: no gravity here
 	}
 
 	public class Collider : Component

@@ -36,7 +36,7 @@ namespace UnityEngine
 				Reload();
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			Check();
 			Directory.CreateDirectory(loadedPath);
@@ -86,20 +86,6 @@ namespace UnityEngine
 		{
 			Check();
 			return values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Check();
-			if (values.Remove(key))
-				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Check();
-			values.Clear();
-			Save();
 		}
 
 		static string Escape(string s)

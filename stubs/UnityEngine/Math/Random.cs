@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private static System.Random _rng = new System.Random();
 
-        public static void InitState(int seed) { _rng = new System.Random(seed); }
-
         // A float in [0, 1].
         public static float value
         {
