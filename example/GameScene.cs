@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using static SceneKit;
 
@@ -14,10 +13,10 @@ public static class GameScene
 	const float PlaneSpeed = 8f;            // _baseVelocity (the plane flies at twice it)
 	const float ChasePathLength = 600f;     // the first TrackPath and each ChaseTtack block
 
-	static readonly string[] NormalLevels =
+	public static readonly string[] NormalLevels =
 		{ "1.1_Normal_NewYork", "1.2_Normal_Subway", "1.3_Normal_Sewer", "1.4_Normal_Harbor" };
 
-	public static void BuildNormal(string sceneName)
+	public static void BuildNormal()
 	{
 		Refs r = Common(GameMode.NormalMode);
 		// "Track" holds groups (BuildRuntimeTrack reads the grandparent of every object it hands out)
@@ -41,7 +40,7 @@ public static class GameScene
 		Pickup("GoldToken_tutorial", tutorial, "fold_token", new Vector3(0, LaneY, 40));
 		Pickup("BoostMagnet_tutorial", tutorial, "boost_magnet", new Vector3(0, LaneY, 80));
 		Pickup("BoostToken_token", tutorial, "boost_token", new Vector3(0, LaneY, 120));
-		KamiGem("KamiGem_Tutorial", tutorial, new Vector3(0, LaneY, 160), r);
+		KamiGem("KamiGem_Tutorial", tutorial, new Vector3(0, LaneY, 160));
 		float[] obstacleX = { 3f, -3f, 0f };
 		for (int k = 0; k < 3; k++)
 		{
@@ -82,9 +81,6 @@ public static class GameScene
 	class Refs
 	{
 		public Player player;
-		public PlaneController plane;
-		public BallController ball;
-		public GameObject playerRoot;
 		public Camera playerCamera;
 		public Marker marker;
 	}
@@ -93,8 +89,7 @@ public static class GameScene
 	{
 		Refs r = new Refs();
 
-		GameObject soundManager = Obj("SoundManager");
-		soundManager.AddComponent<SoundManager>()._backgroundMusic = Clip("music_game");
+		Add<SoundManager>("SoundManager")._backgroundMusic = Clip("music_game");
 		TiltControls tilt = Add<TiltControls>("TiltControls");
 
 		// The player: plane and ball under the Player object (CollidableObject and ItemKamiGem take
@@ -123,7 +118,6 @@ public static class GameScene
 		plane._movementHeight = 2.6f;
 		height.normalHeight = 2.6f; // the movement height outside checkpoints
 		height.modified = 1.3f;     // inside a height checkpoint
-		r.plane = plane;
 
 		GameObject ballGo = Obj("Ball");
 		ballGo.tag = "Player";
@@ -138,14 +132,12 @@ public static class GameScene
 		ball._initialPathPos = ballGo.transform.position; // its private Awake hides BaseController's, which would set this
 		ball._sfxBallRoll = Clip("sfx_ball_roll");
 		ball.waterEffects = new[] { splash };
-		r.ball = ball;
 
 		// the Player object at the lane height; plane and ball keep the path origin (0, 0, 0) under it
 		GameObject playerRoot = new GameObject("Player");
 		playerRoot.transform.position = new Vector3(0, LaneY, 0);
 		planeGo.transform.parent = playerRoot.transform;
 		ballGo.transform.parent = playerRoot.transform;
-		r.playerRoot = playerRoot;
 
 		GameObject effects = Obj("PlayerEffects");
 		GameObject sonicBoom = Obj("SonicBoom");
@@ -197,22 +189,18 @@ public static class GameScene
 
 		// GameLogic after the Player: Player's Awake writes the first-run defaults Tutorial reads.
 		GameObject gameLogicGo = Obj("GameLogic");
-		AudioSource music = gameLogicGo.AddComponent<AudioSource>();
-		music.clip = Clip("music_game");
-		music.playOnAwake = false;
 		GameLogic gameLogic = gameLogicGo.AddComponent<GameLogic>();
 		gameLogic._tiltControls = tilt;
 		gameLogic._player = player;
 		gameLogic._playerCamera = follow;
 		gameLogic.gameMode = mode;
 		gameLogic.chaseModeGoals = ChaseModeGoals.Free; // PlayerPrefs "ChaseModeGoals" picks another
-		gameLogic.BackgroundMusic = music;
+		gameLogic.BackgroundMusic = gameLogicGo.AddComponent<AudioSource>(); // Awake sets its volume
 		Tutorial tutorial = gameLogicGo.AddComponent<Tutorial>();
 
-		GameObject introCamera = Obj("IntroCamera");
-		introCamera.AddComponent<Camera>();
+		Camera introCamera = Add<Camera>("IntroCamera");
 		introCamera.transform.position = new Vector3(0, 12, -25);
-		Set(gameLogic, "_introCamera", introCamera.GetComponent<Camera>());
+		Set(gameLogic, "_introCamera", introCamera);
 		GameObject zoomHelper = Obj("ZoomHelper");
 		GameObject zoomCamera = Obj("ZoomCamera", zoomHelper);
 		zoomCamera.AddComponent<Camera>();
@@ -236,7 +224,7 @@ public static class GameScene
 		Set(marker, "countMeshes", counts);
 		r.marker = marker;
 
-		BuildUi(r, gameLogic, tutorial, player);
+		BuildUi(r, gameLogic, tutorial);
 
 		Add<GameOverHandler>("GameOverhandler");
 		Add<StatSubmit>("StatsSubmit");
@@ -252,8 +240,9 @@ public static class GameScene
 		return r;
 	}
 
-	static void BuildUi(Refs r, GameLogic gameLogic, Tutorial tutorial, Player player)
+	static void BuildUi(Refs r, GameLogic gameLogic, Tutorial tutorial)
 	{
+		Player player = r.player;
 		Add<UIRoot>("UI Root");
 		Add<Camera>("UI Root/Camera");
 		GameObject anchor = Obj("UI Root/Camera/Anchor");
@@ -282,7 +271,7 @@ public static class GameScene
 		GameObject hud = Obj("PanelHUD", anchor);
 		hud.AddComponent<UIPanel>();
 		Label("Bottomleft/LblScore", "0", hud);
-		Button("Bottomleft/ReviveButton", r.playerRoot, "RevivePressed", hud);
+		Button("Bottomleft/ReviveButton", player.gameObject, "RevivePressed", hud);
 		Label("Bottomleft/ReviveButton/LblReviveCost", "75", hud);
 		Label("BottomRight/LblTimer", "", hud);
 		Label("BottomRight/Life/LifeCountLabel", "0", hud);
@@ -460,7 +449,7 @@ public static class GameScene
 			Pickup("FoldToken" + i, track, "fold_token", new Vector3(0, LaneY, tokens[i]));
 		Pickup("BoostToken", track, "boost_token", new Vector3(0, LaneY, 55));
 		Pickup("MagnetCoin", track, "boost_magnet", new Vector3(0, LaneY, 65)).AddComponent<OnHItMagnet>();
-		KamiGem("KamiGem", track, new Vector3(0, LaneY, 75), r);
+		KamiGem("KamiGem", track, new Vector3(0, LaneY, 75));
 		// marker 1 stands at 100
 		Trigger("ClosePass", track, new Vector3(0, LaneY, 120), new Vector3(12, 8, 2), null).AddComponent<ClosePass>();
 		Obstacle("Obstacle1", track, new Vector3(0, LaneY, 150));
@@ -477,9 +466,9 @@ public static class GameScene
 		Box(zone, new Vector3(30, 20, 2), true);
 		Box(zone, new Vector3(6, 3, 10), true, new Vector3(2, 0, 0));
 		FlightTrigger flight = zone.AddComponent<FlightTrigger>();
-		flight.planeTarget = r.plane;
-		flight.ballTarget = r.ball;
-		flight.tweenTarget = r.playerRoot.transform;
+		flight.planeTarget = r.player._planeController;
+		flight.ballTarget = r.player._ballController;
+		flight.tweenTarget = r.player.transform;
 		flight.marker = r.marker;
 		// a sonic boom hides the cars within 60 m: one 40 m ahead, one 120 m ahead
 		Trigger("SonicBoomTrigger", track, new Vector3(0, LaneY, 440), new Vector3(30, 20, 2), "sonicboom");
@@ -532,7 +521,7 @@ public static class GameScene
 		return item;
 	}
 
-	static void KamiGem(string name, GameObject parent, Vector3 at, Refs r)
+	static void KamiGem(string name, GameObject parent, Vector3 at)
 	{
 		GameObject gem = Visual(name, parent, at);
 		Box(gem, new Vector3(2, 2, 2), true);
@@ -569,13 +558,12 @@ public static class GameScene
 		return go;
 	}
 
-	static BoxCollider Box(GameObject go, Vector3 size, bool trigger, Vector3 center = default(Vector3))
+	static void Box(GameObject go, Vector3 size, bool trigger, Vector3 center = default(Vector3))
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.size = size;
 		box.center = center;
 		box.isTrigger = trigger;
-		return box;
 	}
 
 	// A blank piece of art: a named mesh and its renderer.
@@ -591,25 +579,5 @@ public static class GameScene
 	static ParticleSystem Particles(string name, GameObject parent)
 	{
 		return Obj(name, parent).AddComponent<ParticleSystem>();
-	}
-
-	static AudioClip Clip(string name)
-	{
-		return new AudioClip { name = name };
-	}
-
-	// An inspector value of a private [SerializeField].
-	static void Set(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null)
-			{
-				f.SetValue(target, value);
-				return;
-			}
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
 	}
 }

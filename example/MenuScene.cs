@@ -27,9 +27,7 @@ public static class MenuScene
 		// the UI root, its camera and the screen anchor
 		GameObject root = Obj("UI Root");
 		root.AddComponent<UIRoot>();
-		Camera camera = Add<Camera>("UI Root/Camera");
-		camera.orthographicSize = 1f;
-		camera.depth = 1f;
+		Add<Camera>("UI Root/Camera");
 		GameObject anchor = Obj(Anchor);
 		anchor.AddComponent<UIAnchor>();
 		anchor.AddComponent<BannerSize>();
@@ -350,22 +348,5 @@ public static class MenuScene
 		Add<BoxCollider>(path).size = new Vector3(160f, 60f, 1f);
 		Add<UIButton>(path).onClick.Add(new EventDelegate(target, method));
 		Label(path + "/Label", caption);
-	}
-
-	static AudioClip Clip(string name)
-	{
-		AudioClip clip = new AudioClip();
-		clip.name = name;
-		return clip;
-	}
-
-	// A [SerializeField] private field, as the inspector sets it.
-	static void Set(object target, string field, object value)
-	{
-		System.Reflection.FieldInfo fi = target.GetType().GetField(field,
-			System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-		if (fi == null)
-			throw new System.MissingFieldException(target.GetType().Name, field);
-		fi.SetValue(target, value);
 	}
 }

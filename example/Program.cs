@@ -9,16 +9,12 @@ public static class Scenes
 {
 	public static readonly List<string> Names = new List<string>();
 
-	// Once per run: the engine keeps its registry across Engine.Reset, so a second call changes nothing.
+	// Once per run: the engine keeps its registry across Engine.Reset.
 	public static void Register()
 	{
-		if (Names.Count > 0)
-			return;
 		Add("0_NewUI", MenuScene.Build);
-		Add("1.1_Normal_NewYork", () => GameScene.BuildNormal("1.1_Normal_NewYork"));
-		Add("1.2_Normal_Subway", () => GameScene.BuildNormal("1.2_Normal_Subway"));
-		Add("1.3_Normal_Sewer", () => GameScene.BuildNormal("1.3_Normal_Sewer"));
-		Add("1.4_Normal_Harbor", () => GameScene.BuildNormal("1.4_Normal_Harbor"));
+		foreach (string level in GameScene.NormalLevels)
+			Add(level, GameScene.BuildNormal);
 		Add("3.2_EndlessMode", GameScene.BuildEndless);
 	}
 
@@ -30,7 +26,7 @@ public static class Scenes
 }
 
 // What Unity and the player do around the scripts: frames pass, taps, keys, tilt, NGUI clicks,
-// and a look at objects and saved values. One command a line (see HOST.md).
+// and a look at objects and saved values. One command a line (listed in README.md).
 public static class Host
 {
 	public static bool QuitRequested;
@@ -87,7 +83,7 @@ public static class Host
 					if (!int.TryParse(rest, NumberStyles.Integer, CultureInfo.InvariantCulture, out n) || n < 0)
 						return "frames needs a count, e.g. frames 10";
 					Engine.Frames(n);
- 					return n + (n == 1 ? " frame" : " frames") + ", time " + F(Time.time) + " s";
+					return n + (n == 1 ? " frame" : " frames") + ", time " + F(Time.time) + " s";
 				}
 			case "wait":
 				{
@@ -224,17 +220,15 @@ public static class Host
 			text.Append(", scale ").Append(V(go.transform.localScale));
 		foreach (Component component in go.GetComponents<Component>())
 		{
-			if (component == null || component is Transform)
+			if (component is Transform)
 				continue;
 			text.Append('\n').Append("  ").Append(component.GetType().Name);
 			string state = component.Describe();
 			if (!string.IsNullOrEmpty(state))
 				text.Append(' ').Append(state);
 			Behaviour behaviour = component as Behaviour;
-			if (behaviour != null && !behaviour.enabled)
-				text.Append(" enabled=false");
 			Collider collider = component as Collider;
-			if (behaviour == null && collider != null && !collider.enabled)
+			if (behaviour != null && !behaviour.enabled || collider != null && !collider.enabled)
 				text.Append(" enabled=false");
 		}
 		return text.ToString();

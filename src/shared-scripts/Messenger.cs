@@ -17,32 +17,20 @@ public static class Messenger
 
 	public static void Broadcast(string eventType)
 	{
-		foreach (Delegate listener in Listeners(eventType))
-		{
-			Callback callback = listener as Callback;
-			if (callback != null)
-				callback();
-		}
+		foreach (Callback callback in Listeners(eventType))
+			callback();
 	}
 
 	public static void Broadcast<T>(string eventType, T arg1)
 	{
-		foreach (Delegate listener in Listeners(eventType))
-		{
-			Callback<T> callback = listener as Callback<T>;
-			if (callback != null)
-				callback(arg1);
-		}
+		foreach (Callback<T> callback in Listeners(eventType))
+			callback(arg1);
 	}
 
 	public static void Broadcast<T, U>(string eventType, T arg1, U arg2)
 	{
-		foreach (Delegate listener in Listeners(eventType))
-		{
-			Callback<T, U> callback = listener as Callback<T, U>;
-			if (callback != null)
-				callback(arg1, arg2);
-		}
+		foreach (Callback<T, U> callback in Listeners(eventType))
+			callback(arg1, arg2);
 	}
 
 	private static void Add(string eventType, Delegate handler)
@@ -55,9 +43,7 @@ public static class Messenger
 	private static void Remove(string eventType, Delegate handler)
 	{
 		Delegate listeners;
-		if (!eventTable.TryGetValue(eventType, out listeners))
-			return;
-
+		eventTable.TryGetValue(eventType, out listeners);
 		listeners = Delegate.Remove(listeners, handler);
 		if (listeners == null)
 			eventTable.Remove(eventType);

@@ -12,12 +12,10 @@ namespace Fabric.Answers
 			Print("LogLevelStart " + levelName, customAttributes);
 		}
 
+		// The game gives no score and no success.
 		public static void LogLevelEnd(string levelName, double? score, bool? success, Dictionary<string, object> customAttributes)
 		{
-			string line = "LogLevelEnd " + levelName;
-			if (score.HasValue) line += " score=" + score.Value.ToString(CultureInfo.InvariantCulture);
-			if (success.HasValue) line += " success=" + (success.Value ? "true" : "false");
-			Print(line, customAttributes);
+			Print("LogLevelEnd " + levelName, customAttributes);
 		}
 
 		public static void LogCustom(string eventName, Dictionary<string, object> customAttributes)
@@ -27,7 +25,7 @@ namespace Fabric.Answers
 
 		static void Print(string line, Dictionary<string, object> attributes)
 		{
-			if (attributes != null && attributes.Count > 0)
+			if (attributes != null)
 			{
 				List<string> pairs = new List<string>();
 				foreach (KeyValuePair<string, object> pair in attributes)

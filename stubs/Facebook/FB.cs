@@ -13,8 +13,6 @@ namespace Facebook.Unity
 	// Every call answers at once and prints one line.
 	public static class FB
 	{
-		const string MyId = "me";
-
 		public static void SubmitScore(int score, FacebookDelegate<ResultBase> callback)
 		{
 			File.AppendAllText(FilePath("facebook_scores.txt"), score + "\n");
@@ -27,24 +25,21 @@ namespace Facebook.Unity
 		{
 			List<ScoreEntry> scores = new List<ScoreEntry>();
 			foreach (string line in ReadLines("facebook_scores.txt"))
-			{
-				scores.Add(new ScoreEntry { fbid = MyId, name = "You", score = int.Parse(line) });
-			}
+				scores.Add(new ScoreEntry { fbid = "me", name = "You", score = int.Parse(line) });
 			Console.WriteLine("[Facebook stand-in] GetMyScores: " + scores.Count + " scores");
-			callback(new ScoresResult(string.Join(",", scores.ConvertAll(s => s.score.ToString())), scores));
+			callback(new ScoresResult(scores));
 		}
 
 		public static void GetFriendsScores(FacebookDelegate<ScoresResult> callback)
 		{
 			List<ScoreEntry> friends = new List<ScoreEntry>();
-			List<string> lines = ReadLines("facebook_friends.txt");
-			foreach (string line in lines)
+			foreach (string line in ReadLines("facebook_friends.txt"))
 			{
 				string[] parts = line.Split(',');
 				friends.Add(new ScoreEntry { fbid = parts[0], name = parts[1], score = int.Parse(parts[2]), marker = int.Parse(parts[3]) });
 			}
 			Console.WriteLine("[Facebook stand-in] GetFriendsScores: " + friends.Count + " friends");
-			callback(new ScoresResult(string.Join("\n", lines), friends));
+			callback(new ScoresResult(friends));
 		}
 
 		public static void GetPicture(string fbid, FacebookDelegate<PictureResult> callback)
@@ -58,28 +53,15 @@ namespace Facebook.Unity
 				texture.LoadImage(File.ReadAllBytes(path));
 			}
 			Console.WriteLine("[Facebook stand-in] GetPicture " + fbid + (texture == null ? ": none" : ""));
-			callback(new PictureResult(texture == null ? "" : path, texture));
+			callback(new PictureResult(texture));
 		}
 
-		static string FilePath(string name)
-		{
-			Directory.CreateDirectory(Application.persistentDataPath);
-			return Path.Combine(Application.persistentDataPath, name);
-		}
+		static string FilePath(string name) { return Path.Combine(Application.persistentDataPath, name); }
 
-		static List<string> ReadLines(string name)
+		static string[] ReadLines(string name)
 		{
-			List<string> lines = new List<string>();
 			string path = FilePath(name);
-			if (File.Exists(path))
-			{
-				foreach (string line in File.ReadAllLines(path))
-				{
-					if (line.Length > 0)
-						lines.Add(line);
-				}
-			}
-			return lines;
+			return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
 		}
 	}
 }

@@ -13,8 +13,8 @@ namespace Facebook.Unity
 			RawResult = rawResult;
 		}
 
-		public string Error { get; protected set; }
-		public string RawResult { get; private set; }
+		public string Error { get; }   // the service never fails
+		public string RawResult { get; }
 	}
 
 	// a row of a leaderboard
@@ -28,21 +28,22 @@ namespace Facebook.Unity
 
 	public class ScoresResult : ResultBase
 	{
-		public ScoresResult(string rawResult, List<ScoreEntry> scores) : base(rawResult)
+		// the game reads no raw answer but SubmitScore's
+		public ScoresResult(List<ScoreEntry> scores) : base(null)
 		{
 			Scores = scores;
 		}
 
-		public List<ScoreEntry> Scores { get; private set; }
+		public List<ScoreEntry> Scores { get; }
 	}
 
 	public class PictureResult : ResultBase
 	{
-		public PictureResult(string rawResult, Texture2D texture) : base(rawResult)
+		public PictureResult(Texture2D texture) : base(null)
 		{
 			Texture = texture;
 		}
 
-		public Texture2D Texture { get; private set; }   // null when the service has no picture
+		public Texture2D Texture { get; }   // null when the service has no picture
 	}
 }

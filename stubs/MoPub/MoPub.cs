@@ -8,9 +8,10 @@ public static class MoPub
 		Console.WriteLine("[MoPub stand-in] loadPluginsForAdUnits " + string.Join(", ", adUnitIds));
 	}
 
+	// The game gives no keywords.
 	public static void requestInterstitialAd(string adUnitId, string keywords)
 	{
-		Console.WriteLine("[MoPub stand-in] requestInterstitialAd " + adUnitId + (string.IsNullOrEmpty(keywords) ? "" : " " + keywords));
+		Console.WriteLine("[MoPub stand-in] requestInterstitialAd " + adUnitId);
 	}
 
 	public static void showInterstitialAd(string adUnitId)

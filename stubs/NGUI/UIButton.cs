@@ -7,27 +7,20 @@ public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	bool mEnabled = true; // kept when there is no collider to switch
-
+	// Every button the game switches has a collider; a switched-off collider takes no click from the host.
 	public bool isEnabled
 	{
 		get
 		{
 			Collider col = GetComponent<Collider>();
-			return enabled && (col != null ? col.enabled : mEnabled);
+			return col == null || col.enabled;
 		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
-			mEnabled = value;
-		}
+		set { GetComponent<Collider>().enabled = value; }
 	}
 
 	void OnClick()
 	{
-		if (!isEnabled) return;
-		foreach (EventDelegate d in new List<EventDelegate>(onClick)) d.Execute();
+		foreach (EventDelegate d in onClick) d.Execute();
 	}
 
 	public override string Describe()

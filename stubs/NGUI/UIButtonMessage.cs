@@ -8,7 +8,6 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		GameObject receiver = target != null ? target : gameObject;
 		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}

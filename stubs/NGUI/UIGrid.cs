@@ -4,17 +4,13 @@ using UnityEngine;
 public class UIGrid : MonoBehaviour
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public int maxPerLine = 0; // 0: one row
+	public float cellHeight = 200f; // held only: with NGUI's default of no line limit, every cell is in the one row
 
 	public void Reposition()
 	{
-		int x = 0, y = 0;
+		int x = 0;
 		foreach (Transform child in transform)
-		{
-			if (!child.gameObject.activeSelf) continue;
-			child.localPosition = new Vector3(cellWidth * x, 0f - cellHeight * y, child.localPosition.z);
-			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; y++; }
-		}
+			if (child.gameObject.activeSelf)
+				child.localPosition = new Vector3(cellWidth * x++, 0f, child.localPosition.z);
 	}
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
-	public static UIProgressBar current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	float mValue = 1f;
@@ -14,13 +13,10 @@ public class UIProgressBar : MonoBehaviour
 		get { return mValue; }
 		set
 		{
-			float v = Mathf.Clamp(value, 0f, 1f);
+			float v = Mathf.Clamp01(value);
 			if (v == mValue) return;
 			mValue = v;
-			UIProgressBar before = current;
-			current = this;
-			foreach (EventDelegate d in new List<EventDelegate>(onChange)) d.Execute();
-			current = before;
+			foreach (EventDelegate d in onChange) d.Execute();
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI plug-in: UISlider, a progress bar the user drags (value, onChange, current). Not NGUI's code.
+// Stand-in for the NGUI plug-in: UISlider, a progress bar the user drags (value, onChange). Not NGUI's code.
 public class UISlider : UIProgressBar
 {
 }

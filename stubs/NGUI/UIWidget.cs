@@ -4,28 +4,16 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	Color mColor = Color.white;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
+	public Color color { get; set; } = Color.white;
 
 	public float alpha
 	{
-		get { return mColor.a; }
-		set { Color c = mColor; c.a = value; mColor = c; }
+		get { return color.a; }
+		set { Color c = color; c.a = value; color = c; }
 	}
 
-	// The colour and alpha part of Describe(), plus a mark when the widget is switched off.
-	protected string ColorState()
-	{
-		CultureInfo inv = CultureInfo.InvariantCulture;
-		string s = string.Format(inv, "color=RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3}) alpha={4}",
-			mColor.r, mColor.g, mColor.b, mColor.a, Number(mColor.a));
-		return enabled ? s : s + " disabled";
-	}
+	// The colour and alpha part of Describe() (the host's show marks a switched-off widget itself).
+	protected string ColorState() { return "color=" + color + " alpha=" + Number(color.a); }
 
 	internal static string Number(float f)
 	{

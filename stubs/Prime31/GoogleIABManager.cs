@@ -30,17 +30,17 @@ namespace Prime31
 
 		internal static void BillingSupported()
 		{
-			Queue(() => { foreach (Action h in Live(billingSupportedEvent)) h(); });
+			Queue(() => billingSupportedEvent?.Invoke());
 		}
 
 		internal static void InventoryReceived(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 		{
-			Queue(() => { foreach (var h in Live(queryInventorySucceededEvent)) h(purchases, skus); });
+			Queue(() => queryInventorySucceededEvent?.Invoke(purchases, skus));
 		}
 
 		internal static void PurchaseFailed(string error, int response)
 		{
-			Queue(() => { foreach (var h in Live(purchaseFailedEvent)) h(error, response); });
+			Queue(() => purchaseFailedEvent?.Invoke(error, response));
 		}
 
 		// Raises the answers asked in an earlier frame.
@@ -49,19 +49,6 @@ namespace Prime31
 			List<KeyValuePair<int, Action>> due = queued.FindAll(q => q.Key < Time.frameCount);
 			queued.RemoveAll(q => q.Key < Time.frameCount);
 			foreach (KeyValuePair<int, Action> q in due) q.Value();
-		}
-
-		// The listeners, less those whose object was destroyed without unsubscribing (a test's world reset).
-		static List<T> Live<T>(T handlers) where T : Delegate
-		{
-			List<T> live = new List<T>();
-			if (handlers == null) return live;
-			foreach (Delegate d in handlers.GetInvocationList())
-			{
-				UnityEngine.Object owner = d.Target as UnityEngine.Object;
-				if ((object)owner == null || owner != null) live.Add((T)d);
-			}
-			return live;
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): Engine, the host's handle on the frame loop, scene registry and script messages. Not Unity's code.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
@@ -29,8 +28,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string name;
 			public double at;
-			public float rate;
-			public bool dead;
 		}
 
 		// ---- host API
@@ -123,11 +120,7 @@ namespace UnityEngine
 						Call(m, "OnGUI");
 				EndOfFrame();
 			}
-			finally
-			{
-				Time.inFixed = false;
-				busy--;
-			}
+			finally { busy--; }
 		}
 
 		static void Begin(MonoBehaviour m)
@@ -138,26 +131,18 @@ namespace UnityEngine
 
 		static void RunTimers()
 		{
+			timers.RemoveAll(t => t.owner.destroyed);
 			foreach (Timer t in timers.ToArray())
 			{
-				if (t.dead || t.owner.destroyed)
-				{
-					t.dead = true;
-					continue;
-				}
 				if (Time.now + 1e-6 < t.at)
 					continue;
-				if (t.rate > 0f)
-					t.at += t.rate;
-				else
-					t.dead = true;
+				timers.Remove(t);
 				MethodInfo mi = Method(t.owner.GetType(), t.name, 0);
 				if (mi == null)
 					Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");
 				else
 					Invoke(t.owner, mi, new object[0]);
 			}
-			timers.RemoveAll(t => t.dead);
 		}
 
 		static void RunCoroutines()
@@ -190,7 +175,7 @@ namespace UnityEngine
 
 		internal static string SceneName(int index)
 		{
-			return index >= 0 && index < scenes.Count ? scenes[index].Key : "#" + index;
+			return scenes[index].Key;
 		}
 
 		static int SceneIndex(string name)
@@ -221,7 +206,7 @@ namespace UnityEngine
 			return asyncLoad;
 		}
 
-		// progress rises by 0.3 a frame up to 0.9, then the scene loads and the operation is done.
+		// progress rises by 0.3 a frame up to 0.9, then the scene loads and the operation is done (scene activation is never held back).
 		static void StepAsyncLoad()
 		{
 			AsyncOperation op = asyncLoad;
@@ -229,7 +214,7 @@ namespace UnityEngine
 				return;
 			if (op.progress < 0.9f)
 				op.progress = Math.Min(0.9f, op.progress + 0.3f);
-			else if (op.allowSceneActivation)
+			else
 			{
 				asyncLoad = null;
 				Load(asyncScene);
@@ -240,9 +225,7 @@ namespace UnityEngine
 
 		static void Load(string name)
 		{
-			int index = SceneIndex(name);
-			if (index < 0)
-				return;
+			int index = SceneIndex(name);   // a name RequestLoad or RequestLoadAsync has checked
 			busy++;
 			try
 			{
@@ -270,9 +253,8 @@ namespace UnityEngine
 			{
 				x.asset = true;
 				objects.Remove(x);
-				foreach (Component c in x.comps)
-					if (c is MonoBehaviour m)
-						m.isOn = false;
+				foreach (MonoBehaviour m in x.GetComponents<MonoBehaviour>())
+					m.isOn = false;
 			}
 		}
 
@@ -298,9 +280,8 @@ namespace UnityEngine
 
 		internal static void Sync(GameObject g)
 		{
-			foreach (Component c in g.comps.ToArray())
-				if (c is MonoBehaviour m)
-					SyncOne(m);
+			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
+				SyncOne(m);
 		}
 
 		// Brings a script in line with its object: Awake once active, OnEnable when it runs, OnDisable when it stops.
@@ -316,38 +297,41 @@ namespace UnityEngine
 				Call(m, "Awake");
 				active = g.activeInHierarchy;
 			}
-			bool on = active && m._enabled && !m.destroyed;
+			bool on = active && m._enabled;
 			if (on && !m.isOn)
 			{
 				m.isOn = true;
 				Call(m, "OnEnable");
 			}
-			else if (!on && m.isOn)
-			{
-				m.isOn = false;
-				Call(m, "OnDisable");
-			}
+			else if (!on)
+				TurnOff(m);
 			if (!active)
 				m.StopAllCoroutines();   // an inactive object runs no coroutines (a disabled script keeps its own)
 		}
 
+		static void TurnOff(MonoBehaviour m)
+		{
+			if (m.isOn)
+			{
+				m.isOn = false;
+				Call(m, "OnDisable");
+			}
+		}
+
+		// An object with its children, or a script (the game destroys no other component and no other kind of Object).
 		internal static void DestroyNow(Object o)
 		{
-			if ((object)o == null || o.destroyed)
+			if (o.destroyed)
 				return;
 			if (o is GameObject g)
 			{
 				List<GameObject> all = Tree(g);
 				foreach (GameObject x in all)
-					foreach (Component c in x.comps.ToArray())
-						if (c is MonoBehaviour m && m.isOn)
-						{
-							m.isOn = false;
-							Call(m, "OnDisable");
-						}
+					foreach (MonoBehaviour m in x.GetComponents<MonoBehaviour>())
+						TurnOff(m);
 				foreach (GameObject x in all)
-					foreach (Component c in x.comps.ToArray())
-						if (c is MonoBehaviour m && m.awoken && !m.destroyed)
+					foreach (MonoBehaviour m in x.GetComponents<MonoBehaviour>())
+						if (m.awoken)
 							Call(m, "OnDestroy");
 				foreach (GameObject x in all)
 				{
@@ -358,23 +342,15 @@ namespace UnityEngine
 				if (g.transform.p != null)
 					g.transform.p.kids.Remove(g.transform);
 			}
-			else if (o is Component c && !(c is Transform))
+			else
 			{
-				if (c is MonoBehaviour m)
-				{
-					if (m.isOn)
-					{
-						m.isOn = false;
-						Call(m, "OnDisable");
-					}
-					if (m.awoken)
-						Call(m, "OnDestroy");
-				}
-				c.destroyed = true;
-				c.go.comps.Remove(c);
+				var m = (MonoBehaviour)o;
+				TurnOff(m);
+				if (m.awoken)
+					Call(m, "OnDestroy");
+				m.destroyed = true;
+				m.go.comps.Remove(m);
 			}
-			else if (!(o is Component))
-				o.destroyed = true;
 		}
 
 		// ---- messages: found by name whatever their access, on the most derived class declaring them
@@ -405,36 +381,23 @@ namespace UnityEngine
 		}
 
 		// A message to every script of an active scene object (a method with the argument, else one without).
-		internal static bool Send(GameObject g, string name, object[] args)
+		internal static void Send(GameObject g, string name, object[] args)
 		{
 			if (g.destroyed || g.asset || !g.activeInHierarchy)
-				return false;
-			bool got = false;
-			foreach (Component c in g.comps.ToArray())
+				return;
+			foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
 			{
-				if (!(c is MonoBehaviour m) || m.destroyed)
-					continue;
-				MethodInfo mi = Method(m.GetType(), name, args.Length);
-				if (mi == null && args.Length == 1)
-					mi = Method(m.GetType(), name, 0);
-				if (mi == null)
-					continue;
-				got = true;
-				Invoke(m, mi, mi.GetParameters().Length == 0 ? new object[0] : args);
+				MethodInfo mi = Method(m.GetType(), name, args.Length) ?? Method(m.GetType(), name, 0);
+				if (mi != null)
+					Invoke(m, mi, mi.GetParameters().Length == 0 ? new object[0] : args);
 			}
-			return got;
 		}
 
-		// Runs a script method; an IEnumerator result runs as a coroutine; an exception is printed and the game goes on.
+		// Runs a script method; an exception is printed and the game goes on.
 		static void Invoke(MonoBehaviour m, MethodInfo mi, object[] args)
 		{
 			busy++;
-			try
-			{
-				object r = mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
-				if (r is IEnumerator e)
-					m.StartCoroutine(e);
-			}
+			try { mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null); }
 			catch (Exception e) { Report(e); }
 			finally { busy--; }
 		}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public sealed class GameObject : Object
 	{
@@ -25,16 +25,9 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// ---- activity
 
@@ -72,7 +65,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null)
+				if (GetComponent(r.m_Type0) == null)
 					AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
@@ -80,13 +73,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>()
-		{
-			foreach (Component c in comps)
-				if (c is T t)
-					return t;
-			return default(T);
-		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -99,7 +86,7 @@ namespace UnityEngine
 		public Component GetComponent(string type)
 		{
 			foreach (Component c in comps)
-				if (c.GetType().Name == type || c.GetType().FullName == type)
+				if (c.GetType().Name == type)
 					return c;
 			return null;
 		}
@@ -126,8 +113,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();
@@ -137,35 +122,15 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		// ---- messages (to every script of an active object, enabled or not)
+		// ---- messages (to every script of an active object, enabled or not; an object without a receiver is passed over)
 
-		public void SendMessage(string methodName) { SendMessage(methodName, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Deliver(methodName, new object[0], options, 0); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Deliver(methodName, new[] { value }, options, 0); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, new object[0]); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, new[] { value }); }
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Deliver(methodName, new object[0], options, 1); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Deliver(methodName, new[] { value }, options, 1); }
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Deliver(methodName, new object[0], options, 2); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Deliver(methodName, new[] { value }, options, 2); }
-
-		// how: 0 this object, 1 with its children, 2 with its parents
-		void Deliver(string methodName, object[] args, SendMessageOptions options, int how)
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool got = false;
-			if (how == 1)
-				foreach (GameObject g in Engine.Tree(this))
-					got |= Engine.Send(g, methodName, args);
-			else
-				for (Transform t = tr; t != null; t = how == 2 ? t.p : null)
-					got |= Engine.Send(t.go, methodName, args);
-			if (!got && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			foreach (GameObject g in Engine.Tree(this))
+				Engine.Send(g, methodName, new[] { value });
 		}
 
 		// ---- finding objects in the scene

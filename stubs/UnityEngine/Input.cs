@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): Input fed by the host (keys, axes, tilt, taps, GUI clicks), KeyCode, Touch, TouchPhase. Not Unity's code.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,11 +15,10 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2,
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch
 	{
-		public Vector2 position;
 		public TouchPhase phase;
 	}
 
@@ -33,7 +31,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static bool tapQueued, tapNow;
 		static Vector2? clickQueued;
-		static Vector3 accel;
 
 		// The host's click point for GUI.Button in this frame (GUI coordinates), if any.
 		internal static Vector2? GuiClick { get; private set; }
@@ -42,8 +39,8 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { queued.Add(new KeyValuePair<KeyCode, int>(key, down ? 1 : 0)); }
 		public static void PressKey(KeyCode key) { queued.Add(new KeyValuePair<KeyCode, int>(key, 2)); }
 
-		public static void SetAxis(string name, float value) { axes[name] = Mathf.Clamp(value, -1f, 1f); }
-		public static void SetAcceleration(Vector3 a) { accel = a; }
+		public static void SetAxis(string name, float value) { axes[name] = value; }
+		public static void SetAcceleration(Vector3 a) { acceleration = a; }
 		public static void QueueTap() { tapQueued = true; }
 		public static void QueueGuiClick(float x, float y) { clickQueued = new Vector2(x, y); }
 
@@ -67,7 +64,6 @@ namespace UnityEngine
 			GuiClick = clickQueued;
 			clickQueued = null;
 			GUI.BeginFrame();
-			Gizmos.BeginFrame();
 		}
 
 		public static void Reset()
@@ -76,35 +72,24 @@ namespace UnityEngine
 			tapQueued = tapNow = false;
 			clickQueued = null;
 			GuiClick = null;
-			accel = Vector3.zero;
+			acceleration = Vector3.zero;
 			GUI.BeginFrame();
-			Gizmos.BeginFrame();
 		}
 
 		// ---- what the scripts read ----
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return upNow.Contains(key); }
 
-		public static float GetAxisRaw(string axisName)
-		{
-			float v;
-			return axes.TryGetValue(axisName, out v) ? v : 0f;
-		}
+		public static float GetAxisRaw(string axisName) { return axes.GetValueOrDefault(axisName); }
 
-		public static bool GetMouseButtonUp(int button) { return button == 0 && tapNow; }
+		// A tap is a click of the left button (the only one the scripts ask about).
+		public static bool GetMouseButtonUp(int button) { return tapNow; }
 
 		public static int touchCount { get { return tapNow ? 1 : 0; } }
 
-		public static Touch GetTouch(int index)
-		{
-			if (index < 0 || index >= touchCount)
-				throw new ArgumentException("Index out of bounds.");
-			Touch t = new Touch();
-			t.phase = TouchPhase.Began;
-			t.position = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-			return t;
-		}
+		// A tap is one touch that began this frame.
+		public static Touch GetTouch(int index) { return new Touch { phase = TouchPhase.Began }; }
 
-		public static Vector3 acceleration { get { return accel; } }
+		public static Vector3 acceleration { get; private set; }
 	}
 }

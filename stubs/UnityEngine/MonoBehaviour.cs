@@ -8,15 +8,11 @@ namespace UnityEngine
 	{
 		internal bool awoken, isOn, started;   // Awake sent; OnEnable sent (and no OnDisable since); Start sent
 
-		public static void print(object message) { Debug.Log(message); }
-
 		// ---- Invoke: calls a method by name after a delay of game time (it fires while the script is disabled too)
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
-			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, at = Time.now + time, rate = repeatRate });
+			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, at = Time.now + time });
 		}
 
 		// ---- coroutines: run to the first yield now, then resumed after Update each frame
@@ -42,15 +38,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
@@ -65,22 +59,19 @@ namespace UnityEngine
 			this.routine = routine;
 		}
 
-		// yield null or any other value: next frame; WaitForSeconds: scaled time; AsyncOperation / Coroutine: until done.
+		// yield null or any other value: next frame; WaitForSeconds: scaled time; AsyncOperation: until done.
 		internal bool Ready()
 		{
 			if (waitFor is WaitForSeconds)
 				return Time.now >= resumeAt - 1e-6;
 			if (waitFor is AsyncOperation op)
 				return op.isDone;
-			if (waitFor is Coroutine c)
-				return c.done;
 			return true;
 		}
 
 		internal void Step()
 		{
 			lastFrame = Time.frameCount;
-			waitFor = null;
 			bool more = false;
 			Engine.busy++;
 			try { more = routine.MoveNext(); }
@@ -91,16 +82,13 @@ namespace UnityEngine
 				done = true;
 				return;
 			}
-			object y = routine.Current;
-			if (y is IEnumerator nested)
-				y = owner.StartCoroutine(nested);
-			if (y is WaitForSeconds w)
+			waitFor = routine.Current;
+			if (waitFor is WaitForSeconds w)
 				resumeAt = Time.now + w.seconds;
-			waitFor = y;
 		}
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }

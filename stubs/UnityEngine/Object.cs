@@ -34,13 +34,10 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null)
-				return original;
+			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(src, null, map);
 			copy.name = src.name + "(Clone)";
@@ -99,9 +96,8 @@ namespace UnityEngine
 			if (value is Array a && a.Rank == 1)
 			{
 				var copy = (Array)a.Clone();
-				if (!a.GetType().GetElementType().IsValueType)
-					for (int i = 0; i < a.Length; i++)
-						copy.SetValue(Remap(a.GetValue(i), map), i);
+				for (int i = 0; i < a.Length; i++)
+					copy.SetValue(Remap(a.GetValue(i), map), i);
 				return copy;
 			}
 			if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
@@ -122,12 +118,8 @@ namespace UnityEngine
 				Engine.doomed.Add(obj);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null)
-				go.transform.Root().gameObject.keep = true;
-		}
+		// The scripts keep root objects only.
+		public static void DontDestroyOnLoad(Object target) { ((GameObject)target).keep = true; }
 
 		// Live objects of the type (components of objects active in the scene); the array's runtime type is type[].
 		public static Object[] FindObjectsOfType(Type type)

@@ -4,14 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	// Held only: nothing turns a body here, and the scripts freeze no position.
 	[Flags]
-	public enum RigidbodyConstraints
-	{
-		None = 0,
-		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126,
-	}
+	public enum RigidbodyConstraints { FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotation = 112 }
 
 	public class Rigidbody : Component
 	{
@@ -41,7 +36,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The world box around the collider.
+		// The world box around the collider (a box or a sphere: the game uses no other).
 		public Bounds bounds
 		{
 			get
@@ -53,15 +48,14 @@ namespace UnityEngine
 					float k = Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
 					return new Bounds(t.TransformPoint(sphere.center), Vector3.one * (2f * sphere.radius * k));
 				}
-				BoxCollider box = this as BoxCollider;
-				Vector3 size = box != null ? box.size : Vector3.one, center = box != null ? box.center : Vector3.zero;
-				Vector3 h = Vector3.Scale(size, s) * 0.5f;
+				var box = (BoxCollider)this;
+				Vector3 h = Vector3.Scale(box.size, s) * 0.5f;
 				Quaternion r = t.rotation;
 				Vector3 ax = r * new Vector3(h.x, 0f, 0f), ay = r * new Vector3(0f, h.y, 0f), az = r * new Vector3(0f, 0f, h.z);
 				var e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
 					Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y),
 					Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-				return new Bounds(t.TransformPoint(center), e * 2f);
+				return new Bounds(t.TransformPoint(box.center), e * 2f);
 			}
 		}
 
@@ -70,13 +64,13 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
+		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
+		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 	}
 
@@ -97,11 +91,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -133,14 +123,8 @@ namespace UnityEngine
 			List<Collider> cols = LiveColliders(bodies);
 			foreach (Rigidbody r in bodies)
 			{
-				if (r.isKinematic)
-					continue;
 				Vector3 v = r.velocity;
-				RigidbodyConstraints f = r.constraints;
-				if ((f & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-				if ((f & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-				if ((f & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
-				if (v.x != 0f || v.y != 0f || v.z != 0f)
+				if (!r.isKinematic && (v.x != 0f || v.y != 0f || v.z != 0f))
 					r.transform.position += v * dt;
 			}
 			int n = cols.Count;
@@ -212,7 +196,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			bool found = false;
 			float best = maxDistance;
 			Vector3 o = ray.origin, d = ray.direction;
 			foreach (Collider c in LiveColliders(null))
@@ -239,11 +222,10 @@ namespace UnityEngine
 				if (!miss && near <= best)
 				{
 					best = near;
-					found = true;
-					hitInfo = new RaycastHit { point = o + d * near, distance = near, collider = c };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
-			return found;
+			return hitInfo.collider != null;
 		}
 	}
 }

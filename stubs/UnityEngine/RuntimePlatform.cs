@@ -1,9 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): the RuntimePlatform enum. Not Unity's code.
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
-	}
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 }

@@ -3,23 +3,19 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double now, fixedNow, unscaledNow;   // game time, fixed-step time, real time
+		internal static double now, fixedNow;                 // game time, fixed-step time
 		internal static bool inFixed;                         // inside FixedUpdate / the physics step
 		static float delta;
 
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : delta; } }
 		public static float time { get { return (float)(inFixed ? fixedNow : now); } }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)unscaledNow; } }
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
 		{
 			frameCount++;
-			unscaledDeltaTime = Engine.FrameTime;
-			unscaledNow += Engine.FrameTime;
 			delta = Engine.FrameTime * timeScale;
 			now += delta;
 		}
@@ -35,8 +31,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			now = fixedNow = unscaledNow = 0;
-			delta = unscaledDeltaTime = 0f;
+			now = fixedNow = 0;
+			delta = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 			inFixed = false;

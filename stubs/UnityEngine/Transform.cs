@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return p; } set { SetParent(value, true); } }
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 
 		// worldPositionStays: the world position, rotation and scale are kept (as setting `parent` does).
 		public void SetParent(Transform parent, bool worldPositionStays)
@@ -40,14 +39,6 @@ namespace UnityEngine
 			if (parent != null && parent.go.asset && !go.asset)
 				Engine.MakeAsset(go);
 			Engine.SyncTree(go);
-		}
-
-		internal Transform Root()
-		{
-			Transform t = this;
-			while (t.p != null)
-				t = t.p;
-			return t;
 		}
 
 		public int childCount { get { return kids.Count; } }
@@ -98,8 +89,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
@@ -118,7 +107,6 @@ namespace UnityEngine
 		// ---- turning (in local space, as Space.Self)
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { lr = lr * Quaternion.Euler(xAngle, yAngle, zAngle); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers.x, eulers.y, eulers.z); }
 		public void Rotate(Vector3 axis, float angle) { lr = lr * Quaternion.AngleAxis(angle, axis); }
 
 		public void LookAt(Vector3 worldPosition)

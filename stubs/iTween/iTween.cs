@@ -13,13 +13,13 @@ public class iTween : MonoBehaviour
 	Kind kind;
 	Hashtable args;
 	EaseType ease = EaseType.easeOutExpo; // iTween's default
-	float time = 1f, delay, elapsed, lastFraction;
+	float time, delay, elapsed, lastFraction;
 	bool started, done;
 
 	Vector3[] points;   // Move: the straight segments walked, from where the object stood
 	float[] lengths;    // Move: length of the segment ending at each point
 	float total;
-	Vector3 amount;     // RotateBy: degrees; RotateTo: start angles
+	Vector3 amount;     // RotateBy: degrees about z; RotateTo: start angles
 	Vector3 endAngles;  // RotateTo
 	Color from, to;     // Value
 
@@ -30,16 +30,16 @@ public class iTween : MonoBehaviour
 		return hash;
 	}
 
-	// "position" (Vector3 or Transform) or "path" (Vector3[]); "time", "delay", "easetype", "looktarget", "orienttopath".
+	// "position" (Vector3) or "path" (Vector3[]); "time", "delay", "easetype", "looktarget" (Transform), "orienttopath".
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, Kind.Move, args); }
 
-	// "x", "y", "z" or "amount": full turns about the object's own axes; "time", "delay", "easetype".
+	// "z": full turns about the object's own z axis; "time", "delay", "easetype".
 	public static void RotateBy(GameObject target, Hashtable args) { Launch(target, Kind.RotateBy, args); }
 
-	// "rotation" (Vector3 angles or a Transform to match); "time", "delay", "easetype".
+	// "rotation" (a Transform to match); "time", "delay", "easetype".
 	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, Kind.RotateTo, args); }
 
-	// "from", "to" (Color), "onupdate" (a method sent the value each frame), "onupdatetarget", "time", "delay", "easetype".
+	// "from", "to" (Color), "onupdate" (a method of the object sent the value each frame), "time", "delay", "easetype".
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, Kind.Value, args); }
 
 	static void Launch(GameObject target, Kind kind, Hashtable raw)
@@ -53,13 +53,9 @@ public class iTween : MonoBehaviour
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.args = args;
-		if (args.Contains("time")) tween.time = Convert.ToSingle(args["time"]);
+		tween.time = Convert.ToSingle(args["time"]); // every call gives one
 		if (args.Contains("delay")) tween.delay = Convert.ToSingle(args["delay"]);
-		if (args.Contains("easetype"))
-		{
-			object e = args["easetype"];
-			tween.ease = e is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)e, true) : (EaseType)e;
-		}
+		if (args.Contains("easetype")) tween.ease = (EaseType)args["easetype"];
 	}
 
 	void Stop()
@@ -74,7 +70,7 @@ public class iTween : MonoBehaviour
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) return;
 		if (!started) { started = true; Begin(); if (done) return; }
-		float t = time > 0f ? Mathf.Clamp((elapsed - delay) / time, 0f, 1f) : 1f;
+		float t = time > 0f ? Mathf.Clamp01((elapsed - delay) / time) : 1f;
 		Apply(Ease(ease, t));
 		if (t >= 1f) Stop();
 	}
@@ -86,12 +82,10 @@ public class iTween : MonoBehaviour
 		{
 			case Kind.Move:
 				Vector3 here = transform.position;
-				object p = args["position"];
 				Vector3[] nodes = args["path"] as Vector3[];
-				if (nodes == null && p is Transform) nodes = new Vector3[] { ((Transform)p).position };
-				if (nodes == null && p is Vector3) nodes = new Vector3[] { (Vector3)p };
+				if (nodes == null && args["position"] is Vector3 p) nodes = new Vector3[] { p };
 				if (nodes == null) { Stop(); return; } // no path (GetPath found none) and no position
-				bool startsHere = nodes.Length > 0 && (nodes[0] - here).magnitude < 0.0001f;
+				bool startsHere = (nodes[0] - here).magnitude < 0.0001f;
 				points = new Vector3[nodes.Length + (startsHere ? 0 : 1)];
 				points[0] = here;
 				Array.Copy(nodes, startsHere ? 1 : 0, points, 1, points.Length - 1);
@@ -99,16 +93,11 @@ public class iTween : MonoBehaviour
 				for (int i = 1; i < points.Length; i++) { lengths[i] = (points[i] - points[i - 1]).magnitude; total += lengths[i]; }
 				break;
 			case Kind.RotateBy:
-				if (args.Contains("amount")) amount = (Vector3)args["amount"];
-				if (args.Contains("x")) amount.x = Convert.ToSingle(args["x"]);
-				if (args.Contains("y")) amount.y = Convert.ToSingle(args["y"]);
-				if (args.Contains("z")) amount.z = Convert.ToSingle(args["z"]);
-				amount = amount * 360f;
+				amount = new Vector3(0f, 0f, Convert.ToSingle(args["z"]) * 360f);
 				break;
 			case Kind.RotateTo:
-				object r = args["rotation"];
 				amount = transform.eulerAngles;
-				endAngles = r is Transform ? ((Transform)r).eulerAngles : (Vector3)r;
+				endAngles = ((Transform)args["rotation"]).eulerAngles;
 				break;
 			case Kind.Value:
 				from = (Color)args["from"];
@@ -124,27 +113,23 @@ public class iTween : MonoBehaviour
 			case Kind.Move:
 				Vector3 pos = PointAt(f);
 				transform.position = pos;
-				if (args.Contains("orienttopath") && Convert.ToBoolean(args["orienttopath"]))
+				if (args["orienttopath"] is true)
 				{
 					Vector3 ahead = PointAt(Mathf.Min(f + 0.05f, 1f));
 					if ((ahead - pos).magnitude > 0.0001f) transform.LookAt(ahead);
 				}
-				object look = args["looktarget"];
-				if (look is Transform) transform.LookAt(((Transform)look).position);
-				else if (look is Vector3) transform.LookAt((Vector3)look);
+				if (args["looktarget"] is Transform look) transform.LookAt(look.position);
 				break;
 			case Kind.RotateBy:
-				transform.Rotate(amount * (f - lastFraction));
+				transform.Rotate(0f, 0f, amount.z * (f - lastFraction));
 				break;
 			case Kind.RotateTo:
-				transform.eulerAngles = new Vector3(Angle(amount.x, endAngles.x, f), Angle(amount.y, endAngles.y, f), Angle(amount.z, endAngles.z, f));
+				transform.eulerAngles = new Vector3(Mathf.LerpAngle(amount.x, endAngles.x, f), Mathf.LerpAngle(amount.y, endAngles.y, f), Mathf.LerpAngle(amount.z, endAngles.z, f));
 				break;
 			case Kind.Value:
 				Color c = new Color(from.r + (to.r - from.r) * f, from.g + (to.g - from.g) * f,
 					from.b + (to.b - from.b) * f, from.a + (to.a - from.a) * f);
-				GameObject receiver = args["onupdatetarget"] as GameObject;
-				if (receiver == null) receiver = gameObject;
-				if (args["onupdate"] is string) receiver.SendMessage((string)args["onupdate"], c, SendMessageOptions.DontRequireReceiver);
+				SendMessage((string)args["onupdate"], c, SendMessageOptions.DontRequireReceiver);
 				break;
 		}
 		lastFraction = f;
@@ -161,13 +146,6 @@ public class iTween : MonoBehaviour
 			d -= lengths[i];
 		}
 		return points[points.Length - 1];
-	}
-
-	// From a to b the short way round, fraction f.
-	static float Angle(float a, float b, float f)
-	{
-		float d = ((b - a) % 360f + 540f) % 360f - 180f;
-		return a + d * f;
 	}
 
 	static float Ease(EaseType e, float t)

@@ -1,5 +1,4 @@
 // Stand-in for the iTween plug-in's path holder: iTweenPathVector, a named list of path nodes. Not iTween's code.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,13 +7,13 @@ public class iTweenPathVector : MonoBehaviour
 	public string pathName = "";
 	public List<Vector3> nodes = new List<Vector3>();
 
-	// The nodes of the enabled path with that name on an active object (names match whatever their case), or null.
+	// The nodes of the path with that name on an active object, or null.
 	public static Vector3[] GetPath(string requestedName)
 	{
 		foreach (UnityEngine.Object o in FindObjectsOfType(typeof(iTweenPathVector)))
 		{
 			iTweenPathVector path = (iTweenPathVector)o;
-			if (path.enabled && string.Equals(path.pathName, requestedName, StringComparison.OrdinalIgnoreCase))
+			if (path.pathName == requestedName)
 				return path.nodes.ToArray();
 		}
 		Debug.Log("iTweenPathVector: no path named " + requestedName);

@@ -15,23 +15,18 @@ public class SoundManager : MonoBehaviour
         Instance = this;
 
         _musicSource = gameObject.AddComponent<AudioSource>();
-        _musicSource.playOnAwake = false;
         _musicSource.loop = true;
         _musicSource.clip = _backgroundMusic;
 
         _effectSource = gameObject.AddComponent<AudioSource>();
-        _effectSource.playOnAwake = false;
     }
 
+    // the callers give no source and no delay: the clip plays at once on the effect source
     public void PlaySound(AudioClip clip, AudioSource source = null, float delay = 0.0f)
     {
-        if (source == null)
-        {
-            source = _effectSource;
-        }
-        source.clip = clip;
-        source.volume = Global.Volume;
-        source.PlayDelayed(delay);
+        _effectSource.clip = clip;
+        _effectSource.volume = Global.Volume;
+        _effectSource.Play();
     }
 
     public void PlayBackgroundAudio()

@@ -31,13 +31,6 @@ public class SwipeController : MonoBehaviour
         _ballController.CollisionDetectLeftRight += BallAutoSwipe;
     }
 
-    void OnDestroy()
-    {
-        _planeController.CollisionDetected -= PlaneSwipe;
-        _ballController.CollisionDetected -= BallSwipe;
-        _ballController.CollisionDetectLeftRight -= BallAutoSwipe;
-    }
-
     void PlaneSwipe(Direction direction)
     {
         if (!_planeController.canSwipe || _planeController.isSwipping)

@@ -7,8 +7,6 @@ public class GenericPanelHandler : MonoBehaviour
 {
     protected bool _isBlocked = true;
 
-    private bool _isShown;
-
     // called at the end of the panel's Awake
     protected void Init(string panelName)
     {
@@ -18,7 +16,6 @@ public class GenericPanelHandler : MonoBehaviour
     public void Show()
     {
         OnShowBegin();
-        _isShown = true;
         _isBlocked = false;
         gameObject.SetActive(true);
     }
@@ -30,7 +27,6 @@ public class GenericPanelHandler : MonoBehaviour
 
     public void HideImmidiate()
     {
-        _isShown = false;
         _isBlocked = true;
         gameObject.SetActive(false);
     }
@@ -41,6 +37,6 @@ public class GenericPanelHandler : MonoBehaviour
 
     public bool isShown
     {
-        get { return _isShown; }
+        get { return !_isBlocked; }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
             _extents = size * 0.5f;
         }
 
-        public Vector3 center { get { return _center; } }
         public Vector3 size { get { return _extents * 2f; } }
         public Vector3 min { get { return _center - _extents; } }
         public Vector3 max { get { return _center + _extents; } }
@@ -23,11 +22,6 @@ namespace UnityEngine
             return point.x >= lo.x && point.x <= hi.x
                 && point.y >= lo.y && point.y <= hi.y
                 && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + _center.ToString() + ", Extents: " + _extents.ToString();
         }
     }
 }

@@ -2,11 +2,10 @@
 // Conventions as in Unity: left-handed axes, angles in degrees, Euler(x, y, z) turns about
 // z first, then x, then y (all about the fixed axes); eulerAngles come back in [0, 360).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -20,23 +19,16 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public Vector3 eulerAngles
-        {
-            get { return ToEuler(this); }
-            set { this = Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return ToEuler(this); } }
 
         public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             this = FromToRotation(fromDirection, toDirection);
         }
 
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             double len = Math.Sqrt((double)axis.x * axis.x + (double)axis.y * axis.y + (double)axis.z * axis.z);
-            if (len < 1e-12) return identity;
             double half = angle * DegToRad * 0.5;
             double s = Math.Sin(half) / len;
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
@@ -61,7 +53,6 @@ namespace UnityEngine
         private static Vector3 ToEuler(Quaternion q)
         {
             double n = Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z + (double)q.w * q.w);
-            if (n < 1e-12) return Vector3.zero;
             double x = q.x / n, y = q.y / n, z = q.z / n, w = q.w / n;
             // Entries of the rotation matrix Ry * Rx * Rz that the angles come from.
             double m00 = 1 - 2 * (y * y + z * z);
@@ -119,13 +110,10 @@ namespace UnityEngine
             return new Quaternion((float)(c.x / n), (float)(c.y / n), (float)(c.z / n), (float)(qw / n));
         }
 
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
         // The rotation whose forward is `forward` and whose up leans toward `upwards`.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
-            if (f.sqrMagnitude == 0f) return identity;
             Vector3 r = Vector3.Cross(upwards, f);
             if (r.sqrMagnitude < 1e-10f) return FromToRotation(Vector3.forward, f);
             r = r.normalized;
@@ -166,58 +154,8 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q)
         {
-            float n = Dot(q, q);
-            if (n == 0f) return q;
+            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-        }
-
-        // Angle in degrees between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            double d = Math.Abs(Dot(a, b));
-            if (d > 1.0) d = 1.0;
-            return (float)(2.0 * Math.Acos(d) * RadToDeg);
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double d = Dot(a, b);
-            double sign = 1;
-            if (d < 0) { d = -d; sign = -1; }
-            double wa, wb;
-            if (d > 0.9995)
-            {
-                wa = 1 - t; wb = t;
-            }
-            else
-            {
-                double angle = Math.Acos(d);
-                double s = Math.Sin(angle);
-                wa = Math.Sin((1 - t) * angle) / s;
-                wb = Math.Sin(t * angle) / s;
-            }
-            wb *= sign;
-            return Normalized(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double wb = Dot(a, b) < 0 ? -t : t;
-            double wa = 1 - t;
-            return Normalized(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-
-        private static Quaternion Normalized(double x, double y, double z, double w)
-        {
-            double n = Math.Sqrt(x * x + y * y + z * z + w * w);
-            if (n < 1e-12) return identity;
-            return new Quaternion((float)(x / n), (float)(y / n), (float)(z / n), (float)(w / n));
         }
 
         // Rotation b first, then a.
@@ -240,20 +178,6 @@ namespace UnityEngine
                 (1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
                 (xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
                 (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
-        }
-
-        // Same rotation (q and -q included), as Unity compares.
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-        public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public override string ToString()
-        {
-            CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ", " + z.ToString("F1", c) + ", " + w.ToString("F1", c) + ")";
         }
     }
 }

@@ -18,19 +18,10 @@ public class GameOverHandler : MonoBehaviour
         instance = this;
     }
 
+    // the one cause is OUTOFTIME
     public void show(GameOverCause cause)
     {
-        GameLogic gameLogic = GameObject.Find("GameLogic").GetComponent<GameLogic>();
-
-        switch (cause)
-        {
-            case GameOverCause.OUTOFTIME:
-                if (UiManager.Instance.DeathMessage != null)
-                {
-                    UiManager.Instance.DeathMessage.DisplayDeathMessage(timeOutMessage);
-                }
-                gameLogic.GameOver(GameState.OUTOFTIME);
-                break;
-        }
+        UiManager.Instance.DeathMessage.DisplayDeathMessage(timeOutMessage);
+        GameObject.Find("GameLogic").GetComponent<GameLogic>().GameOver(GameState.OUTOFTIME);
     }
 }

@@ -27,10 +27,7 @@ public class PlayerCamera : MultiFollow
 
 	private void Update()
 	{
-		if (_player.activeController != null)
-		{
-			target1 = _player.activeController.transform;
-		}
+		target1 = _player.activeController.transform;
 		if (ApplyInstantly)
 		{
 			ApplyInstantly = false;
