@@ -77,7 +77,10 @@ public class GameFlowTests : GameTest
 		Assert.InRange(LocalY(Run("wait 1.5", "show PlaneController")), -0.7f, -0.6f); // checkpoint: half the height
 		Assert.Contains(", turned (0, 90, 0)", Run("axis 0 0", "wait 8.7", "show PlaneController")); // right turn at 330 m
 		Assert.Equal(4f, PositionIn(Run("wait 0.6", "show PlaneController")).x, 1);
-		Assert.Equal(0f, PositionIn(Run("wait 2.5", "show PlaneController")).x, 1); // left turn at 360 m
+		Vector3 turning = PositionIn(Run("wait 1.4", "show PlaneController")); // left turn at 360 m
+		Assert.InRange(turning.x, 0.5f, 3.5f);
+		Assert.Equal(360f, turning.z, 0.5f); // the turn goes on from where the plane is
+		Assert.Equal(0f, PositionIn(Run("wait 1.1", "show PlaneController")).x, 1);
 		Assert.Equal(2f, PositionIn(Run("wait 4", "show Player")).x, 1); // flight zone at 400 m: centre 2 m right
 		Assert.True(PositionIn(Run("tilt 0.3 0 -1", "wait 1", "show PlaneController")).x < 1.5f);
 		Land();

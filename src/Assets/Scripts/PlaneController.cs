@@ -321,6 +321,9 @@ public class PlaneController : BaseController {
 		}else if(collider.tag == "leftturn") {
 			Player.direction = Player.MOVE_DIRECTION.LEFT;
             Mdirection = Player.direction;
+			_savePathPos.z = collider.transform.position.z;
+			Vector3 temp = new Vector3(pathPos.x,pathPos.y,collider.transform.position.z);
+			pathPos = temp;
 
 		}else if(collider.tag == "movestraight") {
 			Player.direction = Player.MOVE_DIRECTION.FORWARD;
