@@ -70,18 +70,23 @@ public class GameFlowTests : GameTest
 		Assert.InRange(PositionIn(upRight).x, 3f, 4.5f);
 		Assert.True(LocalY(upRight) > 1f);
 		Assert.Matches(@"turned \(35\d\.\d+, 0, 4\d\.\d+\)", upRight); // nose up, rolled right
-		string downLeft = Run("axis -1 -1", "wait 8", "show PlaneController"); // about 170 m
+		string downLeft = Run("axis -1 -1", "wait 6", "show PlaneController"); // before the first chase speed-up
 		Assert.InRange(PositionIn(downLeft).x, -4.5f, -4f);
 		Assert.InRange(LocalY(downLeft), -1.3f, -1.2f);
 		Assert.Matches(@"turned \([\d.]+, 0, 3[12]\d\.\d+\)", downLeft); // rolled left
-		Assert.InRange(LocalY(Run("wait 1.5", "show PlaneController")), -0.7f, -0.6f); // checkpoint: half the height
-		Assert.Contains(", turned (0, 90, 0)", Run("axis 0 0", "wait 8.7", "show PlaneController")); // right turn at 330 m
+		FlyTo(192f);
+		Assert.InRange(LocalY(Run("show PlaneController")), -0.7f, -0.55f); // checkpoint: half the height
+		Run("axis 0 0");
+		FlyTo(330f);
+		Assert.Contains(", turned (0, 90, 0)", Run("frames 12", "show PlaneController")); // right turn at 330 m
 		Assert.Equal(4f, PositionIn(Run("wait 0.6", "show PlaneController")).x, 1);
-		Vector3 turning = PositionIn(Run("wait 1.4", "show PlaneController")); // left turn at 360 m
+		FlyTo(359.5f);
+		Vector3 turning = PositionIn(Run("frames 6", "show PlaneController")); // left turn at 360 m
 		Assert.InRange(turning.x, 0.5f, 3.5f);
 		Assert.Equal(360f, turning.z, 0.5f); // the turn goes on from where the plane is
 		Assert.Equal(0f, PositionIn(Run("wait 1.1", "show PlaneController")).x, 1);
-		Assert.Equal(2f, PositionIn(Run("wait 4", "show Player")).x, 1); // flight zone at 400 m: centre 2 m right
+		FlyTo(410f);
+		Assert.Equal(2f, PositionIn(Run("wait 1.5", "show Player")).x, 1); // flight zone at 400 m: centre 2 m right
 		Assert.True(PositionIn(Run("tilt 0.3 0 -1", "wait 1", "show PlaneController")).x < 1.5f);
 		Land();
 		string landed = Run("wait 2.3", "show PlaneController");

@@ -336,17 +336,17 @@ public class GameWorldTests : GameTest
 	{
 		// first launch: the marker time holds until the first marker, which the player is kept short of
 		StartRun(ChaseLevel);
-		float speed = 8f;
-		for (int tenSeconds = 1; tenSeconds <= 12; tenSeconds++)
+		Transform plane = GameObject.Find("Player").GetComponent<Player>().activeController.transform;
+		float flown = 3.2f; // in 0.2 s: 8 m/s along the path, the plane at twice that
+		for (int step = 0; step < 600; step++)
 		{
-			for (int second = 0; second < 10; second++)
-			{
-				MoveTo(5f); // short of the tutorial's first pickup at 40 m
-				Run("wait 1");
-			}
-			if (tenSeconds <= 10)
-				speed *= 1.25f;
-			Assert.Equal(speed, BaseSpeed(), 3);
+			MoveTo(-30f); // short of the tutorial's first pickup at 40 m
+			Run("wait 0.2");
+			if (step % 50 != 25) // the middle of each ten seconds
+				continue;
+			Assert.Equal(flown, plane.position.z + 30f, 2);
+			if (step / 50 < 10)
+				flown *= 1.25f;
 		}
 	}
 

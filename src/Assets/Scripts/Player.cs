@@ -786,6 +786,7 @@ public class Player : MonoBehaviour
                 _timerToIncreaseBaseSpeed = 0f;
 
                 activeController._baseVelocity = activeController._baseVelocity + ((activeController._baseVelocity * 25) / 100);
+                activeController.SetState(activeController.transform.localPosition, activeController._baseVelocity);
 
                 maxSpeedUp--;
             }
