@@ -251,9 +251,11 @@ public static class GameScene
 		// pop-ups the marker and the HUD slide in from above (off screen at y 500)
 		GameObject pushdown = Obj("pushdown", anchor);
 		pushdown.transform.localPosition = new Vector3(0, 500, 0);
+		pushdown.AddComponent<BannerSize>();
 		Label("Label", "NEW BEST MARKER", pushdown);
 		GameObject pushdownFriends = Obj("pushdown_friends", anchor);
 		pushdownFriends.transform.localPosition = new Vector3(-30, 500, 0);
+		pushdownFriends.AddComponent<BannerSize>();
 		Add<UITexture>("FbfriendImage", pushdownFriends);
 		Add<UITexture>("FbfriendImage/FBImage_friends", pushdownFriends).gameObject.AddComponent<FBImage>();
 		GameObject deathMessage = Obj("DeathMessage", anchor);
@@ -375,7 +377,11 @@ public static class GameScene
 		panelComplete.Stars = stars;
 		panelComplete._player = player;
 		panelComplete._RATE = rating;
-		panelComplete.Level = NormalLevels;
+		// the levels in order, the main menu before the first and after the last (Prev and Next read the neighbours)
+		List<string> levels = new List<string> { "0_NewUI" };
+		levels.AddRange(NormalLevels);
+		levels.Add("0_NewUI");
+		panelComplete.Level = levels.ToArray();
 		panelComplete._loadingPanel = loading;
 		panelComplete._loadingPercentage = loadingPer;
 		complete.SetActive(false);
@@ -417,6 +423,7 @@ public static class GameScene
 	{
 		GameObject panel = Engine.Asset(name);
 		panel.AddComponent<UIPanel>();
+		panel.AddComponent<BannerSize>();
 		Label("Title", awesome ? "NEW BEST MARKER!" : "Sorry!", panel);
 		GameObject score = Label("LblScore", "0", panel).gameObject;
 		GameObject coins = Label("LblCoins", "0", panel).gameObject;

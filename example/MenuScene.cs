@@ -11,7 +11,7 @@ public static class MenuScene
 	public static void Build()
 	{
 		// services that live beside the UI
-		CB cb = Add<CB>("CB");
+		CB cb = new GameObject("CB").AddComponent<CB>(); // a fresh one: the first CB ever made lives on (DontDestroyOnLoad)
 		cb.AppIDAndroid = "android-app-id";
 		cb.AppSignatureAndroid = "android-app-signature";
 		cb.AppIDiOS = "ios-app-id";

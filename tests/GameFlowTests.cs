@@ -247,7 +247,8 @@ public class GameFlowTests : GameTest
 		Assert.Equal(new[] { "130", "3", "3", "marker 1" }, Texts(over));
 		Has(over, "PanelHUD: inactive", "[Chartboost stand-in] showInterstitial GameOver", "UI Root/Camera/Anchor/" + Awesome + "/LblScore: active",
 			"KEY_FOR_HIGHEST_SCORE_TILL_NOW = 130", "[Facebook stand-in] SubmitScore 130");
-		Has(Run("click " + Awesome + "/BtnStore", "show StorePanel", "show " + Awesome), "StorePanel: active", Awesome + ": inactive");
+		Has(Run("click " + Awesome + "/BtnStore", "show StorePanel", "show " + Awesome, "show pushdown"), "StorePanel: active",
+			Awesome + ": inactive, at (0, 0, 0), scale (1.18, 1.18, 1.18)", "scale (1.4, 1.4, 1.4)\n  BannerSize"); // placed as the menu is
 		// the next game: no new best marker nor score
 		Load(scene);
 		Run(StartBeginnerRun);

@@ -39,9 +39,11 @@ public class GameWorldTests : GameTest
 	public void G10_TrackEndShowsLevelCompleteAndItsButtonsLoadTheListedLevels()
 	{
 		DB.setIntForKey(80, "KEY_FOR_NO_OF_TOKEN_COINS");
-		foreach (var (button, level) in new[] { ("Next", "1.3_Normal_Sewer"), ("Retry", "1.2_Normal_Subway"), ("Prev", "1.1_Normal_NewYork") })
+		// the main menu before the first level and after the last
+		foreach (var (scene, button, level) in new[] { ("1.2_Normal_Subway", "Next", "1.3_Normal_Sewer"), ("1.2_Normal_Subway", "Retry", "1.2_Normal_Subway"),
+			("1.2_Normal_Subway", "Prev", "1.1_Normal_NewYork"), ("1.1_Normal_NewYork", "Prev", "0_NewUI"), ("1.4_Normal_Harbor", "Next", "0_NewUI") })
 		{
-			StartRun("1.2_Normal_Subway");
+			StartRun(scene);
 			MoveTo(1100f);
 			Assert.Contains("GAME_ENDED", Run("wait 1"));
 			Assert.Contains("inactive", Run("show PanelHUD"));
@@ -54,7 +56,7 @@ public class GameWorldTests : GameTest
 			Run("click PanelLevelComplete/" + button, "frames 10");
 			Assert.Equal(level, Application.loadedLevelName);
 			Assert.False(Active("PanelLevelComplete")); // a new game of it
-			Assert.True(Active("PanelDifficulty"));
+			Assert.Equal(level != "0_NewUI", Active("PanelDifficulty"));
 		}
 	}
 
@@ -217,7 +219,7 @@ public class GameWorldTests : GameTest
 			Assert.Contains(line, played);
 		Assert.Contains("[MoPub stand-in] showInterstitialAd", Run("click PanelPause/Resume"));
 
-		Assert.DoesNotContain("MoPub", StartRun(NormalLevel)); // set up once
+		Assert.DoesNotContain("MoPub", Load("0_NewUI") + StartRun(NormalLevel)); // set up once; the CB made first is the one kept
 		Assert.Single(Regex.Matches(Run("tree /"), @"^  CB$", RegexOptions.Multiline));
 		Assert.Contains("[Chartboost stand-in] showInterstitial GameOver", Run("key L", "wait 23"));
 	}
