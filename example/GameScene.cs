@@ -197,6 +197,10 @@ public static class GameScene
 		gameLogic.chaseModeGoals = ChaseModeGoals.Free; // PlayerPrefs "ChaseModeGoals" picks another
 		gameLogic.BackgroundMusic = gameLogicGo.AddComponent<AudioSource>(); // Awake sets its volume
 		Tutorial tutorial = gameLogicGo.AddComponent<Tutorial>();
+		// SHOW_INFO=1 ticks the inspector's debug flags: the plane's, ball's and tilt's bars, GameLogic's object counts
+		bool showInfo = Environment.GetEnvironmentVariable("SHOW_INFO") == "1";
+		plane._showInfo = ball._showInfo = tilt._showInfo = showInfo;
+		gameLogic.logActiveObjects = showInfo;
 
 		Camera introCamera = Add<Camera>("IntroCamera");
 		introCamera.transform.position = new Vector3(0, 12, -25);

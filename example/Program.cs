@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -148,6 +149,8 @@ public static class Host
 					Engine.Frame();
 					return "clicked the screen at " + F(x) + ", " + F(y);
 				}
+			case "screen":
+				return GUI.Drawn.Count == 0 ? "nothing drawn" : "drawn in the last frame:\n  " + string.Join("\n  ", GUI.Drawn.Select(d => d.Replace("\n", "\\n")));
 			case "load":
 				if (!Scenes.Names.Contains(rest))
 					return "unknown scene: " + rest;

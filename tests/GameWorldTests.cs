@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -229,19 +230,15 @@ public class GameWorldTests : GameTest
 	{
 		SavedAfterFirstGame();
 		StartRun(NormalLevel);
-		// switched on in the inspector of the scene's objects
-		GameObject player = GameObject.Find("Player");
-		player.GetComponentsInChildren<PlaneController>(true)[0]._showInfo = true;
-		player.GetComponentsInChildren<BallController>(true)[0]._showInfo = true;
-		GameObject.Find("TiltControls").GetComponent<TiltControls>()._showInfo = true;
-		GameObject.Find("GameLogic").GetComponent<GameLogic>().logActiveObjects = true;
-		Run("frames 1");
-		string drawn = string.Join("\n", GUI.Drawn);
+		Assert.Equal("drawn in the last frame:\n  Button (700, 10, 100, 50) \"Next Level\"", Run("screen").Trim()); // switched off: only _SpecialUI
+		Environment.SetEnvironmentVariable("SHOW_INFO", "1"); // read as a game scene is built
+		try { StartRun(NormalLevel); }
+		finally { Environment.SetEnvironmentVariable("SHOW_INFO", null); }
+		string drawn = Run("screen");
 		foreach (string bar in new[] { "\"Plane: targetX=", "\"_dipAmountY=", "\"Tilt: acc.raw.x=", "\"Tilt: angleY=", "\"Active world objects = " })
 			Assert.Contains(bar, drawn);
 		Assert.DoesNotContain("vel forward", drawn);
-		Run("key Space", "frames 1"); // the ball
-		drawn = string.Join("\n", GUI.Drawn);
+		drawn = Run("key Space", "frames 1", "screen"); // the ball
 		Assert.Contains("\"speed=", drawn);
 		Assert.Contains("\"vel forward=", drawn);
 		Assert.DoesNotContain("Plane: targetX", drawn);
