@@ -117,7 +117,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void M6_ScoresFillRefillScrollAndGoBack()
 	{
-		File.WriteAllText(Path.Combine(DataPath, "facebook_scores.txt"), "900\n4200\n");
+		File.WriteAllText(Path.Combine(DataPath, "facebook_scores.txt"), "4200\n"); // the player's submitted best
 		File.WriteAllText(Path.Combine(DataPath, "facebook_friends.txt"),
 			"f1,Ann,1000,1\nf2,Bob,2000,2\nf3,Cy,3000,3\nf4,Di,5000,4\nf5,Ed,6000,5\n");
 		Menu();
@@ -125,8 +125,7 @@ public class MenuTests : GameTest
 		Assert.Contains("Anchor/Scores: active", Show("Anchor/Scores"));
 		Assert.Contains("MainScreenPanel: inactive", Show("Anchor/MainScreenPanel"));
 		Assert.Contains("text=\"4200\"", Show("ScrollView/Row0/ScoreLabel"));
-		Assert.Contains("text=\"900\"", Show("ScrollView/Row1/ScoreLabel"));
-		Assert.Contains("Row2: inactive", Show("ScrollView/Row2"));
+		Assert.Contains("Row1: inactive", Show("ScrollView/Row1"));
 
 		Run("click Scores/BtnLeaderboard");
 		Assert.Contains("text=\"You\"", Show("ScrollView/Row2/NameLabel"));
@@ -136,6 +135,13 @@ public class MenuTests : GameTest
 		Run("click Scores/scrollright_button", "frames 30");
 		Assert.Contains("(local (-684, 0, 0))", Show("Scores/ScrollView"));
 		Assert.Contains("text=\"Ann\"", Show("ScrollView/Row0/NameLabel"));
+		Assert.Contains("text=\"5\"", Show("ScrollView/Row0/RankLabel"));
+		// a refill starts again from rank 1 in the top row, the rows and the view where the scene put them
+		Run("click Scores/BtnLeaderboard");
+		Assert.Contains("ScrollView: active, at (0, 0, 0)", Show("Scores/ScrollView"));
+		Assert.Contains("Row0/RankLabel: active, at (0, 0, 0)", Show("ScrollView/Row0/RankLabel"));
+		Assert.Contains("text=\"1\"", Show("ScrollView/Row0/RankLabel"));
+		Run("click Scores/scrollright_button", "frames 30");
 		Assert.Contains("text=\"5\"", Show("ScrollView/Row0/RankLabel"));
 
 		Run("click Scores/BtnBack");
@@ -186,9 +192,13 @@ public class MenuTests : GameTest
 		{
 			Menu();
 			Assert.Contains("texture=2x2", Show("MainScreenPanel/UserImage"));
-			File.WriteAllBytes(Path.Combine(DataPath, "user.png"), Png(3));
-			Messenger.Broadcast<string>(GameMessage.IMAGE_FETCHED, GameMessage.IMAGE_FETCHED);
+			// the service has the player's picture: the menu fetches it at start, keeps it as user.png, and shows it
+			string picture = Path.Combine(DataPath, "facebook_me.png");
+			File.WriteAllBytes(picture, Png(3));
+			Load("0_NewUI");
 			Assert.Contains("texture=3x3", Show("MainScreenPanel/UserImage"));
+			Assert.Equal(Png(3), File.ReadAllBytes(Path.Combine(DataPath, "user.png")));
+			File.Delete(picture);
 			Load("0_NewUI");
 			Assert.Contains("texture=3x3", Show("MainScreenPanel/UserImage"));
 		}

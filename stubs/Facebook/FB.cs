@@ -7,20 +7,20 @@ using UnityEngine;
 namespace Facebook.Unity
 {
 	// What the service holds lives in Application.persistentDataPath:
-	//   facebook_scores.txt   the player's own submitted scores, one a line (kept across runs)
+	//   facebook_scores.txt   the player's score: the latest submitted (kept across runs)
 	//   facebook_friends.txt  friends, one a line: fbid,name,score,marker (none unless the file is there)
-	//   facebook_<fbid>.png   a person's picture (none unless the file is there)
+	//   facebook_<fbid>.png   a person's picture, the player's is facebook_me.png (none unless the file is there)
 	// Every call answers at once and prints one line.
 	public static class FB
 	{
 		public static void SubmitScore(int score, FacebookDelegate<ResultBase> callback)
 		{
-			File.AppendAllText(FilePath("facebook_scores.txt"), score + "\n");
+			File.WriteAllText(FilePath("facebook_scores.txt"), score + "\n");
 			Console.WriteLine("[Facebook stand-in] SubmitScore " + score);
 			callback(new ResultBase("{\"success\":true}"));
 		}
 
-		// the player's own submitted scores, in the order they were submitted
+		// the player's score, when one was submitted
 		public static void GetMyScores(FacebookDelegate<ScoresResult> callback)
 		{
 			List<ScoreEntry> scores = new List<ScoreEntry>();

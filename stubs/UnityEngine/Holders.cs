@@ -91,8 +91,11 @@ namespace UnityEngine
 
 		public void Apply() { }
 
+		byte[] image = new byte[0];
+
 		public bool LoadImage(byte[] data)
 		{
+			image = data;
 			if (data.Length >= 24 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
 			{
 				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
@@ -100,5 +103,7 @@ namespace UnityEngine
 			}
 			return true;
 		}
+
+		public byte[] EncodeToPNG() { return image; }
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Facebook.Unity;
 using UnityEngine;
 
@@ -21,6 +22,10 @@ public class UIHandler : MonoBehaviour
 
     public List<leaderboardUserInfo> ImageList = new List<leaderboardUserInfo>();
 
+    // where the scene put the scroll view and its rows: each fill starts there, the first entry on top
+    Vector3 _viewPosition;
+    Vector3[] _rowPositions;
+
     public int limit
     {
         get { return _rows.Length; }
@@ -28,7 +33,25 @@ public class UIHandler : MonoBehaviour
 
     void Start()
     {
+        _viewPosition = _rows[0].transform.parent.localPosition;
+        _rowPositions = new Vector3[_rows.Length];
+        for (int i = 0; i < _rows.Length; i++)
+        {
+            _rowPositions[i] = _rows[i].transform.localPosition;
+        }
         FB.GetFriendsScores(FriendsReceived);
+        FB.GetPicture("me", MyPictureReceived);
+    }
+
+    // the player's own picture, kept as user.png, which userImage shows
+    void MyPictureReceived(PictureResult result)
+    {
+        if (result.Texture == null)
+        {
+            return;
+        }
+        File.WriteAllBytes(Application.persistentDataPath + "/user.png", result.Texture.EncodeToPNG());
+        Messenger.Broadcast<string>(GameMessage.IMAGE_FETCHED, GameMessage.IMAGE_FETCHED);
     }
 
     void FriendsReceived(ScoresResult result)
@@ -94,8 +117,11 @@ public class UIHandler : MonoBehaviour
             ImageList.Add(info);
         }
 
+        _rows[0].transform.parent.localPosition = _viewPosition;
+        testscroll.i = 0;
         for (int i = 0; i < _rows.Length; i++)
         {
+            _rows[i].transform.localPosition = _rowPositions[i];
             _rows[i].SetActive(i < ImageList.Count);
             if (i < ImageList.Count)
             {

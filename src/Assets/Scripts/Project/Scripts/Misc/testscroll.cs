@@ -4,7 +4,7 @@ public class testscroll : MonoBehaviour
 {
 	private UIHandler handler;
 
-	private static int i;
+	public static int i;
 
 	private void Awake()
 	{
