@@ -99,7 +99,9 @@ public static class GameScene
 		GameObject planeGo = Obj("PlaneController");
 		planeGo.tag = "Player";
 		planeGo.AddComponent<Rigidbody>();
-		Box(planeGo, new Vector3(1f, 0.4f, 1.5f), false);
+		// the plane's box is a trigger: it flies into obstacles (CollidableObject's OnTriggerEnter reports
+		// the hit), where the ball's solid sphere is held (its OnCollisionEnter)
+		Box(planeGo, new Vector3(1f, 0.4f, 1.5f), true);
 		foreach (string holder in new[] { "plane", "CPlane", "Paper_Plane_01_Glow" })
 		{
 			GameObject meshes = Obj(holder, planeGo);

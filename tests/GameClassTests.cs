@@ -74,22 +74,32 @@ public class GameClassTests : GameTest
 		Assert.InRange(Speed(Plane), 15.8f, 16.2f);
 	}
 
-	// ... and a crash as a ball takes it to a quarter in 0.1 s, then back to 1x over 3 s.
+	// ... and a ball that rolls into an obstacle is held at its face, found stuck and pushed aside (BallController's
+	// unstuck push), then rolls on past it, slowed by the crash (a quarter in 0.1 s, back to 1x over 3 s).
 	[Fact]
-	public void ACrashAsABallSlowsItToAQuarterThenItRecovers()
+	public void ABallHeldAtAnObstacleIsPushedAsideAndRollsOnSlowedThenRecovers()
 	{
 		const string Ball = "Player/Ball";
 		SavedAfterFirstGame();
 		Load(NormalLevel);
 		Run(StartBeginnerRun);
-		Run("wait 8.5", "key Space"); // a ball 12 m before the first obstacle
+		Run("wait 8.5", "key Space"); // a ball 12 m before the first obstacle (z 149.5 to 150.5, x -2 to 2)
 		Assert.InRange(Speed(Ball), 7.8f, 8.2f);
 		Run("wait 1.4"); // it hits
-		Assert.InRange(Speed(Ball), 1.9f, 3f);
+		Vector3 held = PositionOf(Ball);
+		Assert.Equal(149f, held.z, 0.01f); // the near face less the ball's radius
+		Assert.Equal(0f, Speed(Ball));
+		Vector3 pushed = PositionOf(Ball);
+		Assert.Equal(0.3f, pushed.x - held.x, 0.05f); // 3 m/s to the right: it came at the centre
+		Run("wait 0.8");
+		Vector3 beside = PositionOf(Ball);
+		Assert.InRange(beside.x, 2.5f, 2.6f); // clear of the obstacle
+		Assert.InRange(Speed(Ball), 3f, 4.5f); // rolling on, slowed
 		Run("wait 1.3");
-		Assert.InRange(Speed(Ball), 4.5f, 6.5f);
+		Assert.InRange(Speed(Ball), 5.5f, 7f);
 		Run("wait 2");
 		Assert.InRange(Speed(Ball), 7.8f, 8.2f);
+		Assert.True(PositionOf(Ball).z > 155f); // past it
 	}
 
 	// GenericPanelHandler: the intro panel takes a tap only while shown.

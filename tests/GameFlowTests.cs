@@ -145,8 +145,10 @@ public class GameFlowTests : GameTest
 		string[] sinking = Regex.Matches(Run("wait 5.3", "show BallMesh", "wait 0.5", "show BallMesh"), @"local \(0, ([-\d.]+), 0\)").Select(m => m.Groups[1].Value).ToArray();
 		Assert.InRange(F(sinking[1]), -1f, F(sinking[0]) - 0.02f);
 		Assert.Contains("Player/Ball: inactive", Run("key Space", "show Ball"));
+		// a new game: the obstacle at 150 m crumples the plane
+		Play(scene, "wait 9");
 		for (int frame = 0; frame < 90 && !Run("frames 1", "show CPlane").Contains("CPlane: active"); frame++) { }
-		string crumpled = Run("show PlaneController/plane", "show PanelHUD/ImgVignette"); // the obstacle at 230 m
+		string crumpled = Run("show PlaneController/plane", "show PanelHUD/ImgVignette");
 		Assert.Contains("plane: inactive", crumpled);
 		Assert.InRange(Number(crumpled, @"color=RGBA\("), 0.3f, 1f); // the vignette flashes red...
 		Assert.Contains("color=RGBA(0.000, 0.000, 0.000", Run("wait 0.6", "show PanelHUD/ImgVignette")); // ...to black

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): plain physics (Rigidbody moves by velocity, box overlaps send trigger/collision messages, Raycast). Not Unity's code.
+// Stand-in for Unity's engine (UnityEngine): plain physics (Rigidbody moves by velocity and is held at solid colliders, box overlaps send trigger/collision messages, Raycast). Not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -116,6 +116,9 @@ namespace UnityEngine
 			return list;
 		}
 
+		// how far boxes may sink into each other and still count as only touching
+		const float Skin = 1e-3f;
+
 		// One fixed step: bodies move by their velocity, then overlaps are compared with the last step's.
 		internal static void Step(float dt)
 		{
@@ -125,7 +128,7 @@ namespace UnityEngine
 			{
 				Vector3 v = r.velocity;
 				if (!r.isKinematic && (v.x != 0f || v.y != 0f || v.z != 0f))
-					r.transform.position += v * dt;
+					Move(r, v * dt, cols);
 			}
 			int n = cols.Count;
 			var box = new Bounds[n];
@@ -168,10 +171,51 @@ namespace UnityEngine
 				Tell(pair.Key, pair.Value, "Enter");
 		}
 
+		// Moves a body by STEP one axis at a time. Its solid colliders stop at the near face of a solid
+		// collider on no rigidbody (an obstacle, a car's body), as a contact holds them, and slide along
+		// it; one already inside is let go. No bounce, friction or turn.
+		static void Move(Rigidbody r, Vector3 step, List<Collider> cols)
+		{
+			for (int k = 0; k < 3; k++)
+			{
+				float d = step[k];
+				if (d == 0f)
+					continue;
+				foreach (Collider own in cols)
+				{
+					if (own.isTrigger || !ReferenceEquals(own.attachedRigidbody, r))
+						continue;
+					Bounds a = own.bounds;
+					foreach (Collider wall in cols)
+					{
+						if (wall.isTrigger || (object)wall.attachedRigidbody != null)
+							continue;
+						Bounds b = wall.bounds;
+						if (!Sunk(a.min, a.max, b) && Sunk(a.min + Along(k, d), a.max + Along(k, d), b))
+							d = d > 0f ? Math.Max(0f, b.min[k] - a.max[k]) : Math.Min(0f, b.max[k] - a.min[k]);
+					}
+				}
+				r.transform.position += Along(k, d);
+			}
+		}
+
+		static Vector3 Along(int axis, float d)
+		{
+			return new Vector3(axis == 0 ? d : 0f, axis == 1 ? d : 0f, axis == 2 ? d : 0f);
+		}
+
+		// The box LO..HI lies inside B by more than the skin on every axis.
+		static bool Sunk(Vector3 lo, Vector3 hi, Bounds b)
+		{
+			Vector3 b0 = b.min, b1 = b.max;
+			return lo.x < b1.x - Skin && b0.x < hi.x - Skin && lo.y < b1.y - Skin && b0.y < hi.y - Skin && lo.z < b1.z - Skin && b0.z < hi.z - Skin;
+		}
+
+		// Overlapping or touching (within the skin).
 		static bool Overlap(Bounds a, Bounds b)
 		{
 			Vector3 a0 = a.min, a1 = a.max, b0 = b.min, b1 = b.max;
-			return a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y && a0.z <= b1.z && b0.z <= a1.z;
+			return a0.x <= b1.x + Skin && b0.x <= a1.x + Skin && a0.y <= b1.y + Skin && b0.y <= a1.y + Skin && a0.z <= b1.z + Skin && b0.z <= a1.z + Skin;
 		}
 
 		static void Tell(Collider a, Collider b, string what)
