@@ -124,11 +124,12 @@ namespace UnityEngine
 		{
 			var bodies = new List<Rigidbody>();
 			List<Collider> cols = LiveColliders(bodies);
+			List<Bounds> walls = null; // gathered once, when a body first moves
 			foreach (Rigidbody r in bodies)
 			{
 				Vector3 v = r.velocity;
 				if (!r.isKinematic && (v.x != 0f || v.y != 0f || v.z != 0f))
-					Move(r, v * dt, cols);
+					Move(r, v * dt, cols, walls ??= Walls(cols));
 			}
 			int n = cols.Count;
 			var box = new Bounds[n];
@@ -145,7 +146,7 @@ namespace UnityEngine
 					continue;
 				for (int j = 0; j < n; j++)
 				{
-					if (j == i || ((object)body[j] != null && j < i) || ReferenceEquals(body[i], body[j]) || !Overlap(box[i], box[j]))
+					if (j == i || ((object)body[j] != null && j < i) || ReferenceEquals(body[i], body[j]) || !Overlap(box[i].min, box[i].max, box[j], Skin))
 						continue;
 					Collider a = cols[i], b = cols[j];
 					if (a.id > b.id)
@@ -171,29 +172,35 @@ namespace UnityEngine
 				Tell(pair.Key, pair.Value, "Enter");
 		}
 
-		// Moves a body by STEP one axis at a time. Its solid colliders stop at the near face of a solid
-		// collider on no rigidbody (an obstacle, a car's body), as a contact holds them, and slide along
-		// it; one already inside is let go. No bounce, friction or turn.
-		static void Move(Rigidbody r, Vector3 step, List<Collider> cols)
+		// The boxes of the solid colliders on no rigidbody (obstacles, cars' bodies): nothing moves them in a step.
+		static List<Bounds> Walls(List<Collider> cols)
 		{
+			var walls = new List<Bounds>();
+			foreach (Collider c in cols)
+				if (!c.isTrigger && (object)c.attachedRigidbody == null)
+					walls.Add(c.bounds);
+			return walls;
+		}
+
+		// Moves a body by STEP one axis at a time. Its solid colliders stop at the near face of a wall,
+		// as a contact holds them, and slide along it; one already inside is let go. No bounce, friction or turn.
+		static void Move(Rigidbody r, Vector3 step, List<Collider> cols, List<Bounds> walls)
+		{
+			var own = new List<Collider>();
+			foreach (Collider c in cols)
+				if (!c.isTrigger && ReferenceEquals(c.attachedRigidbody, r))
+					own.Add(c);
 			for (int k = 0; k < 3; k++)
 			{
 				float d = step[k];
 				if (d == 0f)
 					continue;
-				foreach (Collider own in cols)
+				foreach (Collider c in own)
 				{
-					if (own.isTrigger || !ReferenceEquals(own.attachedRigidbody, r))
-						continue;
-					Bounds a = own.bounds;
-					foreach (Collider wall in cols)
-					{
-						if (wall.isTrigger || (object)wall.attachedRigidbody != null)
-							continue;
-						Bounds b = wall.bounds;
-						if (!Sunk(a.min, a.max, b) && Sunk(a.min + Along(k, d), a.max + Along(k, d), b))
+					Bounds a = c.bounds;
+					foreach (Bounds b in walls)
+						if (!Overlap(a.min, a.max, b, -Skin) && Overlap(a.min + Along(k, d), a.max + Along(k, d), b, -Skin))
 							d = d > 0f ? Math.Max(0f, b.min[k] - a.max[k]) : Math.Min(0f, b.max[k] - a.min[k]);
-					}
 				}
 				r.transform.position += Along(k, d);
 			}
@@ -204,18 +211,11 @@ namespace UnityEngine
 			return new Vector3(axis == 0 ? d : 0f, axis == 1 ? d : 0f, axis == 2 ? d : 0f);
 		}
 
-		// The box LO..HI lies inside B by more than the skin on every axis.
-		static bool Sunk(Vector3 lo, Vector3 hi, Bounds b)
+		// The box LO..HI and B overlap: touching within MARGIN counts (Skin), or they must sink deeper than it (-Skin).
+		static bool Overlap(Vector3 lo, Vector3 hi, Bounds b, float margin)
 		{
 			Vector3 b0 = b.min, b1 = b.max;
-			return lo.x < b1.x - Skin && b0.x < hi.x - Skin && lo.y < b1.y - Skin && b0.y < hi.y - Skin && lo.z < b1.z - Skin && b0.z < hi.z - Skin;
-		}
-
-		// Overlapping or touching (within the skin).
-		static bool Overlap(Bounds a, Bounds b)
-		{
-			Vector3 a0 = a.min, a1 = a.max, b0 = b.min, b1 = b.max;
-			return a0.x <= b1.x + Skin && b0.x <= a1.x + Skin && a0.y <= b1.y + Skin && b0.y <= a1.y + Skin && a0.z <= b1.z + Skin && b0.z <= a1.z + Skin;
+			return lo.x <= b1.x + margin && b0.x <= hi.x + margin && lo.y <= b1.y + margin && b0.y <= hi.y + margin && lo.z <= b1.z + margin && b0.z <= hi.z + margin;
 		}
 
 		static void Tell(Collider a, Collider b, string what)
