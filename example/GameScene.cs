@@ -131,7 +131,6 @@ public static class GameScene
 		ball._tiltControls = tilt;
 		ball._baseVelocity = PlaneSpeed;
 		ball._movementHeight = 2.6f;
-		ball._initialPathPos = ballGo.transform.position; // its private Awake hides BaseController's, which would set this
 		ball._sfxBallRoll = Clip("sfx_ball_roll");
 		ball.waterEffects = new[] { splash };
 

@@ -283,7 +283,8 @@ public class GameFlowTests : GameTest
 		Assert.Equal(before + 900, ThePlayer.score);
 	}
 
-	// a hit crumples the plane (power -1), the next makes it a ball; with the chase goal Obstacles the first ends the run
+	// a hit crumples the plane (power -1), the next makes it a ball, and a run restarted (R) starts undamaged;
+	// with the chase goal Obstacles the first hit ends the run
 	[Theory, InlineData(NormalLevel, null), InlineData(ChaseLevel, "Obstacles")]
 	public void CrashesCrumpleThenBallUnlessObstaclesEndTheChase(string scene, string goal)
 	{
@@ -301,8 +302,43 @@ public class GameFlowTests : GameTest
 		}
 		Assert.Contains("CPlane: active", first);
 		Assert.Equal(2f, ThePlayer.PlayerPower);
-		FlyTo(232);
+		FlyTo(228.9f);
 		Has(Run("show Ball", "show PlaneController"), "Player/Ball: active", "Player/PlaneController: inactive");
+		// the new run's plane starts where the ball is held, at the obstacle: this first hit only crumples it
+		Has(Run("wait 0.5", "key R", "frames 2", "show Ball", "show CPlane"), "Player/Ball: inactive", "CPlane: active");
+	}
+
+	// a plane of power above 3 (Kami, 4) is unharmed while boosted: after two hits neither crumpled nor a ball
+	[Fact]
+	public void ABoostedStrongPlaneIsUnharmedByHits()
+	{
+		SavedAfterFirstGame("KEY_FOR_INDEX_OF_SELECTED_PLANE", 11, "KEY_FOR_NO_OF_BOOST_COINS", 1);
+		Play(NormalLevel);
+		FlyTo(130);
+		Run("key B");
+		FlyTo(240); // through the obstacles at 150 and 230
+		Has(Run("show PlaneController", "show CPlane"), "Player/PlaneController: active", "CPlane: inactive");
+	}
+
+	// a ball that brushed the side of an obstacle rolls on, not held; at the right turn it rolls along x at its
+	// 8 m/s, not found stuck there and pushed on at 11 as if along z it were held
+	[Fact]
+	public void ABallThatBrushedAnObstacleRollsThroughATurnUnpushed()
+	{
+		SavedAfterFirstGame();
+		Play(NormalLevel, "axis 1 0");
+		FlyTo(215.7f);
+		Run("key Space"); // a ball at the right edge
+		FlyTo(228);
+		Run("axis -1 0"); // into the side of the obstacle at 230 m
+		FlyTo(231.8f);
+		Run("axis 0 0", "key Space"); // a plane up to the turn at 330 m, then a ball again
+		FlyTo(322.7f);
+		Run("key Space");
+		for (int frame = 0; frame < 120 && Player.direction != Player.MOVE_DIRECTION.RIGHT; frame++)
+			Run("frames 1");
+		float x = PositionIn(Run("frames 6", "show Player/Ball")).x;
+		Assert.Equal(8f, (PositionIn(Run("frames 6", "show Player/Ball")).x - x) * 10f, 0.5f);
 	}
 
 	// as the Nth marker: 22 s up to 6, 22 + 2 a marker to 65, then 144; Harakiri adds 7 s to what is left.
@@ -338,7 +374,7 @@ public class GameFlowTests : GameTest
 		Run("click Beginner", "tap", "axis 1 0", "wait 2.1"); // beside the tokens: no boost-coin message
 		FlyTo(101);
 		string reached = Run("frames 1", "show pushdown/Label", "prefs UNLOCKED_EXPERT_MODE", "prefs UNLOCKED_HARAKIRI_MODE");
-		Assert.Equal(harakiri ? "Harakiri mode unlocked!" : expert ? "Expert mode unlocked!" : "NEW BEST MARKER", Texts(reached)[0]);
+		Assert.Equal(harakiri ? "Expert mode unlocked!\\nHarakiri mode unlocked!" : expert ? "Expert mode unlocked!" : "NEW BEST MARKER", Texts(reached)[0]); // one pop-up for both
 		Has(reached, expert ? "UNLOCKED_EXPERT_MODE = 1" : "UNLOCKED_EXPERT_MODE: (not set)", harakiri ? "UNLOCKED_HARAKIRI_MODE = 1" : "UNLOCKED_HARAKIRI_MODE: (not set)");
 		Load(NormalLevel);
 		Has(Run("show Expert/Lock", "show Harakiri/Lock", "click " + (harakiri ? "Harakiri" : "Expert"), "show BuyPanel", "show PanelIntro"),

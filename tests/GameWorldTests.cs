@@ -167,6 +167,8 @@ public class GameWorldTests : GameTest
 		Assert.Contains("Ending game...\nMESSAGE RECEIVEDGameMessage.GAME_ENDED", end);
 		Assert.Equal(0, Label("PanelLevelComplete/LblCoins"));
 		Assert.Equal(GameState.OUTOFTOKENS, GameObject.Find("GameLogic").GetComponent<GameLogic>().gameState);
+		Run("click PanelLevelComplete/Prev", "frames 10"); // this scene is not in the panel's list: the first one
+		Assert.Equal("0_NewUI", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -199,8 +201,9 @@ public class GameWorldTests : GameTest
 		string red = Run("show DeathEffect");
 		Assert.Contains(": active", red);
 		Assert.Contains("scale (3, 3, 1)", red);
-		Assert.Contains("color=RGBA(255.000, 255.000, 255.000, 255.000)", red);
-		Run("wait 5.5");
+		Assert.Contains("color=RGBA(255.000, 255.000, 255.000, 255.020)", red); // white as OnEnable sets it, then rising 0.1 a second
+		Assert.Contains("alpha=255.12", Run("wait 1", "show DeathEffect"));
+		Run("wait 4.5");
 		Assert.True(PositionOf("Player/Ball/BallMesh").y < PositionOf("Player/Ball").y); // sinking
 		Run("wait 11"); // the marker time runs out
 		Assert.Contains("text=\"Out of time\"", Run("show DeathMessage/Label"));

@@ -234,7 +234,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.PAUSED;
 		_player.Freeze();
 
-		if(!(gameMode.Equals(GameMode.ChaseMode)))
+		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{
@@ -251,7 +251,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.TUTORIAL;
 		_player.Freeze();
 
-		if(!(gameMode.Equals(GameMode.ChaseMode)))
+		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{
@@ -268,7 +268,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.PAUSED;
 		_player.Freeze();
 		
-		if(!(gameMode.Equals(GameMode.ChaseMode)))
+		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{
@@ -311,6 +311,7 @@ public class GameLogic : MonoBehaviour {
 		_introCamera.gameObject.active = true;
 
 		_timeLeft = START_TIME;
+		_timeElapsed = 0f;
 		_gameState = GameState.PREPARED;
 
 		if(!gameMode.Equals(GameMode.ChaseMode))

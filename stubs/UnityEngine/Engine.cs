@@ -134,9 +134,8 @@ namespace UnityEngine
 			timers.RemoveAll(t => t.owner.destroyed);
 			foreach (Timer t in timers.ToArray())
 			{
-				if (Time.now + 1e-6 < t.at)
+				if (Time.now + 1e-6 < t.at || !timers.Remove(t)) // not due, or cancelled meanwhile
 					continue;
-				timers.Remove(t);
 				MethodInfo mi = Method(t.owner.GetType(), t.name, 0);
 				if (mi == null)
 					Debug.LogError("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): MonoBehaviour (Invoke, coroutines), yield instructions, AsyncOperation, Resources. Not Unity's code.
+// Stand-in for Unity's engine (UnityEngine): MonoBehaviour (Invoke, CancelInvoke, IsInvoking, coroutines), yield instructions, AsyncOperation, Resources. Not Unity's code.
 using System;
 using System.Collections;
 
@@ -13,6 +13,16 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, at = Time.now + time });
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Engine.timers.RemoveAll(t => ReferenceEquals(t.owner, this) && t.name == methodName);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Engine.timers.Exists(t => ReferenceEquals(t.owner, this) && t.name == methodName);
 		}
 
 		// ---- coroutines: run to the first yield now, then resumed after Update each frame

@@ -150,7 +150,14 @@ public class BaseController : ExtendedMonoBehaviour
 
         float range = velocity * delta;
 
-        if(_lastCollisionObject != null && transform.position.z <= _lastPosition.z + range)
+        // how far the body moved along the way the track runs
+        float progress = transform.position.z - _lastPosition.z;
+        if (Player.direction == Player.MOVE_DIRECTION.RIGHT)
+            progress = transform.position.x - _lastPosition.x;
+        else if (Player.direction == Player.MOVE_DIRECTION.LEFT)
+            progress = _lastPosition.x - transform.position.x;
+
+        if(_lastCollisionObject != null && progress <= range)
         {
             if(!_isStuck)
             {

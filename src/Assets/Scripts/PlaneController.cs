@@ -145,7 +145,7 @@ public class PlaneController : BaseController {
 			ApplyPlanePosition();
 			_timeAtWardash = 0f;
 		}
-		else if(_timeAtWardash+2.1 < Time.time){
+		else if(_timeAtWardash+2.1 > Time.time){
 			Vector3 temp =  nodes[nodes.Count-1];
 			temp.x = _pathPos.x + _localPosX* 0.5f * _movementWidth;
 			temp.y = _pathPos.y +  _localPosY*0.5f * _movementHeight;

@@ -216,6 +216,7 @@ public class Player : MonoBehaviour
     {
         Messenger.RemoveListener<bool>("PlayerMessage.KAMI_GEM_USED", KamiGemUsed);
         Messenger.RemoveListener<string>("GameMessage.UPDATE_STATS", updateStats);
+        Messenger.RemoveListener<PlaneInfo>("GameMessage.PLANE_SELECTED", _handlePlaneSelected);
     }
 
     void updateStats(string type)
@@ -233,6 +234,7 @@ public class Player : MonoBehaviour
 
         _frozen = false;
 
+        _planeMode = PlaneMode.IDEAL_STATE;
         _playerMode = _firstController;
         switch (_playerMode)
         {
@@ -654,12 +656,12 @@ public class Player : MonoBehaviour
             return;
         }
 
-        _planeMode = mode;
         Vector3 particlePosition = position;
         particlePosition.z += 2f;
 
         if (!_invincible)
         {
+            _planeMode = mode;
             switch (mode)
             {
                 case PlaneMode.CRUMPLED_STATE:

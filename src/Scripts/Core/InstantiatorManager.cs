@@ -122,7 +122,7 @@ public class InstantiatorManager : MonoBehaviour
 		
 		string[] paths = GetLoadPaths(typeId);
 		
-		loadAttemptsStrings = "";
+		string loadAttemptsStrings = "";
         
 		while (true)
 		{
@@ -248,6 +248,7 @@ public class InstantiatorManager : MonoBehaviour
 	
 	private string[] GetLoadPaths(string typeId)
 	{
+        paths = new string[6];
         paths[0] = typeId ;
         paths[1] = "Prefabs/" + typeId ;
 

@@ -106,8 +106,7 @@ public class UIHandler : MonoBehaviour
             GameObject image = new GameObject("Entry" + i);
             image.transform.parent = transform;
             image.SetActive(false);
-            UITexture texture = image.AddComponent<UITexture>();
-            FB.GetPicture(entries[i].fbid, picture => texture.mainTexture = picture.Texture);
+            image.AddComponent<UITexture>();
 
             leaderboardUserInfo info = image.AddComponent<leaderboardUserInfo>();
             info.Image = image;
@@ -115,6 +114,7 @@ public class UIHandler : MonoBehaviour
             info.score = entries[i].score.ToString();
             info.rank = (i + 1).ToString();
             ImageList.Add(info);
+            FB.GetPicture(entries[i].fbid, picture => PictureReceived(info, picture.Texture));
         }
 
         _rows[0].transform.parent.localPosition = _viewPosition;
@@ -130,6 +130,23 @@ public class UIHandler : MonoBehaviour
                 row.FindChild("NameLabel").GetComponent<UILabel>().text = ImageList[i].name;
                 row.FindChild("RankLabel").GetComponent<UILabel>().text = ImageList[i].rank;
                 row.FindChild("ScoreLabel").GetComponent<UILabel>().text = ImageList[i].score;
+            }
+        }
+    }
+
+    // a picture may come after the rows were filled, or after the entry was cleared
+    void PictureReceived(leaderboardUserInfo info, Texture2D picture)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        info.Image.GetComponent<UITexture>().mainTexture = picture;
+        foreach (GameObject row in _rows)
+        {
+            if (row.activeSelf && row.transform.FindChild("RankLabel").GetComponent<UILabel>().text == info.rank)
+            {
+                row.transform.FindChild("FBImage").GetComponent<UITexture>().mainTexture = picture;
             }
         }
     }

@@ -33,6 +33,7 @@ public class BallController : BaseController
 
     void Awake()
     {
+        base.Awake();
         _player = InstantiatorManager.GetInstanceOfType(Player.id, false, onPlayerExists) as Player;
         if (_player == null)
             _player = GameObject.Find("Player").GetComponent("Player") as Player;

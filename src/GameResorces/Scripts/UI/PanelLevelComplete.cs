@@ -57,7 +57,7 @@ using System.Collections;
     void OnNextPressed(GameObject sender)
     {
       int index = _getcurrentLevelIndex(_currentLevel);
-      StartCoroutine(load(Level[index + 1]));
+      StartCoroutine(load(Level[Mathf.Clamp(index + 1, 0, Level.Length - 1)]));
       _loadingPanel.SetActive(true);
 
       LoadLevel = true;
@@ -73,7 +73,7 @@ using System.Collections;
     void OnPrevPressed(GameObject sender)
     {
       int index = _getcurrentLevelIndex(_currentLevel);
-      StartCoroutine(load(Level[index - 1]));
+      StartCoroutine(load(Level[Mathf.Clamp(index - 1, 0, Level.Length - 1)]));
       _loadingPanel.SetActive(true);
       LoadLevel = true;
     }

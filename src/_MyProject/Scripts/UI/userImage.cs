@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class userImage :MonoBehaviour
 {
+	// the one texture the pictures are loaded into
+	Texture2D texture;
+
 	// Use this for initialization
 	void Awake ()
 	{
@@ -15,7 +18,7 @@ public class userImage :MonoBehaviour
 		
 		string soloFile = Application.streamingAssetsPath+"/avatar.png";
 		
-		Texture2D texture = new Texture2D(1, 1);
+		if (texture == null) texture = new Texture2D(1, 1);
 		if  (File.Exists(filePath))
 		{
 			byte[] bytes = File.ReadAllBytes(filePath);
@@ -38,7 +41,7 @@ public class userImage :MonoBehaviour
 			
 			string filePath = Application.persistentDataPath+"/user.png";
 		
-			Texture2D texture = new Texture2D(1, 1);
+			if (texture == null) texture = new Texture2D(1, 1);
 			if  (File.Exists(filePath))
 			{
 				byte[] bytes = File.ReadAllBytes(filePath);

@@ -13,6 +13,7 @@ public class DeathMessage : MonoBehaviour {
     public void DisplayDeathMessage(string message, float fadeInTime = 1.5f, float displayDuration = 2f) {
         _lblDeathMessage.text = message;
         TweenAlpha.Begin(_lblDeathMessage.gameObject, fadeInTime, 1.0f);
+        CancelInvoke("HideLabel");
         Invoke("HideLabel", displayDuration);
     }
 

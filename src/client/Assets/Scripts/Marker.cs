@@ -212,8 +212,8 @@ public class Marker : MonoBehaviour {
             return;
         }
 
-        lastCaptureTime = Time.time;     
         if (other.tag == "Player") {
+            lastCaptureTime = Time.time;
             activationCount++;
             distance = (int)spawnDistance.z;
             CalculateRemainingTime(activationCount);
@@ -259,6 +259,11 @@ public class Marker : MonoBehaviour {
     }
 
     void DisplayUnlock(string message) {
+        // a notice already waiting for the pop-up shares it
+        if (IsInvoking("pushdownpopupmessage")) {
+            pushdownLabel.text += "\n" + message;
+            return;
+        }
         pushdownLabel.text = message;
         Invoke("pushdownpopupmessage", 3f);
     }
@@ -342,7 +347,7 @@ public class Marker : MonoBehaviour {
         bool checkObstacle = Physics.Raycast(ray, out hit, 1f);
         if (checkObstacle) {
             Transform objectHit = hit.collider.transform.parent;
-            if(objectHit.tag !="Vehicle") {
+            if(objectHit == null || objectHit.tag !="Vehicle") {
                 gameObject.transform.position += new Vector3(-1, 0, 0);
             }
         }

@@ -91,7 +91,7 @@ public class GameAnalytics : MonoBehaviour
 		Answers.LogCustom("Plane Selected", new Dictionary<string, object>
 		{
 			{
-				"Tokens Remaining",
+				"Plane Name",
 				name
 			}
 		});

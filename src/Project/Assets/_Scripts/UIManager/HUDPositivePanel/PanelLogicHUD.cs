@@ -234,6 +234,7 @@ public class PanelLogicHUD : GenericPanelHandler
 		Messenger.RemoveListener<string>("GameMessage.GAME_PREPARED", HandleMessages);
 		Messenger.RemoveListener<string>("GameMessage.GAME_OVER", HandleMessages);
         Messenger.RemoveListener<string>("GameMessage.UPDATE_STATS", updateStats);
+        Messenger.RemoveListener("PlayerMessage.KAMI_GEM_COLLECTED", UpdateKamiGemCount);
     }
 
     private void PausePressed(GameObject Sender)
