@@ -87,7 +87,7 @@ public class GameAnalytics : MonoBehaviour
 
 	private void PlaneSelected(PlaneInfo planeInfo)
 	{
-		string name = planeInfo.ToString();
+		string name = planeInfo.planeName;
 		Answers.LogCustom("Plane Selected", new Dictionary<string, object>
 		{
 			{
