@@ -25,7 +25,7 @@ public class GameLogic : MonoBehaviour {
 	private float _timeLeft;
 	private float _timeElapsed;
 
-	private TrackSector[] _trackSectors;
+	private TrackSector[] _trackSectors = new TrackSector[0]; // none until the runtime track is built
 	
 	public float sectorSize = 100f;
 	public float trackLength = 1110.0f;
@@ -234,7 +234,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.PAUSED;
 		_player.Freeze();
 
-		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
+		if(!(gameMode.Equals(GameMode.ChaseMode)))
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{
@@ -251,7 +251,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.TUTORIAL;
 		_player.Freeze();
 
-		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
+		if(!(gameMode.Equals(GameMode.ChaseMode)))
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{
@@ -268,7 +268,7 @@ public class GameLogic : MonoBehaviour {
 		_gameState = GameState.PAUSED;
 		_player.Freeze();
 		
-		if(!(gameMode.Equals(GameMode.ChaseMode)) && _trackSectors != null)
+		if(!(gameMode.Equals(GameMode.ChaseMode)))
 		{
 			foreach (TrackSector trackSector in _trackSectors)
 			{

@@ -114,8 +114,6 @@ public class InstantiatorManager : MonoBehaviour
 	
 	//COROUTINE LOAD
 	
-	private string loadAttemptsStrings;
-	
 	private IEnumerator DoAttemptAsynchLoadFromPaths(string typeId)
 	{
 		int i = 0;
@@ -242,13 +240,12 @@ public class InstantiatorManager : MonoBehaviour
         return null;
     }
 
-    private string[] paths = new string[6];
 	
   
 	
 	private string[] GetLoadPaths(string typeId)
 	{
-        paths = new string[6];
+        string[] paths = new string[6];
         paths[0] = typeId ;
         paths[1] = "Prefabs/" + typeId ;
 

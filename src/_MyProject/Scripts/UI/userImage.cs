@@ -10,6 +10,7 @@ public class userImage :MonoBehaviour
 	void Awake ()
 	{
 		Messenger.AddListener<string>(GameMessage.IMAGE_FETCHED,ImageFetched);
+		texture = new Texture2D(1, 1);
 	}
 	
 	void OnEnable ()
@@ -18,7 +19,6 @@ public class userImage :MonoBehaviour
 		
 		string soloFile = Application.streamingAssetsPath+"/avatar.png";
 		
-		if (texture == null) texture = new Texture2D(1, 1);
 		if  (File.Exists(filePath))
 		{
 			byte[] bytes = File.ReadAllBytes(filePath);
@@ -41,7 +41,6 @@ public class userImage :MonoBehaviour
 			
 			string filePath = Application.persistentDataPath+"/user.png";
 		
-			if (texture == null) texture = new Texture2D(1, 1);
 			if  (File.Exists(filePath))
 			{
 				byte[] bytes = File.ReadAllBytes(filePath);
