@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 
@@ -173,6 +174,9 @@ public class GameLogic : MonoBehaviour {
 			trackSector._initiallyEnabled = (i == 0) ? true : false;
 			trackSector.Init();
 		}
+		// a vehicle or enemy with several renderers or colliders is listed once
+		arrayOfVehicles = arrayOfVehicles.Distinct().ToList();
+		arrayOfEnemies = arrayOfEnemies.Distinct().ToList();
 
 		_trackSectors = FindObjectsOfType(typeof(TrackSector)) as TrackSector[];
 	}
