@@ -112,9 +112,9 @@ public class PickupItem : ExtendedMonoBehaviour {
 				//reactive token after 3 seconds
 				StartCoroutine(reactiveToken(3.0f));
 				// hide all children
-				for (int _int = 0; _int < gameObject.transform.childCount; _int++) 
+				for (int i = 0; i < gameObject.transform.childCount; i++) 
 				{
-					gameObject.transform.GetChild(_int).gameObject.SetActive(false);
+					gameObject.transform.GetChild(i).gameObject.SetActive(false);
 				}
 			}
 			else

@@ -6,38 +6,31 @@ public class BannerSize : MonoBehaviour
 
 	private void Awake()
 	{
-		bool flag = base.gameObject.name == "pushdown_friends";
-		if (flag)
+		if (base.gameObject.name == "pushdown_friends")
 		{
 			this.sizeFactor = 1.4f;
 		}
-		bool flag2 = base.gameObject.name == "pushdown";
-		if (flag2)
+		if (base.gameObject.name == "pushdown")
 		{
 			this.sizeFactor = 1.4f;
 		}
-		bool flag3 = base.gameObject.name == "MainScreenPanel";
-		if (flag3)
+		if (base.gameObject.name == "MainScreenPanel")
 		{
 			this.sizeFactor = 0.86f;
 		}
-		bool flag4 = base.gameObject.name == "Anchor";
-		if (flag4)
+		if (base.gameObject.name == "Anchor")
 		{
 			this.sizeFactor = 1.18f;
 		}
-		bool flag5 = base.gameObject.name == "PanelGameOverAwesome(Clone)";
-		if (flag5)
+		if (base.gameObject.name == "PanelGameOverAwesome(Clone)")
 		{
 			this.sizeFactor = 1.18f;
 		}
-		bool flag6 = base.gameObject.name == "PanelGameOverSorry(Clone)";
-		if (flag6)
+		if (base.gameObject.name == "PanelGameOverSorry(Clone)")
 		{
 			this.sizeFactor = 1.18f;
 		}
-		bool flag7 = base.gameObject.name == "LoadingAnim";
-		if (flag7)
+		if (base.gameObject.name == "LoadingAnim")
 		{
 			this.sizeFactor = 1.13f;
 		}

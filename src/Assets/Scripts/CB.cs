@@ -16,8 +16,7 @@ public class CB : MonoBehaviour
 
 	private void Awake()
 	{
-		bool isFirstTime = CB.IsFirstTime;
-		if (isFirstTime)
+		if (CB.IsFirstTime)
 		{
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 			CB.IsFirstTime = false;

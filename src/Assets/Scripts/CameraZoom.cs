@@ -85,11 +85,9 @@ public class CameraZoom : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = GameObject.Find("Player");
-		PlaneController componentInChildren = gameObject.GetComponentsInChildren<PlaneController>(true)[0];
-		BallController componentInChildren2 = gameObject.GetComponentsInChildren<BallController>(true)[0];
-		this.planeObject = componentInChildren.gameObject;
-		this.ballObject = componentInChildren2.gameObject;
+		GameObject player = GameObject.Find("Player");
+		this.planeObject = player.GetComponentsInChildren<PlaneController>(true)[0].gameObject;
+		this.ballObject = player.GetComponentsInChildren<BallController>(true)[0].gameObject;
 	}
 
 	public void ZoomOutNear()
@@ -151,8 +149,7 @@ public class CameraZoom : MonoBehaviour
 		Vector3 position = this.playerCam.transform.position;
 		base.transform.parent.rotation = Quaternion.Euler(new Vector3(82f, 0f, 0f));
 		Transform playerTransform = this.GetPlayerTransform();
-		Vector3 position2 = position;
-		position2.y = position.y;
+		Vector3 cameraPosition = position;
 		position.y = zoomHeight;
 		position.z += zoomZOffest;
 		base.transform.parent.position = position;
@@ -161,7 +158,7 @@ public class CameraZoom : MonoBehaviour
 			"time",
 			zoomInDuration,
 			"position",
-			position2,
+			cameraPosition,
 			"easetype",
 			iTween.EaseType.easeOutQuint
 		}));
@@ -178,20 +175,18 @@ public class CameraZoom : MonoBehaviour
 
 	private Transform GetPlayerTransform()
 	{
-		Transform transform = null;
-		bool activeSelf = this.planeObject.activeSelf;
-		if (activeSelf)
+		Transform playerTransform = null;
+		if (this.planeObject.activeSelf)
 		{
-			transform = this.planeObject.transform;
+			playerTransform = this.planeObject.transform;
 		}
 		else
 		{
-			bool activeSelf2 = this.ballObject.activeSelf;
-			if (activeSelf2)
+			if (this.ballObject.activeSelf)
 			{
-				transform = this.ballObject.transform;
+				playerTransform = this.ballObject.transform;
 			}
 		}
-		return transform;
+		return playerTransform;
 	}
 }

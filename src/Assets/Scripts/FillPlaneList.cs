@@ -18,32 +18,30 @@ public class FillPlaneList : MonoBehaviour
 
 	private void Start()
 	{
-		UIGrid component = base.GetComponent<UIGrid>();
-		PlaneInfo planeInfo = null;
+		UIGrid grid = base.GetComponent<UIGrid>();
+		PlaneInfo activePlane = null;
 		for (int i = 0; i < planes.Length; i++)
 		{
-			PlaneInfo planeInfo2 = planes[i];
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.listEntry, Vector3.up * (float)i, Quaternion.identity) as GameObject;
-			gameObject.name = PlaneIdentifier.GetName(planeInfo2.id);
-			PlaneSelected component2 = gameObject.GetComponent<PlaneSelected>();
-			component2.PlaneInfo = planeInfo2;
-			component2.UpdateDisplay();
-			UIDragScrollView component3 = gameObject.GetComponent<UIDragScrollView>();
-			component3.scrollView = this.scrollView;
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localScale = Vector3.one;
-			bool flag = PlaneIdentifier.PlaneIsActive(planeInfo2);
-			if (flag)
+			PlaneInfo plane = planes[i];
+			GameObject entry = UnityEngine.Object.Instantiate(this.listEntry, Vector3.up * i, Quaternion.identity) as GameObject;
+			entry.name = PlaneIdentifier.GetName(plane.id);
+			PlaneSelected planeSelected = entry.GetComponent<PlaneSelected>();
+			planeSelected.PlaneInfo = plane;
+			planeSelected.UpdateDisplay();
+			UIDragScrollView dragScrollView = entry.GetComponent<UIDragScrollView>();
+			dragScrollView.scrollView = this.scrollView;
+			entry.transform.parent = base.transform;
+			entry.transform.localScale = Vector3.one;
+			if (PlaneIdentifier.PlaneIsActive(plane))
 			{
-				planeInfo = planeInfo2;
+				activePlane = plane;
 			}
 		}
-		component.Reposition();
-		bool flag2 = planeInfo != null;
-		if (flag2)
+		grid.Reposition();
+		if (activePlane != null)
 		{
 			this.display.gameObject.SetActive(true);
-			Messenger.Broadcast<PlaneInfo>("GameMessage.PLANE_SELECTED", planeInfo);
+			Messenger.Broadcast<PlaneInfo>("GameMessage.PLANE_SELECTED", activePlane);
 		}
 	}
 

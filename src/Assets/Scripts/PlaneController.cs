@@ -315,22 +315,19 @@ public class PlaneController : BaseController {
 			Player.direction = Player.MOVE_DIRECTION.RIGHT;
             Mdirection = Player.direction;
 			_savePathPos.z = collider.transform.position.z;
-			Vector3 temp = new Vector3(pathPos.x,pathPos.y,collider.transform.position.z);
-			pathPos = temp;
+			pathPos = new Vector3(pathPos.x,pathPos.y,collider.transform.position.z);
 			
 		}else if(collider.tag == "leftturn") {
 			Player.direction = Player.MOVE_DIRECTION.LEFT;
             Mdirection = Player.direction;
 			_savePathPos.z = collider.transform.position.z;
-			Vector3 temp = new Vector3(pathPos.x,pathPos.y,collider.transform.position.z);
-			pathPos = temp;
+			pathPos = new Vector3(pathPos.x,pathPos.y,collider.transform.position.z);
 
 		}else if(collider.tag == "movestraight") {
 			Player.direction = Player.MOVE_DIRECTION.FORWARD;
             Mdirection = Player.direction;
 			_savePathPos.x = collider.transform.position.x;
-			Vector3 temp = new Vector3(collider.transform.position.x,pathPos.y,pathPos.z);
-			pathPos = temp;
+			pathPos = new Vector3(collider.transform.position.x,pathPos.y,pathPos.z);
 		}
 		else if(collider.tag == "sonicboom") {
 			_SonicBoom.SetActive(true);

@@ -313,8 +313,7 @@ public class Player : MonoBehaviour
 
     public void Unfreeze()
     {
-        bool toCheck = true;
-        Util.Assert(_frozen == toCheck, "_frozen == true");
+        Util.Assert(_frozen == true, "_frozen == true");
         _frozen = false;
 
         _ballController.enabled = true;

@@ -4,18 +4,15 @@ public class positionadjustment : MonoBehaviour
 {
 	private void Awake()
 	{
-		bool flag = base.gameObject.name == "chaseUI";
-		if (flag)
+		if (base.gameObject.name == "chaseUI")
 		{
 			base.transform.localPosition = new Vector3(-80f, -170f, base.transform.localPosition.z);
 		}
-		bool flag2 = base.gameObject.name == "Sprite_empty";
-		if (flag2)
+		if (base.gameObject.name == "Sprite_empty")
 		{
 			base.transform.localPosition = new Vector3(500f, -250f, base.transform.localPosition.z);
 		}
-		bool flag3 = base.gameObject.name == "storyUiElements";
-		if (flag3)
+		if (base.gameObject.name == "storyUiElements")
 		{
 			base.transform.localPosition = new Vector3(-130f, -170f, base.transform.localPosition.z);
 		}

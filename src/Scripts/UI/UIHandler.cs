@@ -118,7 +118,7 @@ public class UIHandler : MonoBehaviour
         }
 
         _rows[0].transform.parent.localPosition = _viewPosition;
-        testscroll.i = 0;
+        testscroll.topEntry = 0;
         for (int i = 0; i < _rows.Length; i++)
         {
             _rows[i].transform.localPosition = _rowPositions[i];

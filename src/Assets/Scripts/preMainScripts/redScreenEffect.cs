@@ -23,9 +23,5 @@ public class redScreenEffect : MonoBehaviour
         Color a = sp.color;
         a.a += Time.deltaTime * 0.1f;
         sp.color = a;
-
-        float xPos = this.transform.localScale.x;
-
-        xPos -= Time.deltaTime * 100;
     }
 }

@@ -87,12 +87,11 @@ public class GameAnalytics : MonoBehaviour
 
 	private void PlaneSelected(PlaneInfo planeInfo)
 	{
-		string name = planeInfo.planeName;
 		Answers.LogCustom("Plane Selected", new Dictionary<string, object>
 		{
 			{
 				"Plane Name",
-				name
+				planeInfo.planeName
 			}
 		});
 	}

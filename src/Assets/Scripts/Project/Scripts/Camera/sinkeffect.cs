@@ -23,18 +23,14 @@ public class sinkeffect : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = base.transform.parent.position.y < -0.34;
-		if (flag)
+		if (base.transform.parent.position.y < -0.34)
 		{
-			bool flag2 = this._gameLogic.gameState == GameState.LIFEISABOUTTOEND;
-			if (flag2)
+			if (this._gameLogic.gameState == GameState.LIFEISABOUTTOEND)
 			{
 				this._timeFromWhichLifeIsAboutToEndStarted += Time.deltaTime;
-				bool flag3 = this._timeFromWhichLifeIsAboutToEndStarted > 5f;
-				if (flag3)
+				if (this._timeFromWhichLifeIsAboutToEndStarted > 5f)
 				{
-					bool flag4 = !this._initialPrepationDone;
-					if (flag4)
+					if (!this._initialPrepationDone)
 					{
 						this.InitialPreprationDone();
 					}
@@ -42,8 +38,7 @@ public class sinkeffect : MonoBehaviour
 					position.y -= Time.deltaTime * 0.05f;
 					base.transform.position = position;
 					this._playerCamera.transform.position = position;
-					bool flag5 = base.transform.position.y < -0.6;
-					if (flag5)
+					if (base.transform.position.y < -0.6)
 					{
 						base.transform.gameObject.SetActive(false);
 					}
@@ -58,7 +53,6 @@ public class sinkeffect : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Vector3 localPosition = new Vector3(0f, 0f, 0f);
-		base.transform.localPosition = localPosition;
+		base.transform.localPosition = new Vector3(0f, 0f, 0f);
 	}
 }
