@@ -114,7 +114,7 @@ public class Player : MonoBehaviour
 
     void Awake()
     {
-        InstantiatorManager.RegisterInstance(id, this as Component);
+        InstantiatorManager.RegisterInstance(id, this);
 
         // android isn't setting vsync off in build settings, which causes 30fps on some backends, so override with this:
         Application.targetFrameRate = 300;

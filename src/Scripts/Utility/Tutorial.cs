@@ -51,7 +51,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("BoostButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = false;
@@ -61,7 +61,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("KamiButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = false;
@@ -71,7 +71,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("PauseButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = false;
@@ -81,7 +81,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("MagnetButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = false;
@@ -279,28 +279,28 @@ public class Tutorial : MonoBehaviour
                 button = GameObject.Find("BoostButton");
                 if (button != null)
                 {
-                    Collider coll = button.GetComponent<Collider>() as Collider;
+                    Collider coll = button.GetComponent<Collider>();
                     coll.enabled = false;
                 }
 
                 button = GameObject.Find("KamiButton");
                 if (button != null)
                 {
-                    Collider coll = button.GetComponent<Collider>() as Collider;
+                    Collider coll = button.GetComponent<Collider>();
                     coll.enabled = false;
                 }
 
                 button = GameObject.Find("PauseButton");
                 if (button != null)
                 {
-                    Collider coll = button.GetComponent<Collider>() as Collider;
+                    Collider coll = button.GetComponent<Collider>();
                     coll.enabled = false;
                 }
 
                 button = GameObject.Find("MagnetButton");
                 if (button != null)
                 {
-                    Collider coll = button.GetComponent<Collider>() as Collider;
+                    Collider coll = button.GetComponent<Collider>();
                     coll.enabled = false;
                 }
 
@@ -330,28 +330,28 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("BoostButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             coll.enabled = true;
         }
 
         button = GameObject.Find("MagnetButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             coll.enabled = true;
         }
 
         button = GameObject.Find("KamiButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             coll.enabled = true;
         }
 
         button = GameObject.Find("PauseButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             coll.enabled = true;
         }
         
@@ -410,7 +410,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("BoostButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = true;
@@ -420,7 +420,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("MagnetButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = true;
@@ -430,7 +430,7 @@ public class Tutorial : MonoBehaviour
         button = GameObject.Find("KamiButton");
         if (button != null)
         {
-            Collider coll = button.GetComponent<Collider>() as Collider;
+            Collider coll = button.GetComponent<Collider>();
             if (coll != null)
             {
                 coll.enabled = true;
@@ -442,7 +442,7 @@ public class Tutorial : MonoBehaviour
             button = GameObject.Find("PauseButton");
             if (button != null)
             {
-                Collider coll = button.GetComponent<Collider>() as Collider;
+                Collider coll = button.GetComponent<Collider>();
                 if (coll != null)
                 {
                     coll.enabled = true;

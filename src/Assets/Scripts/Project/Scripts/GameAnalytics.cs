@@ -11,24 +11,24 @@ public class GameAnalytics : MonoBehaviour
 
 	private void Start()
 	{
-		Messenger.AddListener<int>("GameMessage.MARKER_REACHED", new Callback<int>(this.MarkerReached));
-		Messenger.AddListener<bool>("PlayerMessage.KAMI_GEM_USED", new Callback<bool>(this.KamiGemUsed));
-		Messenger.AddListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", new Callback<string>(this.handleUpsell));
-		Messenger.AddListener<int>("PlayerMessage.PLAYER_REVIVED", new Callback<int>(this.handlePlayerRevived));
-		Messenger.AddListener("PlayerMessage.MAGNET_COIN_USED", new Callback(this.handleMagnetCoinUsed));
-		Messenger.AddListener("PlayerMessage.SPEED_BOOST_USED", new Callback(this.handleSpeedCoinUsed));
-		Messenger.AddListener<PlaneInfo>("GameMessage.PLANE_SELECTED", new Callback<PlaneInfo>(this.PlaneSelected));
+		Messenger.AddListener<int>("GameMessage.MARKER_REACHED", this.MarkerReached);
+		Messenger.AddListener<bool>("PlayerMessage.KAMI_GEM_USED", this.KamiGemUsed);
+		Messenger.AddListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", this.handleUpsell);
+		Messenger.AddListener<int>("PlayerMessage.PLAYER_REVIVED", this.handlePlayerRevived);
+		Messenger.AddListener("PlayerMessage.MAGNET_COIN_USED", this.handleMagnetCoinUsed);
+		Messenger.AddListener("PlayerMessage.SPEED_BOOST_USED", this.handleSpeedCoinUsed);
+		Messenger.AddListener<PlaneInfo>("GameMessage.PLANE_SELECTED", this.PlaneSelected);
 	}
 
 	private void OnDestroy()
 	{
-		Messenger.RemoveListener<int>("GameMessage.MARKER_REACHED", new Callback<int>(this.MarkerReached));
-		Messenger.RemoveListener<bool>("PlayerMessage.KAMI_GEM_USED", new Callback<bool>(this.KamiGemUsed));
-		Messenger.RemoveListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", new Callback<string>(this.handleUpsell));
-		Messenger.RemoveListener<int>("PlayerMessage.PLAYER_REVIVED", new Callback<int>(this.handlePlayerRevived));
-		Messenger.RemoveListener("PlayerMessage.MAGNET_COIN_USED", new Callback(this.handleMagnetCoinUsed));
-		Messenger.RemoveListener("PlayerMessage.SPEED_BOOST_USED", new Callback(this.handleSpeedCoinUsed));
-		Messenger.RemoveListener<PlaneInfo>("GameMessage.PLANE_SELECTED", new Callback<PlaneInfo>(this.PlaneSelected));
+		Messenger.RemoveListener<int>("GameMessage.MARKER_REACHED", this.MarkerReached);
+		Messenger.RemoveListener<bool>("PlayerMessage.KAMI_GEM_USED", this.KamiGemUsed);
+		Messenger.RemoveListener<string>("GameMessage.OUT_OF_ITEM_UPSELL", this.handleUpsell);
+		Messenger.RemoveListener<int>("PlayerMessage.PLAYER_REVIVED", this.handlePlayerRevived);
+		Messenger.RemoveListener("PlayerMessage.MAGNET_COIN_USED", this.handleMagnetCoinUsed);
+		Messenger.RemoveListener("PlayerMessage.SPEED_BOOST_USED", this.handleSpeedCoinUsed);
+		Messenger.RemoveListener<PlaneInfo>("GameMessage.PLANE_SELECTED", this.PlaneSelected);
 	}
 
 	private void Update()
