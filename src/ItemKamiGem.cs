@@ -27,7 +27,7 @@ public class ItemKamiGem : MonoBehaviour {
 	
 	public void UpdateVisibility()
 	{
-		if(collectedCount >= 2)
+		if(collectedCount >= GameConstants.KAMI_GEM_MAX_COLLECT_COUNT)
 		{
 			// deactivate the gem
 			if(this.gameObject != null)
@@ -39,7 +39,7 @@ public class ItemKamiGem : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other)
 	{
-		if(other.tag == "Player" && collectedCount < 2)
+		if(other.tag == "Player" && collectedCount < GameConstants.KAMI_GEM_MAX_COLLECT_COUNT)
 		{
 			collectedCount++;
 			

@@ -29,7 +29,7 @@ public class GameLogic : MonoBehaviour {
 	private TrackSector[] _trackSectors = new TrackSector[0]; // none until the runtime track is built
 	
 	public float sectorSize = 100f;
-	public float trackLength = 1110.0f;
+	public float trackLength = GameConstants.TRACK_LENGTH;
 	public float START_TIME = 240.0f;
 	
 	public List<Transform> arrayOfVehicles = new List<Transform>();

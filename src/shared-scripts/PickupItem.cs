@@ -161,7 +161,7 @@ public class PickupItem : ExtendedMonoBehaviour {
 			}
 			
 			if(_player._activateMagnetEffect && !_magnetEffect.active){
-				_magnetEffect.Set(6.0f, _player);
+				_magnetEffect.Set(GameConstants.MAGNET_BOOST_SUSTAIN_TIME, _player);
 			}
 			
 			if(_magnetEffect.active){

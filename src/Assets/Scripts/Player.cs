@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
 
     private int _numTokens = 0;
     private int _numTokensInOnePlay = 0;
-    private int MAX_TOKENS = 3;
+    private int MAX_TOKENS = GameConstants.MAX_TOKENS;
     private float _PlayerPower = 0;
 
 
@@ -294,7 +294,7 @@ public class Player : MonoBehaviour
                 break;
         }
         _numTokens = DB.getIntForKey("KEY_FOR_NO_OF_TOKEN_COINS");
-        _PlayerPower = 3;
+        _PlayerPower = MAX_TOKENS;
 
 
         _score = 0;
@@ -336,12 +336,12 @@ public class Player : MonoBehaviour
                 _numTokens++;
                 numTokensInOnePlay++;
 
-                if (_numTokens >= 75 && _playerMode == PlayerMode.PLAYER_MODE_BALL)
+                if (_numTokens >= GameConstants.BALL_REVIVE_COST && _playerMode == PlayerMode.PLAYER_MODE_BALL)
                 {
                     _revivebutton.SetActive(true);
                 }
 
-                _score += 100 * tokenMultiplier;
+                _score += GameConstants.SCORE_PER_FOLD_TOKEN * tokenMultiplier;
                 SoundManager.Instance.PlaySound(_sfxPickupToken, null);
                 position.z += 2f;
                 foreach (var effect in _particlePickupToken)
@@ -356,7 +356,7 @@ public class Player : MonoBehaviour
                 _numBoostCoinCollected++;
                 _panelLogicHud.SetBoostCount(_numBoostCoinCollected);
 
-                _score += 250;
+                _score += GameConstants.SCORE_PER_BOOST_TOKEN;
                 position.z += 2f;
                 foreach (var effect in _particleBoost)
                 {
@@ -389,7 +389,7 @@ public class Player : MonoBehaviour
                 _numMagnetCoinCollected++;
                 _panelLogicHud.SetMagnetCount(_numMagnetCoinCollected);
 
-                _score += 250;
+                _score += GameConstants.SCORE_PER_BOOST_MAGNET;
                 position.z += 2f;
                 foreach (var effect in _particleMagnet)
                 {
@@ -470,7 +470,7 @@ public class Player : MonoBehaviour
             }
 
             else
-                if (_timeSinceLastCollided > 1f && type != "wall")
+                if (_timeSinceLastCollided > GameConstants.COLLISION_TOLERANCE_TIME && type != "wall")
                 {
                     SoundManager.Instance.PlaySound(_sfxBallCollide, null);
 
@@ -478,7 +478,7 @@ public class Player : MonoBehaviour
 
                     Messenger.Broadcast<string>("PlayerMessage.TOKENS_REDUCED", "PlayerMessage.TOKENS_REDUCED");
 
-                    _speedModifier.Set(0.25f, 0.1f, 0f, 3f, _currentPowerMultiplier);
+                    _speedModifier.Set(GameConstants.COLLISION_SLOWDOWN_MULTIPLIER, GameConstants.COLLISION_SLOWDOWN_ATTACK_TIME, GameConstants.COLLISION_SLOWDOWN_SUSTAIN_TIME, GameConstants.COLLISION_SLOWDOWN_DECAY_TIME, _currentPowerMultiplier);
                 }
 
 
@@ -613,7 +613,7 @@ public class Player : MonoBehaviour
 
 
                 // revive button logic
-                if (_numTokens >= 75 || Application.isEditor)
+                if (_numTokens >= GameConstants.BALL_REVIVE_COST || Application.isEditor)
                 {
                     _revivebutton.SetActive(true);
                 }
@@ -716,7 +716,7 @@ public class Player : MonoBehaviour
         }
         _currentPowerMultiplier = PlaneIdentifier.GetPowerMultiplier(PlaneIdentifier.GetIDsEnum(DB.getIntForKey("KEY_FOR_INDEX_OF_SELECTED_PLANE")));
 
-        _speedModifier.Set(3f, 0.1f, 1f, 2f, _currentPowerMultiplier);
+        _speedModifier.Set(GameConstants.SPEED_BOOST_MULTIPLIER, GameConstants.SPEED_BOOST_ATTACK_TIME, GameConstants.SPEED_BOOST_SUSTAIN_TIME, GameConstants.SPEED_BOOST_DECAY_TIME, _currentPowerMultiplier);
 
         SoundManager.Instance.PlaySound(_sfxPickupBoost, null);
         PlayEffect(_particlePickupBoost, position, false);
@@ -832,9 +832,9 @@ public class Player : MonoBehaviour
 
     void RevivePressed()
     {
-        if (_playerMode == PlayerMode.PLAYER_MODE_BALL && numTokens >= 75)
+        if (_playerMode == PlayerMode.PLAYER_MODE_BALL && numTokens >= GameConstants.BALL_REVIVE_COST)
         {
-            _numTokens -= 75;
+            _numTokens -= GameConstants.BALL_REVIVE_COST;
             DB.setIntForKey(_numTokens, "KEY_FOR_NO_OF_TOKEN_COINS");
             _panelLogicHud._GameOverhandler.SetActive(false);
             SwitchMode(PlayerMode.PLAYER_MODE_PLANE);
@@ -850,7 +850,7 @@ public class Player : MonoBehaviour
 
     public void CheckReviveStatus()
     {
-        if (_playerMode == PlayerMode.PLAYER_MODE_BALL && numTokens >= 75)
+        if (_playerMode == PlayerMode.PLAYER_MODE_BALL && numTokens >= GameConstants.BALL_REVIVE_COST)
         {
             _revivebutton.gameObject.SetActive(true);
         }

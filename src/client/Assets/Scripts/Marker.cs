@@ -127,7 +127,7 @@ public class Marker : MonoBehaviour {
     }
 
     private void KamiGemUsed(bool revived) {
-        timeRemaining += 10;
+        timeRemaining += GameConstants.KAMI_GEM_TIME_BONUS;
         DisplayTime(Mathf.CeilToInt(timeRemaining));
     }
 
@@ -370,10 +370,10 @@ public class Marker : MonoBehaviour {
         }
         else if (activationCount <= 6) {
             updateTime = true;
-            timeRemaining = 22f;
+            timeRemaining = timeToReachMarker;
         }
         else if (activationCount > 6 && activationCount < 66) {
-            timeRemaining = 22 + (activationCount - 6) * 2;
+            timeRemaining = timeToReachMarker + (activationCount - 6) * 2;
         }
         else {
             timeRemaining = 144;

@@ -50,7 +50,7 @@ public class PanelLogicHUD : GenericPanelHandler
     public Player           _player;
 
     private bool once = true;
-    private float gameovertime = 12;
+    private float gameovertime = GameConstants.GAME_OVER_TIME;
     public AudioClip        _sfxkamiGem;
 
     private bool BlackAndWhiteFlashStart = false;
@@ -102,7 +102,7 @@ public class PanelLogicHUD : GenericPanelHandler
         Messenger.AddListener("PlayerMessage.KAMI_GEM_COLLECTED", UpdateKamiGemCount);
         Messenger.AddListener<string>("GameMessage.UPDATE_STATS", updateStats);
 
-        _lblReviveCost.text = 75.ToString();
+        _lblReviveCost.text = GameConstants.BALL_REVIVE_COST.ToString();
 
         UpdateKamiGemCount();
         Init("PanelLogicHUD");
@@ -190,7 +190,7 @@ public class PanelLogicHUD : GenericPanelHandler
         }
 
         // Update the token bar    
-        _currentTokenBarFill = TweenUtil.LinearTweenTo(_currentTokenBarFill, _gameLogic.player.PlayerPower / 3, TOKEN_BAR_UPDATE_SPEED, Time.deltaTime);
+        _currentTokenBarFill = TweenUtil.LinearTweenTo(_currentTokenBarFill, _gameLogic.player.PlayerPower / GameConstants.MAX_TOKENS, TOKEN_BAR_UPDATE_SPEED, Time.deltaTime);
         _imgTokenBarFill.fillAmount = _currentTokenBarFill;
 
         if (_currentTokenBarFill > 0.7f)
