@@ -134,16 +134,16 @@ public class GameLogic : MonoBehaviour {
 			// get a list of all the objects belonging to this sector
 			ArrayList myTrackObjects = new ArrayList();
 			
-            foreach (GameObject staticBatchRoot in trackObjects)
+            foreach (GameObject trackObject in trackObjects)
 			{
-                if (staticBatchRoot.transform.position.z >= startZ || i == 0)
+                if (trackObject.transform.position.z >= startZ || i == 0)
 				{
-                    if (staticBatchRoot.transform.position.z < endZ || i == trackSize - 1)
+                    if (trackObject.transform.position.z < endZ || i == trackSize - 1)
 					{
 						// check for the types we're looking for
-						if(staticBatchRoot.GetComponent<Renderer>() || staticBatchRoot.GetComponent<Collider>() || staticBatchRoot.GetComponent<LODGroup>())	// assignment of these is okay.
+						if(trackObject.GetComponent<Renderer>() || trackObject.GetComponent<Collider>() || trackObject.GetComponent<LODGroup>())	// assignment of these is okay.
 						{
-							myTrackObjects.Add(staticBatchRoot);
+							myTrackObjects.Add(trackObject);
 						}
 					}
 				}

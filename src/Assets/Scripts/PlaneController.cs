@@ -339,23 +339,23 @@ public class PlaneController : BaseController {
 	public void GetAllPlanemesh()
 	{
 		int i = 0;
-		int currentSelectedCar = DB.getIntForKey("KEY_FOR_INDEX_OF_SELECTED_PLANE") - 1;
+		int currentSelectedPlane = DB.getIntForKey("KEY_FOR_INDEX_OF_SELECTED_PLANE") - 1;
 		foreach (Transform child in _planeObject.transform) {
-			if(i != currentSelectedCar)
+			if(i != currentSelectedPlane)
 				Destroy(child.gameObject);
 			i++;
 		}
 
 		i = 0;
 		foreach (Transform child in _crumbledPlaneObject.transform) {
-			if(i != currentSelectedCar)
+			if(i != currentSelectedPlane)
 				Destroy(child.gameObject);
 			i++;
 		}
 
 		i = 0;
 		foreach (Transform child in _planeGlowObject.transform) {
-			if(i != currentSelectedCar)
+			if(i != currentSelectedPlane)
 				Destroy(child.gameObject);
 			else
 				_magneticGlowMesh = child.gameObject;

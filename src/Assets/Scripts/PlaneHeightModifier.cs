@@ -7,7 +7,7 @@ public class PlaneHeightModifier : MonoBehaviour {
 [SerializeField] public float normalTiltAmount = 20f;
 [SerializeField] public float modifiedTiltAmount = 10f;
 	private float newHeight;
-	private float newTiltAmountExp;
+	private float newTiltAmount;
 	private TiltControls tiltControls;
 	public float lerpSpeed =1f;
 
@@ -18,25 +18,25 @@ public class PlaneHeightModifier : MonoBehaviour {
 	void OnEnable()
 	{
 		newHeight = normalHeight;
-		newTiltAmountExp = normalTiltAmount;
+		newTiltAmount = normalTiltAmount;
 	}
     private void OnTriggerEnter (Collider other ) {
 		if (other.tag == "HeightCheckpoint") {
 			newHeight = modified;
-			newTiltAmountExp = modifiedTiltAmount;
+			newTiltAmount = modifiedTiltAmount;
 		}
 	}
 	private void OnTriggerExit (Collider other ) {
 		if (other.tag == "HeightCheckpoint") {
 			newHeight = normalHeight;
-			newTiltAmountExp = normalTiltAmount;
+			newTiltAmount = normalTiltAmount;
 		}
 	}
 
 	void Update()
 	{
 		GetComponent<PlaneController>().movementHeight = Mathf.Lerp(GetComponent<PlaneController>().movementHeight, newHeight, lerpSpeed);
-		tiltControls.setAmountYExp(newTiltAmountExp);
+		tiltControls.setMaxAngleY(newTiltAmount);
 		
 	}
 

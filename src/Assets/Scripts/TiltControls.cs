@@ -177,5 +177,5 @@ public class TiltControls : MonoBehaviour
     {
         return _amountY;
     }
-    public void setAmountYExp(float value) { _maxAngleY = value; }
+    public void setMaxAngleY(float value) { _maxAngleY = value; }
 }

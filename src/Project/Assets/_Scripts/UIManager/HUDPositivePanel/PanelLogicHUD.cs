@@ -21,8 +21,8 @@ public class PanelLogicHUD : GenericPanelHandler
     public GameObject pushdown_friends;
     private UIHandler markerArray;
 
-    private int v1;
-    private int v2;
+    private int currentMarkerCount;
+    private int highestMarkerCount;
 
     private GameLogic       _gameLogic;
 
@@ -344,8 +344,8 @@ public class PanelLogicHUD : GenericPanelHandler
     public void UpdateCurrentMarkerCount(int value)
     {
         _lblMarkerCurr.text = value.ToString();
-        v1 = value;
-        if (  ( (v1  > v2) && once )  )
+        currentMarkerCount = value;
+        if (currentMarkerCount > highestMarkerCount && once)
         {
             pushdown.transform.localPosition = new Vector3(-30, 290, 0);
             Invoke("transform_Back", 2);
@@ -359,7 +359,7 @@ public class PanelLogicHUD : GenericPanelHandler
 
     public void UpdateHighestMarkerCount(int value)
     {
-        v2 = value;
+        highestMarkerCount = value;
         for (int i = 0; i < UIHandler.friends_marker.Count; i++) {
             Debug.Log("sort" + UIHandler.friends_marker[i].marker);
             Debug.Log("fetcher" + UIHandler.friends_marker[i].fbid);
