@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the rules the game's own classes carry, through the scenes as they join them.
+// The rules the game's own classes carry, through the scenes as they join them.
 public class GameClassTests : GameTest
 {
 	// m/s along the track over the next 0.1 s, from the positions `show` prints

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: jobs G1-G9 in a normal level and the chase scene, as a user types them, then the rules they rest on.
+// The difficulty choice, flying, pickups, crashes, power-ups, markers, HUD, pause and game over in a normal level and the chase scene, as a user types them, then the rules they rest on.
 // Flying straight: tokens at 30, 36, 42 m, boost token 55, magnet coin 65, kami gem 75, marker 1 at 100,
 // close pass 120, obstacles 150 and 230, height checkpoint 175-195, turns 330-360, flight zone 400.
 public class GameFlowTests : GameTest

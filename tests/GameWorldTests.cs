@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs G10-G17 of the game scenes, run through the host's commands, and the rules they rest on.
+// Level complete, tutorial, tracks, traffic, chase rules, cameras, services and the debug view of the game scenes, run through the host's commands, and the rules they rest on.
 public class GameWorldTests : GameTest
 {
 	string StartRun(string scene)

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The main menu "0_NewUI" (JOBS.md M1-M10 and the rules they rest on), run through the host's commands.
+// The main menu "0_NewUI" (its screens and the rules they rest on), run through the host's commands.
 public class MenuTests : GameTest
 {
 	string Show(string path) { return Run("show " + path); }

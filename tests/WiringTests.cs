@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the three mends, each through the job that needs it.
+// Messages and references the scripts hand on, each through the job that needs it.
 public class WiringTests : GameTest
 {
-	// Player.ActivateSpeedBoost broadcasts "PlayerMessage.SPEED_BOOST_USED" (G16)
+	// Player.ActivateSpeedBoost broadcasts "PlayerMessage.SPEED_BOOST_USED"
 	[Fact]
 	public void UsingABoostReachesTheAnalytics()
 	{
@@ -15,7 +15,7 @@ public class WiringTests : GameTest
 		Assert.Contains("text=\"0\"", Run("show BottomRight/Boost/BoostCountLabel"));
 	}
 
-	// UiManager hands the game-over panel its _storePanel (G9)
+	// UiManager hands the game-over panel its _storePanel
 	[Fact]
 	public void TheGameOverStoreButtonOpensTheStoreAndClosesThePanel()
 	{
@@ -32,7 +32,7 @@ public class WiringTests : GameTest
 		Assert.Contains(": inactive", Run("show " + Panel));
 	}
 
-	// ClosePass.OnTriggerExit reports the pass to Player.SetItemPickedUp (G4); the score isn't shown
+	// ClosePass.OnTriggerExit reports the pass to Player.SetItemPickedUp; the score isn't shown
 	[Fact]
 	public void AClosePassWithoutACrashScoresTen()
 	{
