@@ -131,7 +131,7 @@ public class BallController : BaseController
         _posUpdateAmountX = _minPosUpdateAmount + _maxPosUpdateAmount * _movementAbruptnessX;
 
         _posX = Mathf.Lerp( _posX, _inputX, _posUpdateAmountX );
-        Vector3 worldPositionBall = this.transform.localPosition;
+        Vector3 localPositionBall = this.transform.localPosition;
 
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
 		
@@ -150,7 +150,7 @@ public class BallController : BaseController
         if (_isStuck)
         {
             Util.Assert(_lastCollisionObject != null, "_lastCollisionObject != null");
-            if (worldPositionBall.x < _lastCollisionObject.transform.position.x)
+            if (localPositionBall.x < _lastCollisionObject.transform.position.x)
             {
                 if (_lastCollisionObject.transform.parent.tag == "Vehicle")
                 {
@@ -197,48 +197,48 @@ public class BallController : BaseController
             velocity.x = -1.0f * _sidewardsMaxAbsoluteVelocity;
         }
 
-        if (worldPositionBall.x < pathPos.x -0.5f * _movementWidth + 0.05f && Mdirection == Player.MOVE_DIRECTION.FORWARD)
+        if (localPositionBall.x < pathPos.x -0.5f * _movementWidth + 0.05f && Mdirection == Player.MOVE_DIRECTION.FORWARD)
         {
             if (velocity.x < 0)
             {
                 velocity.x = 0;
             }
-			if (worldPositionBall.x < pathPos.x - 0.5f * _movementWidth)
+			if (localPositionBall.x < pathPos.x - 0.5f * _movementWidth)
             {
-                transform.localPosition = new Vector3(pathPos.x - 0.5f * _movementWidth, worldPositionBall.y , worldPositionBall.z);
+                transform.localPosition = new Vector3(pathPos.x - 0.5f * _movementWidth, localPositionBall.y , localPositionBall.z);
             }
         }
-        else if (worldPositionBall.x > _pathPos.x + 0.5f * _movementWidth - 0.05f && Mdirection == Player.MOVE_DIRECTION.FORWARD)
+        else if (localPositionBall.x > _pathPos.x + 0.5f * _movementWidth - 0.05f && Mdirection == Player.MOVE_DIRECTION.FORWARD)
         {
             if (velocity.x > 0)
             {
                 velocity.x = 0;
             }
-            if (worldPositionBall.x > pathPos.x + 0.5f * _movementWidth)
+            if (localPositionBall.x > pathPos.x + 0.5f * _movementWidth)
             {
-                transform.localPosition = new Vector3(pathPos.x + 0.5f * _movementWidth, worldPositionBall.y, worldPositionBall.z);
+                transform.localPosition = new Vector3(pathPos.x + 0.5f * _movementWidth, localPositionBall.y, localPositionBall.z);
             }
         }
-		else if(worldPositionBall.z < pathPos.z -0.5f *_movementWidth + 0.05f && Mdirection == Player.MOVE_DIRECTION.RIGHT)
+		else if(localPositionBall.z < pathPos.z -0.5f *_movementWidth + 0.05f && Mdirection == Player.MOVE_DIRECTION.RIGHT)
 		{
 			if(velocity.z < 0)
 			{
 				velocity.z = 0;
 			}
-			if(worldPositionBall.z < pathPos.z - 0.5f * _movementWidth)
+			if(localPositionBall.z < pathPos.z - 0.5f * _movementWidth)
 			{
-				transform.localPosition = new Vector3(worldPositionBall.x, worldPositionBall.y , pathPos.z - 0.5f * _movementWidth);
+				transform.localPosition = new Vector3(localPositionBall.x, localPositionBall.y , pathPos.z - 0.5f * _movementWidth);
 			}
 		}
-		else if(worldPositionBall.z > _pathPos.z + 0.5f *_movementWidth - 0.05f && Mdirection == Player.MOVE_DIRECTION.RIGHT)
+		else if(localPositionBall.z > _pathPos.z + 0.5f *_movementWidth - 0.05f && Mdirection == Player.MOVE_DIRECTION.RIGHT)
 		{
 			if(velocity.z > 0)
 			{
 				velocity.z =0;
 			}
-			if(worldPositionBall.z >pathPos.z + 0.5f * _movementWidth)
+			if(localPositionBall.z >pathPos.z + 0.5f * _movementWidth)
 			{
-				transform.localPosition = new Vector3(worldPositionBall.x, worldPositionBall.y , pathPos.z + 0.5f *_movementWidth);
+				transform.localPosition = new Vector3(localPositionBall.x, localPositionBall.y , pathPos.z + 0.5f *_movementWidth);
 			}
 		}
 
@@ -260,15 +260,15 @@ public class BallController : BaseController
 		//Follow my ball
 		if(Mdirection == Player.MOVE_DIRECTION.LEFT)
 		{
-			_pathPos = new Vector3(worldPositionBall.x , _pathPos.y , _pathPos.z);
+			_pathPos = new Vector3(localPositionBall.x , _pathPos.y , _pathPos.z);
 		}
 		else if(Mdirection == Player.MOVE_DIRECTION.FORWARD)
 		{
-			_pathPos = new Vector3(_pathPos.x ,_pathPos.y , worldPositionBall.z);
+			_pathPos = new Vector3(_pathPos.x ,_pathPos.y , localPositionBall.z);
 		}
 		else if(Mdirection == Player.MOVE_DIRECTION.RIGHT)
 		{
-			_pathPos = new Vector3(worldPositionBall.x , _pathPos.y , _pathPos.z);
+			_pathPos = new Vector3(localPositionBall.x , _pathPos.y , _pathPos.z);
 		}
 		
 
@@ -293,13 +293,13 @@ public class BallController : BaseController
 
         // prevent navigation in the wrong direction
 
-        Vector3 worldPositionBall = transform.localPosition;
-        if (worldPositionBall.x < pathPos.x - 0.5f * _movementWidth + 0.1f && _inputX < 0 && SwipeController.leftDetectorHit)
+        Vector3 localPositionBall = transform.localPosition;
+        if (localPositionBall.x < pathPos.x - 0.5f * _movementWidth + 0.1f && _inputX < 0 && SwipeController.leftDetectorHit)
         {
             CollisionDetected(SwipeController.Direction.LEFT);
             SetSwipeState(true);
         }
-        else if (worldPositionBall.x > _pathPos.x + 0.5f * _movementWidth - 0.1f && _inputX > 0 && SwipeController.rightDetectorHit)
+        else if (localPositionBall.x > _pathPos.x + 0.5f * _movementWidth - 0.1f && _inputX > 0 && SwipeController.rightDetectorHit)
         {
             CollisionDetected(SwipeController.Direction.RIGHT);
             SetSwipeState(true);
