@@ -44,7 +44,7 @@ public class GameFlowTests : GameTest
 	static float LocalY(string seen) { return Number(seen, @"local \([-\d.]+, "); }
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G1_DifficultyThenIntroThenZoomIntoTheRun(string scene)
+	public void DifficultyThenIntroThenZoomIntoTheRun(string scene)
 	{
 		Load(scene);
 		string locked = Run("show Expert/LblExpert", "show Expert/Lock", "show Harakiri/LblHarakiri", "show Harakiri/Lock");
@@ -62,7 +62,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G2_FlyingSteersWithinTheAreaTurnsAndLands(string scene)
+	public void FlyingSteersWithinTheAreaTurnsAndLands(string scene)
 	{
 		SavedAfterFirstGame();
 		Assert.InRange(PositionIn(Play(scene, "wait 1", "show PlaneController")).z, 15f, 20f);
@@ -95,7 +95,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G3_PickupsCountAndSaveAndTheMagnetPullsTokens(string scene)
+	public void PickupsCountAndSaveAndTheMagnetPullsTokens(string scene)
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_MAGNET_COINS", 1, "KEY_NO_OF_KAMIGEM_COLLECTED", 1);
 		Load(scene);
@@ -131,7 +131,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G4_AClosePassScoresTheBallDiesAndSinksAndACrashCrumples(string scene)
+	public void AClosePassScoresTheBallDiesAndSinksAndACrashCrumples(string scene)
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 80);
 		Play(scene, "axis 0 -1", "wait 7"); // low, before the close pass at 120 m
@@ -156,7 +156,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G5_PowerUpsBoostMagnetKamiGemAndRevive(string scene)
+	public void PowerUpsBoostMagnetKamiGemAndRevive(string scene)
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 80, "KEY_FOR_NO_OF_BOOST_COINS", 1, "KEY_FOR_NO_OF_MAGNET_COINS", 1, "KEY_NO_OF_KAMIGEM", 1);
 		Has(Play(scene, "click MagnetButton", "show Paper_Plane_01_Glow/Original", "show MagnetCountLabel", "prefs KEY_FOR_NO_OF_MAGNET_COINS"),
@@ -180,7 +180,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G6_TheMarkerCountsDownIsReachedSavesMovesOnAndTimesOut(string scene)
+	public void TheMarkerCountsDownIsReachedSavesMovesOnAndTimesOut(string scene)
 	{
 		SavedAfterFirstGame();
 		string ahead = Play(scene, "show Marker", "show LblMarkerDistance", "show LblMarkerTime", "wait 1", "show LblMarkerDistance", "show LblMarkerTime");
@@ -199,7 +199,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel, "3:59"), InlineData(ChaseLevel, "0:01")]
-	public void G7_TheHudShowsTimeCountsAFullBarAndArmsPause(string scene, string timer)
+	public void TheHudShowsTimeCountsAFullBarAndArmsPause(string scene, string timer)
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 7, "KEY_FOR_NO_OF_BOOST_COINS", 4, "KEY_FOR_NO_OF_MAGNET_COINS", 5, "KEY_NO_OF_KAMIGEM", 6);
 		Load(scene);
@@ -216,7 +216,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G8_PauseControlsResumeRestartAndExit(string scene)
+	public void PauseControlsResumeRestartAndExit(string scene)
 	{
 		SavedAfterFirstGame();
 		string paused = Play(scene, "wait 1.5", "click PauseButton", "show PanelPause", "show PanelHUD", "show PlaneController", "wait 1", "show PlaneController");
@@ -238,7 +238,7 @@ public class GameFlowTests : GameTest
 	}
 
 	[Theory, InlineData(NormalLevel), InlineData(ChaseLevel)]
-	public void G9_GameOverPanelsScoresAndTheirButtons(string scene)
+	public void GameOverPanelsScoresAndTheirButtons(string scene)
 	{
 		const string Awesome = "PanelGameOverAwesome(Clone)", Sorry = "PanelGameOverSorry(Clone)";
 		SavedAfterFirstGame("KEY_NO_OF_KAMIGEM", 2);

@@ -37,7 +37,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G10_TrackEndShowsLevelCompleteAndItsButtonsLoadTheListedLevels()
+	public void TrackEndShowsLevelCompleteAndItsButtonsLoadTheListedLevels()
 	{
 		DB.setIntForKey(80, "KEY_FOR_NO_OF_TOKEN_COINS");
 		// the main menu before the first level and after the last
@@ -62,7 +62,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G11_TutorialPickupsPauseTheFirstGameAndShowTheirPart()
+	public void TutorialPickupsPauseTheFirstGameAndShowTheirPart()
 	{
 		Assert.Contains("TrackPath_Tutorial\n", Run("load 3.2_EndlessMode", "frames 2", "tree EndlessPathManager"));
 		string output = Run(StartBeginnerRun) + Run("wait 3");
@@ -87,7 +87,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G12_TracksAreCutIntoSectorsOrPlacedAsPathsAndBlocksAhead()
+	public void TracksAreCutIntoSectorsOrPlacedAsPathsAndBlocksAhead()
 	{
 		SavedAfterFirstGame();
 		Assert.Contains("Building run-time track with 12 sectors", StartRun(NormalLevel));
@@ -120,7 +120,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G13_CarsDriveNearThePlayerASonicBoomHidesTheNearOnesAndTheBatFlies()
+	public void CarsDriveNearThePlayerASonicBoomHidesTheNearOnesAndTheBatFlies()
 	{
 		SavedAfterFirstGame();
 		Run("load 1.1_Normal_NewYork", "frames 2", "wait 1");
@@ -144,7 +144,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G14_ChaseWithTheTokensGoalDrainsTokensSpeedsUpAndCountsTime()
+	public void ChaseWithTheTokensGoalDrainsTokensSpeedsUpAndCountsTime()
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 100);
 		PlayerPrefs.SetString("ChaseModeGoals", "Tokens");
@@ -172,7 +172,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G15_CamerasFollowAndZoomAndTheEffectsPlay()
+	public void CamerasFollowAndZoomAndTheEffectsPlay()
 	{
 		SavedAfterFirstGame("KEY_NO_OF_KAMIGEM", 1);
 		Run("load 1.1_Normal_NewYork", "frames 2", "click Beginner");
@@ -210,7 +210,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G16_AnalyticsAdsAndTheOneCbFollowTheGame()
+	public void AnalyticsAdsAndTheOneCbFollowTheGame()
 	{
 		SavedAfterFirstGame("KEY_FOR_NO_OF_TOKEN_COINS", 80, "KEY_FOR_NO_OF_BOOST_COINS", 1, "KEY_FOR_NO_OF_MAGNET_COINS", 1, "KEY_NO_OF_KAMIGEM", 1);
 		Assert.Contains("LogCustom Plane Selected", Run("load 0_NewUI", "frames 2", "click BtnPlanes"));
@@ -229,7 +229,7 @@ public class GameWorldTests : GameTest
 	}
 
 	[Fact]
-	public void G17_DebugBarsAndCountsShowWhenSwitchedOnAndTheSpecialButtonsChangeLevel()
+	public void DebugBarsAndCountsShowWhenSwitchedOnAndTheSpecialButtonsChangeLevel()
 	{
 		SavedAfterFirstGame();
 		StartRun(NormalLevel);

@@ -25,7 +25,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M1_StartShowsTheMenuSavesTheFirstRunAndPlaysMusic()
+	public void StartShowsTheMenuSavesTheFirstRunAndPlaysMusic()
 	{
 		Menu();
 		Assert.Contains("Anchor/MainScreenPanel: active", Show("Anchor/MainScreenPanel"));
@@ -38,7 +38,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_StatsShowTheSavedCounts()
+	public void StatsShowTheSavedCounts()
 	{
 		Menu("KEY_FOR_NO_OF_TOKEN_COINS", 321, "KEY_NO_OF_KAMIGEM", 2, "KEY_FOR_NO_OF_MAGNET_COINS", 3,
 			"KEY_FOR_NO_OF_BOOST_COINS", 4, "KEY_FOR_HIGHEST_SCORE_TILL_NOW", 12345, "KEY_FOR_NO_OF_MARKER", 6);
@@ -51,7 +51,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_PlaneListShowsEveryPlaneTheActiveOneAndTheCards()
+	public void PlaneListShowsEveryPlaneTheActiveOneAndTheCards()
 	{
 		Menu("KEY_FOR_INDEX_OF_SELECTED_PLANE", 5, "KEY_FOR__PLANE_LOCKED_WATER_PLANE", 0, "KEY_FOR__PLANE_LOCKED_FIRE_PLANE", 1);
 		Run("click storyUiElements/BtnPlanes");
@@ -83,7 +83,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M4_SelectSavesThePlaneAndTheNextGameFliesIt()
+	public void SelectSavesThePlaneAndTheNextGameFliesIt()
 	{
 		Menu("KEY_FOR_INDEX_OF_SELECTED_PLANE", 5, "KEY_FOR__PLANE_LOCKED_BEAST_PLANE", 0);
 		PickPlane("Beast");
@@ -95,7 +95,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M5_BuyAsksThenTakesThePriceUnlocksAndSelects()
+	public void BuyAsksThenTakesThePriceUnlocksAndSelects()
 	{
 		Menu("KEY_FOR_NO_OF_TOKEN_COINS", 1000, "KEY_FOR_NO_OF_MARKER", 4);
 		PickPlane("Water");
@@ -115,7 +115,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_ScoresFillRefillScrollAndGoBack()
+	public void ScoresFillRefillScrollAndGoBack()
 	{
 		File.WriteAllText(Path.Combine(DataPath, "facebook_scores.txt"), "4200\n"); // the player's submitted best
 		File.WriteAllText(Path.Combine(DataPath, "facebook_friends.txt"),
@@ -150,7 +150,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_ChaseModeShowsTheLoadingProgressThenLoadsTheEndlessScene()
+	public void ChaseModeShowsTheLoadingProgressThenLoadsTheEndlessScene()
 	{
 		Menu();
 		Run("click chaseUI/BtnChaseMode");
@@ -165,7 +165,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_StoreOpensFromTheMenuAndWhenAGameRunsOutOfAnItem()
+	public void StoreOpensFromTheMenuAndWhenAGameRunsOutOfAnItem()
 	{
 		Menu();
 		Run("click storyUiElements/BtnStore");
@@ -183,7 +183,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_PictureIsTheUserImageElseTheAvatarAndReloadsWhenFetched()
+	public void PictureIsTheUserImageElseTheAvatarAndReloadsWhenFetched()
 	{
 		string avatar = Path.Combine(Application.streamingAssetsPath, "avatar.png");
 		Directory.CreateDirectory(Application.streamingAssetsPath);
@@ -209,7 +209,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M10_WidgetsCountDownSliderDialogAndLayout()
+	public void WidgetsCountDownSliderDialogAndLayout()
 	{
 		Menu();
 		Assert.Contains("text=\"0\"", Show("CountDown/Label"));
